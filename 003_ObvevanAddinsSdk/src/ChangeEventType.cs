@@ -1,0 +1,10 @@
+namespace Obvevan.Addins.Sdk
+{
+   public enum ChangeEventType
+   {
+      Default,
+      ChildAdded,
+      ChildRemoved,
+      ChildChanged
+   }
+}

@@ -1,0 +1,11 @@
+namespace Obvevan.Addins.Sdk
+{
+    public interface IItemBase
+    {
+        bool ValidEntry { get; set; }
+        ISynchronizerIdList SynchronizerIDs { get; }
+        IItemBase Clone();
+        void AddMissingSynchronizerIDs(IItemBase from);
+        bool SameId(IItemBase other);
+    }
+}

@@ -1,0 +1,7 @@
+namespace Obvevan.Addins.Sdk
+{
+    public interface ITaggedItem : IItemBase
+    {
+        IObservableList<ITag> Tags { get; }
+    }
+}

@@ -1,0 +1,8 @@
+namespace Obvevan.Addins.Sdk
+{
+    public enum ReferenceType
+    {
+        Link,
+        Copy
+    }
+}

@@ -1,0 +1,94 @@
+using System;
+using System.Globalization;
+using System.Text;
+using System.Xml.Serialization;
+
+namespace Obvevan.Addins.Sdk
+{
+    public class SynchronizerSettings
+    {
+        public SynchronizerSettings(string addInName, Guid id)
+        {
+            Id = id;
+            AddInName = addInName;
+        }
+
+        public Guid Id { get; private set; }
+        public string AddInName { get; private set; }
+
+        [SynchronizeSettings(0, SynchronizeSettingsAttributeType.Editable,
+           "SynchronizeSettings_Name",
+           "SynchronizeSettings_NameTooltip",
+           "SynchronizeSettings_NameHint")]
+        public string Name { get; set; }
+
+        [SynchronizeSettings(10, SynchronizeSettingsAttributeType.Editable,
+            "SynchronizeSettings_EnableEncryption",
+            "SynchronizeSettings_EnableEncryptionTooltip",
+            null)]
+        public virtual bool EnableEncryption { get; set; }
+
+        [SynchronizeSettings(40, SynchronizeSettingsAttributeType.Editable,
+            "SynchronizeSettings_SyncDirection",
+            "SynchronizeSettings_SyncDirectionTooltip",
+            null)]
+        public virtual SynchronizerDirectionType SyncDirection { get; set; }
+
+        [SynchronizeSettings]
+        public string StoredPassword { get; set; }
+
+        [SynchronizeSettings(50, SynchronizeSettingsAttributeType.Editable,
+            "SynchronizeSettings_AutoSync",
+            "SynchronizeSettings_AutoSyncTooltip",
+            "SynchronizeSettings_AutoSyncHint")]
+        public virtual SynchronizerAutoSyncType AutoSync { get; set; }
+
+        [SynchronizeSettings(60, SynchronizeSettingsAttributeType.Editable,
+            "SynchronizeSettings_SkipOnNoConflict",
+            "SynchronizeSettings_SkipOnNoConflictTooltip",
+            null)]
+        public virtual bool SkipOnNoConflict { get; set; }
+
+        [SynchronizeSettings(20, SynchronizeSettingsAttributeType.EditableEx,
+            "SynchronizeSettings_Password",
+            "SynchronizeSettings_PasswordTooltip",
+            "SynchronizeSettings_PasswordHint")]
+        [XmlIgnore]
+        public virtual string Password
+        {
+            get
+            {
+                if (string.IsNullOrEmpty(StoredPassword))
+                    return null;
+
+                var bytes = Convert.FromBase64String(StoredPassword);
+                return Encoding.Default.GetString(bytes, 0, bytes.Length);
+            }
+            set
+            {
+                if (value == null)
+                {
+                    StoredPassword = null;
+                    return;
+                }
+
+                var bytes = Encoding.Default.GetBytes(value);
+                StoredPassword = Convert.ToBase64String(bytes);
+            }
+        }
+
+
+        public static object ConvertString(Type type, string value)
+        {
+            if (type.IsEnum)
+                return Enum.Parse(type, value, true);
+
+            return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
+        }
+
+        public virtual string GetDescriptionKey()
+        {
+            return null;
+        }
+    }
+}

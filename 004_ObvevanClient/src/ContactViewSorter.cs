@@ -1,0 +1,16 @@
+using System.Collections.Generic;
+using System.Linq;
+using Obvevan.Addins.Sdk;
+using Obvevan.Core;
+
+internal sealed class ContactViewSorter : IViewSorter
+{
+    public string GetTitle() => "Top Closing";
+
+    /// <summary>
+    /// Every item must be an IUser or the cast throws; required contacts sort first, then higher
+    /// ratings.
+    /// </summary>
+    public IEnumerable<IItemBase> Sort(IEnumerable<IItemBase> Items) => 
+        Items.OrderByDescending(e => ((IUser)e).ContactRequired).ThenByDescending(f => ((IUser)f).ContactRating);
+}

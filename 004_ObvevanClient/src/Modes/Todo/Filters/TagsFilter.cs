@@ -1,0 +1,46 @@
+using Obvevan.Addins.Sdk;
+using System.Collections.Generic;
+using Obvevan.Core;
+
+namespace Obvevan.Client.Modes.Todo.Filters
+{
+    /// <summary>
+    /// Lists tags only, in TagsSorter order; nothing can be assigned to this view.
+    /// </summary>
+    public sealed class TagsFilter : ViewFilter
+    {
+        public TagsFilter()
+        {
+            CurrentSorter = new TagsSorter();
+        }
+
+        public override string GetTitle()
+        {
+            return Resources2.LocalizedText120(); }
+
+        public override string GetToolTip() { return Resources2.LocalizedText121(); }
+
+        /// <summary>
+        /// Text, tag and flag arguments are ignored, so every tag shows whatever the search.
+        /// </summary>
+        public override bool Filter(IItemBase a, string b, IEnumerable<ITag> c, bool d)
+        {
+            return a is ITag;
+        }
+
+        public override bool AssignmentPossible(IItemBase a)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Does nothing, as AssignmentPossible always returns false.
+        /// </summary>
+        public override void Assign(IItemBase a) {}
+
+        public override string GetImageUrl()
+        {
+            return "/Resources/Filter.Tags.png";
+        }
+    }
+}

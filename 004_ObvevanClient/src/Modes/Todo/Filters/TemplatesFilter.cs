@@ -1,0 +1,46 @@
+using Obvevan.Addins.Sdk;
+using Obvevan.Core;
+using System.Collections.Generic;
+
+namespace Obvevan.Client.Modes.Todo.Filters
+{
+    /// <summary>
+    /// Lists task templates only, in TemplatesSorter order; nothing can be assigned to this view.
+    /// </summary>
+    public sealed class TemplatesFilter: ViewFilter
+    {
+        public TemplatesFilter()
+        {
+            CurrentSorter = new TemplatesSorter();
+        }
+
+        public override string GetTitle()
+        {
+            return Resources2.LocalizedText122(); }
+
+        public override string GetToolTip() { return Resources2.LocalizedText123(); }
+
+        /// <summary>
+        /// Text, tag and flag arguments are ignored, so every template shows whatever the search.
+        /// </summary>
+        public override bool Filter(IItemBase a, string b, IEnumerable<ITag> c, bool d)
+        {
+            return a is IActionTemplate;
+        }
+
+        public override bool AssignmentPossible(IItemBase a)
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// Does nothing, as AssignmentPossible always returns false.
+        /// </summary>
+        public override void Assign(IItemBase a) {}
+
+        public override string GetImageUrl()
+        {
+            return "/Resources/Filter.Templates.png";
+        }
+    }
+}

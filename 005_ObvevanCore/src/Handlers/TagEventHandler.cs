@@ -1,0 +1,8 @@
+using Obvevan.Addins.Sdk;
+using PostSharp.Laos;
+
+namespace Obvevan.Core.Handlers
+{
+    
+    public delegate void TagEventHandler(ITag tag);
+}

@@ -1,0 +1,23 @@
+using System.Collections.Generic;
+using PostSharp.Laos;
+
+namespace Obvevan.Core
+{
+    /// <summary>
+    /// Represents the interface of an observable list
+    /// </summary>
+    
+    public interface IObservableListEx<T> : IList<T>
+    {
+        /// <summary>
+        /// suspends all collection events
+        /// </summary>
+        void SuspendEvents();
+
+        /// <summary>
+        /// resumes all collection events; does not fire events which occur while suspended
+        /// </summary>
+        void ResumeEvents();
+
+    }
+}

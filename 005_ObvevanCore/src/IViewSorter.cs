@@ -1,0 +1,22 @@
+#region
+
+using System.Collections.Generic;
+using Obvevan.Addins.Sdk;
+using PostSharp.Laos;
+
+#endregion
+
+namespace Obvevan.Core
+{
+    /// <summary>
+    /// Interface to sort items in the view filter.
+    /// </summary>
+    
+    public interface IViewSorter
+    {
+        string GetTitle();
+
+        IEnumerable<IItemBase> Sort(IEnumerable<IItemBase> items);
+
+    }
+}

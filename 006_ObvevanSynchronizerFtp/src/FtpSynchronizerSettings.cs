@@ -1,0 +1,58 @@
+using Obvevan.Addins.Sdk;
+
+namespace Obvevan.Synchronizer.Ftp
+{
+    /// <summary>
+    /// Settings for the FTP synchronizer; each attribute gives the display order, marks the value
+    /// as mandatory and names the resource keys for label, tooltip and hint.
+    /// </summary>
+    public class FtpSynchronizerSettings : SynchronizerSettings
+    {
+        private string _url;
+        private string _userName;
+        private string _ftpPassword;
+        private bool _passiveMode;
+
+        /// <summary>
+        /// Full FTP address of the main data file; reference file names are built from its
+        /// directory part.
+        /// </summary>
+        [SynchronizeSettingsAttribute(1, SynchronizeSettingsAttributeType.Mandatory, "FtpSynchronizerSettings_Url", "FtpSynchronizerSettings_UrlTooltip", "FtpSynchronizerSettings_UrlHint")]
+        public string Url
+        {
+            get { return _url; }
+            set { _url = value; }
+        }
+
+        [SynchronizeSettingsAttribute(2, SynchronizeSettingsAttributeType.Mandatory, "FtpSynchronizerSettings_Username", "FtpSynchronizerSettings_UsernameTooltip", "FtpSynchronizerSettings_UsernameHint")]
+        public string UserName
+        {
+            get { return _userName; }
+            set { _userName = value; }
+        }
+
+        [SynchronizeSettingsAttribute(3, SynchronizeSettingsAttributeType.Mandatory, "FtpSynchronizerSettings_FtpPassword", "FtpSynchronizerSettings_FtpPasswordTooltip", "FtpSynchronizerSettings_FtpPasswordHint")]
+        public string FtpPassword
+        {
+            get { return _ftpPassword; }
+            set { _ftpPassword = value; }
+        }
+
+		/// <summary>
+		/// Order 25 places this option after the three connection fields, and it passes no hint
+		/// key. The value is applied only when a new FTP request is created.
+		/// </summary>
+		[SynchronizeSettingsAttribute(25, SynchronizeSettingsAttributeType.Mandatory, "FtpSynchronizerSettings_PassivMode", "FtpSynchronizerSettings_PassivModeTooltip", null)]
+		public bool PassivMode
+		{
+			get { return _passiveMode; }
+			set { _passiveMode = value; }
+		}
+
+
+        public override string GetDescriptionKey()
+        {
+			return "FtpSynchronizerSettings_AddinName";
+        }
+    }
+}
