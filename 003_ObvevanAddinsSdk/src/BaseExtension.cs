@@ -30,7 +30,7 @@ namespace Obvevan.Addins.Sdk
          CopyTo(source, target, seekToBegin, 1);
       }
 
-      public static bool ContainsOne(IEnumerable list, IEnumerable list2)
+      public static bool ContainsOne(this IEnumerable list, IEnumerable list2)
       {
          foreach (var item in list)
             foreach (var item2 in list2)
@@ -40,7 +40,7 @@ namespace Obvevan.Addins.Sdk
          return false;
       }
 
-      public static void MergeTo<T>(IList<T> to, IList<T> from)
+      public static void MergeTo<T>(this IList<T> to, IList<T> from)
       {
          foreach (var item in from)
             if (!to.Contains(item))

@@ -1,7 +1,10 @@
+using System;
+
 namespace Obvevan.Addins.Sdk
 {
     public interface IItemBase
     {
+        Guid Guid { get; }
         bool ValidEntry { get; set; }
         ISynchronizerIdList SynchronizerIDs { get; }
         IItemBase Clone();

@@ -7,6 +7,10 @@ namespace Obvevan.Addins.Sdk
    {
       Ignore,
       Key,
-      Synchronize
+      Synchronize,
+      Title,
+      CategoryIDs,
+      Translatable,
+      ReferencePath
    }
 }

@@ -82,6 +82,8 @@ namespace Obvevan.Addins.Sdk
         {
             if (type.IsEnum)
                 return Enum.Parse(type, value, true);
+            if (type == typeof(Guid))
+                return new Guid(value);
 
             return Convert.ChangeType(value, type, CultureInfo.InvariantCulture);
         }

@@ -11,6 +11,8 @@ internal sealed class Resources2 {
     internal static global::System.Resources.ResourceManager ResourceManager() {
         if (object.ReferenceEquals(resourceMan, null)) {
             global::System.Resources.ResourceManager temp = new global::System.Resources.ResourceManager(Localizer.Lookup(306826163), typeof(Resources2).Assembly);
+            // The client reads some keys in two spellings ("OK" and "Ok"), which the table holds once.
+            temp.IgnoreCase = true;
             resourceMan = temp;
         }
         return resourceMan;

@@ -7,6 +7,8 @@ using Obvevan.Core.Addins;
 using Obvevan.Core.Handlers;
 using Obvevan.Core.Poco;
 using Obvevan.Core.Synchronizer;
+using ActionTemplate = Obvevan.Core.Poco.ActionTemplate;
+using Tag = Obvevan.Core.Poco.Tag;
 
 namespace Obvevan.Core
 {
@@ -482,7 +484,7 @@ namespace Obvevan.Core
         /// <summary>
         /// does the sync with the given SynchronizerSettings
         /// </summary>
-        /// <param name="changePassword">if set to <c>true</c> [change password].</param>
+        /// <param name="changePassword">if set to <c>true</c>, the store is written under a new password.</param>
         /// <param name="synchronizer">The synchronizer.</param>
         /// <param name="externalFavourDirection">The external favour direction.</param>
         /// <param name="isConflicting">The is conflicting.</param>
@@ -568,8 +570,15 @@ namespace Obvevan.Core
                 synchronizer.Password = null;
             }
 
+            // Changing the password writes the whole store again under a new password, asked
+            // through the same callback as the current one; a null answer cancels.
             if (changePassword)
-                throw new ObvevanException("I have no idea what this was.");
+            {
+                var newPassword = getPassword(core.GetDefaultSynchronizer() == synchronizer ? null : synchronizer.Settings.Name);
+                if (newPassword == null)
+                    return (false);
+                synchronizer.Password = newPassword;
+            }
 
             core.Synchronize(synchronizer.Password as SecureString, synchronizer, externalFavourDirection, isConflicting, changePasswordFunction, progressWindow);
 

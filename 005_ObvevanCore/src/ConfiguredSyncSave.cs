@@ -29,7 +29,7 @@ namespace Obvevan.Core
             set { id = value; }
         }
 
-        private List<ConfiguredSyncSaveSetting> settings;
+        private List<ConfiguredSyncSaveSetting> settings = new List<ConfiguredSyncSaveSetting>();
 
         [XmlArray("Settings")]
         [XmlArrayItem("Setting")]

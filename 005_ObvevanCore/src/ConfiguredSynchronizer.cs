@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Security;
 using Obvevan.Addins.Sdk;
 
 namespace Obvevan.Core
@@ -10,6 +11,30 @@ namespace Obvevan.Core
     /// </summary>
     public class ConfiguredSynchronizer
     {
+        public ConfiguredSynchronizer()
+        {
+        }
+
+        /// <summary>
+        /// A new entry for the add-in with a new id and the add-in's own settings for that id.
+        /// </summary>
+        public ConfiguredSynchronizer(Addin<ISynchronizer, SynchronizerSettings> addin)
+            : this(addin, null)
+        {
+        }
+
+        /// <summary>
+        /// A new entry for the add-in with a new id and the given settings, or the add-in's own
+        /// settings for that id when none are given.
+        /// </summary>
+        public ConfiguredSynchronizer(Addin<ISynchronizer, SynchronizerSettings> addin, SynchronizerSettings settings)
+        {
+            SetSynchronizerAddin(addin);
+            Name = addin.Name;
+            SetId(Guid.NewGuid());
+            SetSynchronizerSettings(settings ?? addin.CreateSettings(Id));
+        }
+
         private Addin<ISynchronizer, SynchronizerSettings> synchronizer;
 
         public Addin<ISynchronizer, SynchronizerSettings> Synchronizer
@@ -56,11 +81,11 @@ namespace Obvevan.Core
         }
 
         /// <summary>
-        /// Typed as object, so any password representation is stored as given with no conversion.
+        /// The password of this run, held only in memory.
         /// </summary>
-        private object password;
+        private SecureString password;
 
-        public object Password
+        public SecureString Password
         {
             get
             {

@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using PostSharp.Laos;
+using System.Collections.Specialized;
 
 namespace Obvevan.Core
 {
@@ -7,7 +7,7 @@ namespace Obvevan.Core
     /// Represents the interface of an observable list
     /// </summary>
     
-    public interface IObservableListEx<T> : IList<T>
+    public interface IObservableListEx<T> : IList<T>, INotifyCollectionChanged
     {
         /// <summary>
         /// suspends all collection events

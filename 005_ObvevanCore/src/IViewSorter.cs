@@ -2,7 +2,6 @@
 
 using System.Collections.Generic;
 using Obvevan.Addins.Sdk;
-using PostSharp.Laos;
 
 #endregion
 

@@ -18,9 +18,9 @@ namespace Obvevan.Core
             managerCore = core;
             // The handlers are virtual and subscribed here, so a derived override can be called
             // before the derived constructor has finished.
-            core.ItemAdded += ItemAdded;
-            core.ItemDeleted += ItemDeleted;
-            core.ItemChanged += ItemChanged;
+            core.AddValidatedHandler(ItemAdded);
+            core.AddTagRemovedHandler(ItemDeleted);
+            core.AddItemBaseChangeHandler(ItemChanged);
             core.BeforeSync += BeforeSync;
             core.AfterSync += AfterSync;
         }

@@ -3,7 +3,6 @@ using Obvevan.Core.Addins;
 using Obvevan.Core.Handlers;
 using Obvevan.Core.Poco;
 using Obvevan.Core.Synchronizer;
-using Obvevan.Core.UserInterface;
 using System;
 using Timer=System.Timers.Timer;
 using System.Reflection;
@@ -15,6 +14,7 @@ using System.Collections;
 using System.Linq;
 using System.Windows;
 using Action=Obvevan.Core.Poco.Action;
+using Tag=Obvevan.Core.Poco.Tag;
 using System.Security;
 using System.Threading;
 
@@ -399,7 +399,7 @@ namespace Obvevan.Core
         #region internal event handlers
         /// <summary>
         /// Records the value before a change, but only while change events are enabled. Fieldname
-        /// must name a public property of sender, or of e.Item for Undefined, otherwise GetProperty
+        /// must name a public property of sender, or of e.Item for ChildChanged, otherwise GetProperty
         /// returns null and GetValue throws.
         /// </summary>
         private void OnChangingItem(IItemBase sender, ItemChangeArgs e)
@@ -410,15 +410,15 @@ namespace Obvevan.Core
                 undoChange.Begin();
                 switch (e.ChangeEventType)
                 {
-                    case ChangeEventType.OnAdding:
+                    case ChangeEventType.ChildAdded:
                         var value = sender.GetType().GetProperty(e.Fieldname).GetValue(sender, null);
                         undoChange.Add(new PrimaryCommand(value, e.Item));
                         break;
-                    case ChangeEventType.OnChanging:
+                    case ChangeEventType.ChildRemoved:
                         var oldValue = sender.GetType().GetProperty(e.Fieldname).GetValue(sender, null);
                         undoChange.Add(new SecondaryCommand(oldValue, e.Item));
                         break;
-                    case ChangeEventType.Undefined:
+                    case ChangeEventType.ChildChanged:
                         var id = e.Item.GetType().GetProperty(e.Fieldname).GetValue(e.Item, null);
                         undoChange.Add(new PropertyChange(e.Item, e.Fieldname, id));
                         break;
@@ -597,13 +597,13 @@ namespace Obvevan.Core
                 var managerCoreSync = configuredSynchronizer.Synchronizer.CreateAddin();
                 var supportedDirection = managerCoreSync.SupportedSyncDirection;
                 //check SyncDirection 
-                if (supportedDirection != SynchronizerDirectionType.All)
+                if (supportedDirection != SynchronizerDirectionType.Both)
                 {
-                    // A synchronizer limited to one direction accepts only that direction or All.
+                    // A synchronizer limited to one direction accepts only that direction or Both.
                     // For example, supported Import with configured Export throws, and supported
-                    // Import with configured All runs as Import. When the synchronizer supports
-                    // All, the configured direction governs.
-                    if (configuredSynchronizer.Settings.SyncDirection != SynchronizerDirectionType.All && supportedDirection != configuredSynchronizer.Settings.SyncDirection)
+                    // Import with configured Both runs as Import. When the synchronizer supports
+                    // Both, the configured direction governs.
+                    if (configuredSynchronizer.Settings.SyncDirection != SynchronizerDirectionType.Both && supportedDirection != configuredSynchronizer.Settings.SyncDirection)
                         throw new ObvevanException(/*No synchronization direction is configured. Please add one in the Options.*/ "Keine Synchronisationsrichtung konfiguriert. Setzen Sie eine im Einstellungsdialog.");
                 }
                 else
@@ -1163,14 +1163,17 @@ namespace Obvevan.Core
                     cfg.ActiveSettings = null;
                 }
             }
-            // With no stored synchronizer, the "obvevan" addin becomes the default. Its settings
-            // type must have a CreateFileBackup property, otherwise the reflection call throws.
+            // With no stored synchronizer, the "File Synchronizer" addin becomes the default. Its
+            // settings type must have CreateFileBackup and FileName properties, otherwise the
+            // reflection calls throw; the store file lies in the working directory.
             if (_Synchronizers.Count == 0)
             {
-                var defaultschm = AddSynchronizer(AddinManager.FindAddin("obvevan"));
+                var defaultschm = AddSynchronizer(AddinManager.FindAddin("File Synchronizer"));
                 defaultschm.Settings.Name = "Wieldyd";
                 var prop = defaultschm.Settings.GetType().GetProperty("CreateFileBackup");
                 prop.SetValue(defaultschm.Settings, true, null);
+                var fileProp = defaultschm.Settings.GetType().GetProperty("FileName");
+                fileProp.SetValue(defaultschm.Settings, "Obvevan.wmdb", null);
             }
             // Reflection requires a Password property on the default synchronizer's settings type.
             var prop1 = _Synchronizers[0].Settings.GetType().GetProperty("Password");

@@ -4,7 +4,6 @@ using System.Linq;
 using Obvevan.Addins.Sdk;
 using Obvevan.Core.Poco;
 using Obvevan.Core.Handlers;
-using Obvevan.Core.Aspects;
 
 namespace Obvevan.Core
 {
@@ -112,6 +111,7 @@ namespace Obvevan.Core
             result.PeriodType = periodType;
             result.StartDate = startDate;
             result.Title = title;
+            result.Notes = notes;
             result.CreateAsDoAsap = createAsDoAsap;
             // No id is set here; ItemAdded assigns one when the template enters the list.
             Core.Items.Add(result);
@@ -366,14 +366,14 @@ namespace Obvevan.Core
             // deal with them, without giving them a hard due date.
             foreach (IAction action in GetActions())
             {
-                if (!action.Done && !action.IsDeleted && action.State == ActionStateType.Delayed)
+                if (!action.Done && !action.IsDeleted && action.State == ActionStateType.Scheduled)
                 {
                     // Only the date parts are compared, so a Delayed action scheduled for any time
                     // today is promoted today. A Delayed action whose ScheduledFor has no value
                     // throws here.
                     if (DateTime.Today >= action.ScheduledFor.Value.Date)
                     {
-                        action.State = ActionStateType.DoSoon;
+                        action.State = ActionStateType.DoAsap;
                         // Clearing ScheduledFor together with leaving Delayed keeps a later pass
                         // from treating the action as still scheduled.
                         action.ScheduledFor = null;
@@ -387,7 +387,7 @@ namespace Obvevan.Core
         {
             foreach (IAction action in GetActions())
             {
-                if (!action.Done && !action.IsDeleted && action.State == ActionStateType.DoSoon)
+                if (!action.Done && !action.IsDeleted && action.State == ActionStateType.DoAsap)
                 {
                     // DoTodayWasSet makes this a one-time promotion per action: once the flag is
                     // set, a user who clears DoToday is not overridden on the next sync. DueDays
@@ -414,7 +414,7 @@ namespace Obvevan.Core
                 {
                     // Core.Items is passed in along with today's date, so the template can see the
                     // actions already present when deciding what to generate.
-                    newItems.AddRange(template.GenerateActions(DateTime.Today, Core.Items));
+                    newItems.AddRange(template.CreateActions(DateTime.Today, Core.Items));
                 }
             }
             foreach (IItemBase o in newItems)

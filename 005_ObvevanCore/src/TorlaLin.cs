@@ -36,10 +36,10 @@ namespace Obvevan.Core
          this.core = core;
          // ItemAdding runs before insertion and can assign ids and resolve references. The
          // predicate's result decides whether the add goes ahead.
-         core.RegisterItemAdding(new ItemPredicate(ItemAdding));
-         core.RegisterItemAdded(new ItemAction(ItemAdded));
-         core.RegisterItemDeleted(new ItemAction(ItemDeleted));
-         core.RegisterItemChanged(new ItemBaseChangeEventHandler<IItemBase>(ItemChanged));
+         core.AddItemAddingHandler(new ItemPredicate(ItemAdding));
+         core.AddValidatedHandler(new ItemAction(ItemAdded));
+         core.AddTagRemovedHandler(new ItemAction(ItemDeleted));
+         core.AddItemBaseChangeHandler(new ItemBaseChangeEventHandler<IItemBase>(ItemChanged));
          core.BeforeSync += new NotifyEventHandler(BeforeSync);
          core.AfterSync += new NotifyEventHandler(AfterSync);
       }
@@ -1319,7 +1319,7 @@ namespace Obvevan.Core
                {
                   // Once the scheduled date arrives, the action becomes Waiting. ScheduledFor is
                   // cleared so the transition happens only once.
-                  waitingAction.State = ActionStateType.Waiting;
+                  waitingAction.State = ActionStateType.DoAsap;
                   waitingAction.ScheduledFor = null;
                }
             }
@@ -1339,7 +1339,7 @@ namespace Obvevan.Core
          {
             //Ignore done, deleted, non waiting actions and actions which has no due date
             //or are already set to do today
-            if (action.Done || action.IsDeleted || action.State != ActionStateType.Waiting
+            if (action.Done || action.IsDeleted || action.State != ActionStateType.DoAsap
                 || action.DueDays > 0 || !action.HasDueDate || action.DoTodayWasSet)
                continue;
             action.DoToday = true;
@@ -1445,7 +1445,7 @@ namespace Obvevan.Core
          {
             // Model events are held back while many sort ids change. The finally block resumes
             // them and marks the data changed, even if the reordering throws.
-            Core.SuspendItemsModelEvents();
+            Core.DisableChangeEvents();
             // Renumbering to 0..n-1 first makes list index and CustomSortId coincide, which the
             // index-based shifting below relies on.
             List<IAction> actions = GetActions().OrderBy(i => i.CustomSortId).ToList();
@@ -1484,7 +1484,7 @@ namespace Obvevan.Core
          }
          finally
          {
-            Core.ResumeItemsModelEvents();
+            Core.EnableChangeEvents();
             Core.HasChanges = true;
          }
       }
@@ -1499,7 +1499,7 @@ namespace Obvevan.Core
          // new contiguous CustomSortId sequence 0..n-1.
          try
          {
-            Core.SuspendItemsModelEvents();
+            Core.DisableChangeEvents();
             List<IItemBase> actions = currentSorter.Sort(GetActions().Cast<IItemBase>()).ToList();
 
             //Ensure that all items has a valid sort id.
@@ -1510,7 +1510,7 @@ namespace Obvevan.Core
          }
          finally
          {
-            Core.ResumeItemsModelEvents();
+            Core.EnableChangeEvents();
             Core.HasChanges = true;
          }
       }

@@ -126,7 +126,7 @@ namespace Obvevan.Core
             return (Version != null && GetCurrentVersion() < Version)
             ? true
             : (BetaVersion != null && GetCurrentVersion() < BetaVersion)
-                ? _settings.UpdateCheckForBeta : false;
+                ? _settings.CheckForBetaVersion : false;
 
         }
 
@@ -139,7 +139,7 @@ namespace Obvevan.Core
             var res = Version != null && BetaVersion != null &&
                 Version < BetaVersion && GetCurrentVersion() < BetaVersion;
 
-            return _settings.UpdateCheckForBeta ? res : false;
+            return _settings.CheckForBetaVersion ? res : false;
         }
 
         /// <summary>

@@ -4,7 +4,7 @@ namespace Obvevan.Core
     using System.Collections.Generic;
     using System.Linq;
     using System.Threading;
-    using Addins.Sdk;
+    using Obvevan.Addins.Sdk;
     using Obvevan.Core.Handlers;
     using Obvevan.Core.Poco;
 
@@ -72,29 +72,29 @@ namespace Obvevan.Core
             }
         }
 
-        private ItemBaseChangeEventHandler<IUser> _userChanged;
+        private ItemBaseChangeEventHandler<IContact> _userChanged;
 
-        public event ItemBaseChangeEventHandler<IUser> UserChanged
+        public event ItemBaseChangeEventHandler<IContact> UserChanged
         {
             add
             {
-                ItemBaseChangeEventHandler<IUser> handler;
-                ItemBaseChangeEventHandler<IUser> newHandler;
+                ItemBaseChangeEventHandler<IContact> handler;
+                ItemBaseChangeEventHandler<IContact> newHandler;
                 do
                 {
                     handler = this._userChanged;
-                    newHandler = (ItemBaseChangeEventHandler<IUser>)Delegate.Combine(handler, value);
+                    newHandler = (ItemBaseChangeEventHandler<IContact>)Delegate.Combine(handler, value);
                 } while (Interlocked.CompareExchange(ref this._userChanged, newHandler, handler) != handler);
             }
 
             remove
             {
-                ItemBaseChangeEventHandler<IUser> handler;
-                ItemBaseChangeEventHandler<IUser> newHandler;
+                ItemBaseChangeEventHandler<IContact> handler;
+                ItemBaseChangeEventHandler<IContact> newHandler;
                 do
                 {
                     handler = this._userChanged;
-                    newHandler = (ItemBaseChangeEventHandler<IUser>)Delegate.Remove(handler, value);
+                    newHandler = (ItemBaseChangeEventHandler<IContact>)Delegate.Remove(handler, value);
                 } while (Interlocked.CompareExchange(ref this._userChanged, newHandler, handler) != handler);
             }
         }
@@ -126,14 +126,14 @@ namespace Obvevan.Core
             }
         }
         
-        public IEnumerable<IUser> GetUsers()
+        public IEnumerable<IContact> GetUsers()
         {
             // This is a lazy query over the core's items, so each enumeration reflects the list as
             // it stands then.
-            return this.Core.Items.Where(o => o is IUser).Select(o => (IUser)o);
+            return this.Core.Items.Where(o => o is IContact).Select(o => (IContact)o);
         }
                 
-        public IUser AddUser(string firstname, string lastname)
+        public IContact AddUser(string firstname, string lastname)
         {
             var user = new User()   
             {   Firstname = firstname,
@@ -144,7 +144,7 @@ namespace Obvevan.Core
 
         }
 
-        private IUser AddUser(IUser o)
+        private IContact AddUser(IContact o)
         {
             // Adding to the core items is what triggers ItemAdded, which gives the user an id and
             // raises UserAdded.
@@ -153,15 +153,15 @@ namespace Obvevan.Core
             return o;
         }
 
-        public void RemoveUser(IUser user)
+        public void RemoveUser(IContact user)
         {
             // The cast throws if the user does not derive from ItemBase.
             this.Core.Items.Remove((ItemBase)user);
         }
 
-        public IEnumerable<IUserContactGroup> GetUserContactGroups()
+        public IEnumerable<IContactGroup> GetUserContactGroups()
         {
-            return this.Core.Items.Where(o => o is IUserContactGroup).Select(o => (IUserContactGroup)o);
+            return this.Core.Items.Where(o => o is IContactGroup).Select(o => (IContactGroup)o);
         }
 
         protected internal override void ItemAdded(IItemBase item)
@@ -184,7 +184,7 @@ namespace Obvevan.Core
                 // the live group with the same id; if none matches, the loaded reference is kept.
                 if (cast.ContactGroup != null && !cast.ContactGroup.ValidEntry) // uninitialized (just loaded)
                 {
-                    foreach (IUserContactGroup ucg in this.GetUserContactGroups())
+                    foreach (IContactGroup ucg in this.GetUserContactGroups())
                     {
                         if (cast.ContactGroup.SameId(ucg))
                         {
@@ -199,9 +199,10 @@ namespace Obvevan.Core
                 for (int i = 0; i < cast.Tags.Count; i++)
                 {
                     ITag t = cast.Tags[i];
-                    // Only valid tags are replaced with the shared instance from the core, looked
-                    // up by title, so users share one tag object per title.
-                    if (t.ValidEntry)
+                    // Tags that are not valid entries yet (just loaded) are replaced with the shared
+                    // instance from the core, looked up by title, so users share one tag object per
+                    // title.
+                    if (!t.ValidEntry)
                     {
                         cast.Tags[i] = this.Core.GetTag(t.Title);
                     }
@@ -277,7 +278,7 @@ namespace Obvevan.Core
             if (tagItem != null)
             {
                 // remove tag from users
-                foreach (IUser u in this.GetUsers())
+                foreach (IContact u in this.GetUsers())
                 {
                     u.Tags.Remove(tagItem);
                 }
@@ -314,11 +315,11 @@ namespace Obvevan.Core
         private void HandleGroupContactRatingRoutine()
         {
             // handle group contact rating recalculation
-            IEnumerable<IUserContactGroup> groups = this.GetUserContactGroups();
+            IEnumerable<IContactGroup> groups = this.GetUserContactGroups();
 
             IList<IItemBase> items = this.Core.Items;
 
-            // The cast to UserContactGroup in the loop variable throws if any IUserContactGroup in
+            // The cast to UserContactGroup in the loop variable throws if any IContactGroup in
             // the items is of another type.
             foreach (UserContactGroup ug in groups)
             {
@@ -328,13 +329,13 @@ namespace Obvevan.Core
                 // Only users are set here: ContactRequired becomes true once the rating passes 1.0
                 // and is never cleared in this branch, so a user stays flagged until some other
                 // code resets it.
-                foreach (User u in ug.GetUsersInContactGroup(items))
+                foreach (User u in ug.SelectUsers(items))
                 {
                     // A group with zero or negative days per contact never asks for contact, so
                     // its members are cleared instead of rated.
                     if (ug.DaysPerContact > 0.0)
                     {
-                        u.ProcessUserContactGroupMetadata(ug.CalculateUserContactRating(u, ps));
+                        u.UpdateContactProbability(ug.ComputeOverdueRatio(u, ps));
                         
                         // A rating above 1.0 marks the user as overdue; exactly 1.0 does not set
                         // the flag.

@@ -2,7 +2,6 @@
 
 using System;
 using Obvevan.Addins.Sdk;
-using PostSharp.Laos;
 
 #endregion
 

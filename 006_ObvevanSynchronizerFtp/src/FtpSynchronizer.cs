@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 
 
-using System;
 using System.IO;
 using System.Net;
 using Obvevan.Addins.Sdk;

@@ -1,3 +1,4 @@
+using System;
 using Obvevan.Addins.Sdk;
 
 namespace Obvevan.Synchronizer.Ftp
@@ -8,6 +9,10 @@ namespace Obvevan.Synchronizer.Ftp
     /// </summary>
     public class FtpSynchronizerSettings : SynchronizerSettings
     {
+        public FtpSynchronizerSettings(string addInName, Guid id) : base(addInName, id)
+        {
+        }
+
         private string _url;
         private string _userName;
         private string _ftpPassword;
@@ -17,21 +22,21 @@ namespace Obvevan.Synchronizer.Ftp
         /// Full FTP address of the main data file; reference file names are built from its
         /// directory part.
         /// </summary>
-        [SynchronizeSettingsAttribute(1, SynchronizeSettingsAttributeType.Mandatory, "FtpSynchronizerSettings_Url", "FtpSynchronizerSettings_UrlTooltip", "FtpSynchronizerSettings_UrlHint")]
+        [SynchronizeSettingsAttribute(1, SynchronizeSettingsAttributeType.Editable, "FtpSynchronizerSettings_Url", "FtpSynchronizerSettings_UrlTooltip", "FtpSynchronizerSettings_UrlHint")]
         public string Url
         {
             get { return _url; }
             set { _url = value; }
         }
 
-        [SynchronizeSettingsAttribute(2, SynchronizeSettingsAttributeType.Mandatory, "FtpSynchronizerSettings_Username", "FtpSynchronizerSettings_UsernameTooltip", "FtpSynchronizerSettings_UsernameHint")]
+        [SynchronizeSettingsAttribute(2, SynchronizeSettingsAttributeType.Editable, "FtpSynchronizerSettings_Username", "FtpSynchronizerSettings_UsernameTooltip", "FtpSynchronizerSettings_UsernameHint")]
         public string UserName
         {
             get { return _userName; }
             set { _userName = value; }
         }
 
-        [SynchronizeSettingsAttribute(3, SynchronizeSettingsAttributeType.Mandatory, "FtpSynchronizerSettings_FtpPassword", "FtpSynchronizerSettings_FtpPasswordTooltip", "FtpSynchronizerSettings_FtpPasswordHint")]
+        [SynchronizeSettingsAttribute(3, SynchronizeSettingsAttributeType.Editable, "FtpSynchronizerSettings_FtpPassword", "FtpSynchronizerSettings_FtpPasswordTooltip", "FtpSynchronizerSettings_FtpPasswordHint")]
         public string FtpPassword
         {
             get { return _ftpPassword; }
@@ -42,7 +47,7 @@ namespace Obvevan.Synchronizer.Ftp
 		/// Order 25 places this option after the three connection fields, and it passes no hint
 		/// key. The value is applied only when a new FTP request is created.
 		/// </summary>
-		[SynchronizeSettingsAttribute(25, SynchronizeSettingsAttributeType.Mandatory, "FtpSynchronizerSettings_PassivMode", "FtpSynchronizerSettings_PassivModeTooltip", null)]
+		[SynchronizeSettingsAttribute(25, SynchronizeSettingsAttributeType.Editable, "FtpSynchronizerSettings_PassivMode", "FtpSynchronizerSettings_PassivModeTooltip", null)]
 		public bool PassivMode
 		{
 			get { return _passiveMode; }

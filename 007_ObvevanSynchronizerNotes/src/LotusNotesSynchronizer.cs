@@ -20,7 +20,7 @@ namespace Obvevan.Synchronizer.Notes
 
         public SynchronizerDirectionType SupportedSyncDirection
         {
-            get { return SynchronizerDirectionType.Server2Client; }
+            get { return SynchronizerDirectionType.Import; }
         }
 
         public string RemoteTranslationKey
@@ -209,7 +209,7 @@ namespace Obvevan.Synchronizer.Notes
 
                                         IAction task = InstanceCreator.Create<IAction>();
                                         task.Id = Guid.NewGuid();
-                                        task.State = ActionStateType.Active;
+                                        task.State = ActionStateType.Scheduled;
                                         task.Title = clearContent;
                                         task.Notes = content ?? string.Empty;
                                         task.ScheduledFor = startDate.Date;
@@ -275,7 +275,7 @@ namespace Obvevan.Synchronizer.Notes
         {
             IItemBase item = conflict.LocalItem ?? conflict.ExternalItem;
             IAction action = item as IAction;
-            if (action != null && !conflict.ExternalMissing && action.State == ActionStateType.Active)
+            if (action != null && !conflict.ExternalMissing && action.State == ActionStateType.Scheduled)
             {
                 return true;
             }
@@ -337,9 +337,7 @@ namespace Obvevan.Synchronizer.Notes
 
         static Match FindMatch(string s)
         {
-            // The greedy name group splits at the last colon, so a value that contains a colon
-            // moves text into the name.
-            Match m = Regex.Match(s, "^(?<name>.+):(?<value>.+)$");
+            Match m = Regex.Match(s, "^(?<name>[^:]+):(?<value>.+)$");
             if (m.Success)
             {
                 string name = m.Groups["name"].Value;

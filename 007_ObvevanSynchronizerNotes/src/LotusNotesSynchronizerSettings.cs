@@ -9,8 +9,12 @@ namespace Obvevan.Synchronizer.Notes
     /// </summary>
     public class LotusNotesSynchronizerSettings : SynchronizerSettings
     {
+        public LotusNotesSynchronizerSettings(string addInName, Guid id) : base(addInName, id)
+        {
+        }
+
         string _fileName;
-        [SynchronizeSettingsAttribute(1, SynchronizeSettingsAttributeType.String, "LotusNotesSynchronizerSettings_Filename", "LotusNotesSynchronizerSettings_FilenameTooltip", "LotusNotesSynchronizerSettings_FilenameHint")]
+        [SynchronizeSettingsAttribute(1, SynchronizeSettingsAttributeType.Editable, "LotusNotesSynchronizerSettings_Filename", "LotusNotesSynchronizerSettings_FilenameTooltip", "LotusNotesSynchronizerSettings_FilenameHint")]
         public string FileName
         {
             get { return _fileName; }
@@ -18,7 +22,7 @@ namespace Obvevan.Synchronizer.Notes
         }
 
         string _tag;
-        [SynchronizeSettingsAttribute(2, SynchronizeSettingsAttributeType.String, "LotusNotesSynchronizerSettings_Tag", "LotusNotesSynchronizerSettings_TagTooltip", "LotusNotesSynchronizerSettings_TagHint")]
+        [SynchronizeSettingsAttribute(2, SynchronizeSettingsAttributeType.Editable, "LotusNotesSynchronizerSettings_Tag", "LotusNotesSynchronizerSettings_TagTooltip", "LotusNotesSynchronizerSettings_TagHint")]
         public string Tag
         {
             get { return _tag; }
@@ -29,7 +33,7 @@ namespace Obvevan.Synchronizer.Notes
         /// <summary>
         /// Optional regular expression matched against event titles; empty means no filtering.
         /// </summary>
-        [SynchronizeSettingsAttribute(3, SynchronizeSettingsAttributeType.String, "LotusNotesSynchronizerSettings_Filter", "LotusNotesSynchronizerSettings_FilterTooltip", "LotusNotesSynchronizerSettings_FilterHint")]
+        [SynchronizeSettingsAttribute(3, SynchronizeSettingsAttributeType.Editable, "LotusNotesSynchronizerSettings_Filter", "LotusNotesSynchronizerSettings_FilterTooltip", "LotusNotesSynchronizerSettings_FilterHint")]
         public string Filter
         {
             get { return _filter; }
@@ -50,7 +54,7 @@ namespace Obvevan.Synchronizer.Notes
         [SynchronizeSettingsAttribute]
         public override SynchronizerDirectionType SyncDirection
         {
-            get { return SynchronizerDirectionType.Server2Client; }
+            get { return SynchronizerDirectionType.Import; }
             set {}
         }
 

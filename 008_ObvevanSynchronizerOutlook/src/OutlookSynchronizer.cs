@@ -12,7 +12,7 @@ namespace Obvevan.Synchronizer.Outlook {
     using Outlook = Microsoft.Office.Interop.Outlook;
 
     [Addin("Outlook Synchronizer", typeof(OutlookSynchronizerSettings))]
-    public class OutlookSynchronizer : IReferenceDataSynchronizer {
+    public class OutlookSynchronizer : ISynchronizer, IReferenceDataSynchronizer {
         private Outlook.Application _Application;
 
         private List<IItemBase> _Items;
@@ -76,7 +76,7 @@ namespace Obvevan.Synchronizer.Outlook {
 
             var action = item as IAction;
             if (action != null) {
-                if (action.State != ActionStateType.Calendar) {
+                if (action.State != ActionStateType.Scheduled) {
                     var newItem = (Outlook.TaskItem)_Application.CreateItem(Outlook.OlItemType.olTaskItem);
                     SaveAt(newItem, action);
                     newItem.Save();
@@ -124,7 +124,7 @@ namespace Obvevan.Synchronizer.Outlook {
 
                     var foundEvent = item as Outlook._AppointmentItem;
                     if (foundEvent != null) {
-                        if (from.State == ActionStateType.Calendar) {
+                        if (from.State == ActionStateType.Scheduled) {
                             // A calendar action deleted on the source side is removed from the
                             // client only if it is scheduled for today or later; past entries are
                             // saved instead of deleted.
@@ -147,7 +147,7 @@ namespace Obvevan.Synchronizer.Outlook {
 
                     var foundTask = item as Outlook._TaskItem;
                     if (foundTask != null) {
-                        if (from.State != ActionStateType.Calendar) {
+                        if (from.State != ActionStateType.Scheduled) {
                             if (from.IsDeleted) {
                                 foundTask.Delete();
                             }
@@ -199,9 +199,9 @@ namespace Obvevan.Synchronizer.Outlook {
         }
 
         public void StartSynchronisation(bool readRequired, SecureString readPassword) {
-            _SynchronisationItemTypeCalendarEnabled = (_OutlookSynchronizerSettings.ItemsTypeToSync & OutlookSynchronizerItemsTypeToSync.Calendar) > 0;
-            _SynchronisationItemTypeTaskEnabled = (_OutlookSynchronizerSettings.ItemsTypeToSync & OutlookSynchronizerItemsTypeToSync.Task) > 0;
-            _SynchronisationItemTypeContactEnabled = (_OutlookSynchronizerSettings.ItemsTypeToSync & OutlookSynchronizerItemsTypeToSync.Kontakt) > 0;
+            _SynchronisationItemTypeCalendarEnabled = (_OutlookSynchronizerSettings.ItemsTypeToSync & OutlookSyncItemsType.Appointments) > 0;
+            _SynchronisationItemTypeTaskEnabled = (_OutlookSynchronizerSettings.ItemsTypeToSync & OutlookSyncItemsType.Tasks) > 0;
+            _SynchronisationItemTypeContactEnabled = (_OutlookSynchronizerSettings.ItemsTypeToSync & OutlookSyncItemsType.Contacts) > 0;
 
             // No selected item type means all three types are synchronised.
             if (!_SynchronisationItemTypeCalendarEnabled && !_SynchronisationItemTypeTaskEnabled && !_SynchronisationItemTypeContactEnabled)
@@ -245,7 +245,7 @@ namespace Obvevan.Synchronizer.Outlook {
 
             var action = item as IAction;
             if (action != null) {
-                if (action.State == ActionStateType.Calendar)
+                if (action.State == ActionStateType.Scheduled)
                     return _SynchronisationItemTypeCalendarEnabled;
 
                 return _SynchronisationItemTypeTaskEnabled;
@@ -295,7 +295,7 @@ namespace Obvevan.Synchronizer.Outlook {
                         }
 
                         // Only three addresses fit in the client's Email1 to Email3 slots, so with
-                        // more than three known addresses the read list is merged into the known
+                        // more than three known addresses the known list is merged into the read
                         // one.
                         if (otherContact.EMails.Count > 3) {
                             contact.EMails.MergeTo(otherContact.EMails);
@@ -323,14 +323,14 @@ namespace Obvevan.Synchronizer.Outlook {
 
                         // Reading back turns VeryHigh into High, so a known VeryHigh action that
                         // now reads as High keeps VeryHigh instead of being lowered.
-                        if (otherAction.Priority == ActionPriorityType.VeryHigh && action.Priority == ActionPriorityType.High)
+                        if (otherAction.Priority == ActionPriorityType.Urgent && action.Priority == ActionPriorityType.High)
                             action.Priority = otherAction.Priority;
 
                         // When the states agree, a Calendar action takes its Done flag from the
                         // known item, and a future one deleted on the client marks the known item
                         // deleted too.
                         if (action.State == otherAction.State) {
-                            if (action.State == ActionStateType.Calendar) {
+                            if (action.State == ActionStateType.Scheduled) {
                                 action.Done = otherAction.Done;
 
                                 if (action.ScheduledFor >= DateTime.Today && action.IsDeleted)
@@ -342,7 +342,7 @@ namespace Obvevan.Synchronizer.Outlook {
                         else {
                             // Inbox is written to the client as an unchanged status, which reads
                             // back as Open, so a known Inbox action stays in Inbox.
-                            if (otherAction.State == ActionStateType.Inbox && action.State == ActionStateType.Open)
+                            if (otherAction.State == ActionStateType.Inbox && action.State == ActionStateType.DoAsap)
                                 action.State = ActionStateType.Inbox;
 
                             // When both are done, the known state wins, so a finished action does
@@ -360,7 +360,7 @@ namespace Obvevan.Synchronizer.Outlook {
             // being imported as new.
             if (!matched) {
                 if (action != null) {
-                    if (action.State == ActionStateType.Calendar && action.DueDays < 0)
+                    if (action.State == ActionStateType.Scheduled && action.DueDays < 0)
                         action.IsDeleted = true;
                 }
 
@@ -444,18 +444,18 @@ namespace Obvevan.Synchronizer.Outlook {
             // Inbox, Calendar and any other state leave Status unchanged, so an existing task
             // keeps its current status and a new one keeps the client default.
             switch (item.State) {
-                case ActionStateType.Pending:
+                case ActionStateType.Delegated:
                     result.Status = Outlook.OlTaskStatus.olTaskWaiting;
                     break;
 
                 // Completed and WaitingForResponse both become Deferred; reading back tells them
                 // apart only by whether the due date is the year-4501 placeholder.
-                case ActionStateType.Completed:
-                case ActionStateType.WaitingForResponse:
+                case ActionStateType.Someday:
+                case ActionStateType.Hold:
                     result.Status = Outlook.OlTaskStatus.olTaskDeferred;
                     break;
 
-                case ActionStateType.Open:
+                case ActionStateType.DoAsap:
                     result.Status = Outlook.OlTaskStatus.olTaskNotStarted;
                     break;
             }
@@ -484,7 +484,7 @@ namespace Obvevan.Synchronizer.Outlook {
         /// </summary>
         private static Outlook.OlImportance TranslateTo(ActionPriorityType priority) {
             switch (priority) {
-                case ActionPriorityType.Undefined:
+                case ActionPriorityType.Normal:
                     return Outlook.OlImportance.olImportanceNormal;
 
                 case ActionPriorityType.Low:
@@ -603,8 +603,8 @@ namespace Obvevan.Synchronizer.Outlook {
 
                             if (isContactPhoto) {
                                 contact.ImageRaw = InstanceCreator.Create<IReference>();
-                                contact.ImageRaw.Type = ReferenceType.ContactPicture;
-                                contact.ImageRaw.Source = ReferenceSource.Synchronizer;
+                                contact.ImageRaw.Type = ReferenceType.Copy;
+                                contact.ImageRaw.Source = ReferenceSource.Outlook;
                                 // The photo date is the contact's last modification time, so any
                                 // edit to the contact counts as a changed photo when matching.
                                 contact.ImageRaw.Date = foundItem.LastModificationTime;
@@ -632,7 +632,7 @@ namespace Obvevan.Synchronizer.Outlook {
                 if (foundItem != null) {
                     var action = InstanceCreator.Create<IAction>();
                     action.CreatedOn = foundItem.CreationTime;
-                    action.State = ActionStateType.Calendar;
+                    action.State = ActionStateType.Scheduled;
                     action.Title = foundItem.Subject;
                     action.Notes = foundItem.Body;
                     action.ScheduledFor = foundItem.Start;
@@ -664,7 +664,7 @@ namespace Obvevan.Synchronizer.Outlook {
                     }
 
                     if (foundItem.Importance == Outlook.OlImportance.olImportanceNormal)
-                        action.Priority = ActionPriorityType.Undefined;
+                        action.Priority = ActionPriorityType.Normal;
 
                     if (foundItem.Importance == Outlook.OlImportance.olImportanceHigh)
                         action.Priority = ActionPriorityType.High;
@@ -693,7 +693,7 @@ namespace Obvevan.Synchronizer.Outlook {
 
                     switch (foundItem.Status) {
                         case Outlook.OlTaskStatus.olTaskWaiting:
-                            action.State = ActionStateType.Pending;
+                            action.State = ActionStateType.Delegated;
                             break;
 
                         case Outlook.OlTaskStatus.olTaskDeferred:
@@ -701,11 +701,11 @@ namespace Obvevan.Synchronizer.Outlook {
                             // Completed; SaveAt writes 4501-01-01 for undated items, so an undated
                             // Completed action round-trips as Completed, while a dated one reads
                             // back as WaitingForResponse.
-                            action.State = foundItem.DueDate.Year < 3000 ? ActionStateType.WaitingForResponse : ActionStateType.Completed;
+                            action.State = foundItem.DueDate.Year < 3000 ? ActionStateType.Hold : ActionStateType.Someday;
                             break;
 
                         default:
-                            action.State = ActionStateType.Open;
+                            action.State = ActionStateType.DoAsap;
                             break;
                     }
 
@@ -722,7 +722,7 @@ namespace Obvevan.Synchronizer.Outlook {
 
                     switch (foundItem.Importance) {
                         case Outlook.OlImportance.olImportanceNormal:
-                            action.Priority = ActionPriorityType.Undefined;
+                            action.Priority = ActionPriorityType.Normal;
                             break;
 
                         case Outlook.OlImportance.olImportanceHigh:

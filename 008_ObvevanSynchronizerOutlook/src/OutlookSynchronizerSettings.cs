@@ -1,3 +1,4 @@
+using System;
 using Obvevan.Addins.Sdk;
 
 namespace Obvevan.Synchronizer.Outlook
@@ -8,10 +9,14 @@ namespace Obvevan.Synchronizer.Outlook
     /// </summary>
     public class OutlookSynchronizerSettings : SynchronizerSettings
     {
+        public OutlookSynchronizerSettings(string addInName, Guid id) : base(addInName, id)
+        {
+        }
+
         private string _holidayTag;
         private OutlookSyncItemsType _outlookItemsType;
 
-        [SynchronizeSettings(1, SynchronizeSettingsAttributeType.Option, "OutlookSynchronizerSettings_HolidayTag", "OutlookSynchronizerSettings_HolidayTagTooltip", "OutlookSynchronizerSettings_HolidayTagHint")]
+        [SynchronizeSettings(1, SynchronizeSettingsAttributeType.Editable, "OutlookSynchronizerSettings_HolidayTag", "OutlookSynchronizerSettings_HolidayTagTooltip", "OutlookSynchronizerSettings_HolidayTagHint")]
         public string HolidayTag
         {
             get
@@ -28,7 +33,7 @@ namespace Obvevan.Synchronizer.Outlook
         /// Holds a bit combination, so several item kinds can be selected together; None, the
         /// default, selects nothing.
         /// </summary>
-        [SynchronizeSettings(2, SynchronizeSettingsAttributeType.Option, "OutlookSynchronizerSettings_ItemsToSync", "OutlookSynchronizerSettings_ItemsToSyncTooltip", "OutlookSynchronizerSettings_ItemsToSyncHint")]
+        [SynchronizeSettings(2, SynchronizeSettingsAttributeType.Editable, "OutlookSynchronizerSettings_ItemsToSync", "OutlookSynchronizerSettings_ItemsToSyncTooltip", "OutlookSynchronizerSettings_ItemsToSyncHint")]
         public OutlookSyncItemsType ItemsTypeToSync
         {
             get

@@ -15,7 +15,6 @@ using System.Text;
 using System.IO;
 using Obvevan.Addins.Sdk;
 using Obvevan.Core.Poco;
-using Resources;
 using Process = System.Diagnostics.Process;
 
 namespace Obvevan.Client.Controls
@@ -59,35 +58,35 @@ namespace Obvevan.Client.Controls
 
             referencesList = new ObservableCollectionEx<IReference>();
             referencesList.CollectionChanged += ListChanged;
-            txtDropTarget.Text = Resources.Strings.clickOrDrag;
+            txtDropTarget.Text = Strings.clickOrDrag;
 
-            HelpProvider.SetHelp(Resources.Strings.ReferenceManagerControl, Resources.Strings.help_References, null,
+            HelpProvider.SetHelp(Strings.ReferenceManagerControl, Strings.help_References, null,
                                  imageReferences, this);
 
             buttonToggle.ToolTip = new RibbonToolTip
                                    {
-                                       Title = Resources.Strings.tooltip_toggle_link,
-                                       Description = Resources.Strings.tooltip_toggle_link_help
+                                       Title = Strings.tooltip_toggle_link,
+                                       Description = Strings.tooltip_toggle_link_help
                                    };
             buttonBrowse.ToolTip = new RibbonToolTip
                                    {
-                                       Title = Resources.Strings.tooltip_browse_files,
-                                       Description = Resources.Strings.tooltip_browse_files_help
+                                       Title = Strings.tooltip_browse_files,
+                                       Description = Strings.tooltip_browse_files_help
                                    };
             buttonOpen.ToolTip = new RibbonToolTip
                                  {
-                                     Title = Resources.Strings.tooltip_open_file,
-                                     Description = Resources.Strings.tooltip_open_file_help
+                                     Title = Strings.tooltip_open_file,
+                                     Description = Strings.tooltip_open_file_help
                                  };
             buttonRemove.ToolTip = new RibbonToolTip
                                    {
-                                       Title = Resources.Strings.tooltip_remove_reference,
-                                       Description = Resources.Strings.tooltip_remove_reference_help
+                                       Title = Strings.tooltip_remove_reference,
+                                       Description = Strings.tooltip_remove_reference_help
                                    };
             buttonSave.ToolTip = new RibbonToolTip
                                  {
-                                     Title = Resources.Strings.tooltip_save_file,
-                                     Description = Resources.Strings.tooltip_save_file_help
+                                     Title = Strings.tooltip_save_file,
+                                     Description = Strings.tooltip_save_file_help
                                  };
 
             count++;
@@ -499,7 +498,7 @@ namespace Obvevan.Client.Controls
                     {
                         // Embedded website references cannot be opened, and this exception is not
                         // caught here.
-                        throw new Exception(Resources.Strings.not_supported_website_refence_type);
+                        throw new Exception(Strings.not_supported_website_refence_type);
                     }
                     break;
                 case ReferenceSource.Outlook:
@@ -525,7 +524,7 @@ namespace Obvevan.Client.Controls
             {
                 if (reference.Type == Addins.Sdk.ReferenceType.Link)
                 {
-                    System.Windows.MessageBox.Show(Resources.Strings.cannotOpenReference + reference.Location);
+                    System.Windows.MessageBox.Show(Strings.cannotOpenReference + reference.Location);
                 }
                 else
                 {
@@ -534,11 +533,11 @@ namespace Obvevan.Client.Controls
                         var encoding = new ASCIIEncoding();
                         var msg = encoding.GetString(Communicator.Core.GetReferenceData(reference).Data);
                         System.Windows.MessageBox.Show(msg,
-                                                       Resources.Strings.cannotOpenReference + reference.Location);
+                                                       Strings.cannotOpenReference + reference.Location);
                     }
                     catch (Exception)
                     {
-                        System.Windows.MessageBox.Show(Resources.Strings.cannotOpenReference + reference.Location);
+                        System.Windows.MessageBox.Show(Strings.cannotOpenReference + reference.Location);
                     }
                 }
             }

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Markup;
 using System.Windows.Media.Imaging;
-using Odyssey.Graphics;
 using Odyssey.Controls;
 
 namespace Obvevan.Client.Controls

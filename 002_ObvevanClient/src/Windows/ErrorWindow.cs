@@ -18,7 +18,7 @@ namespace Obvevan.Client.Windows
         {
             InitializeComponent();
 
-            if (ManagerCore.Settings.DisplayScaling != Core.Poco.ScalingType.Scale100)
+            if (ManagerCore.Settings.DisplayScaling != Core.Poco.ScalingType.Scaling100)
             {
                 // The setting's integer value is read as a percentage, so 125 gives a factor of
                 // 1.25. At 100 no transform is set.

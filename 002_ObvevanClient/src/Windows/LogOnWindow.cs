@@ -19,7 +19,7 @@ namespace Obvevan.Client.Windows
         {
             InitializeComponent();
 
-            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scale100)
+            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
             {
                 double fScale = (int)ManagerCore.Settings.DisplayScaling / 100.0d;
 
@@ -85,7 +85,7 @@ namespace Obvevan.Client.Windows
         {
             // Settings are saved only on OK. Under ShowDialog, setting DialogResult also closes
             // the window.
-            Settings.Default.Save();
+            Properties.Settings.Default.Save();
 
             DialogResult = true;
         }

@@ -6,7 +6,6 @@ using System.Windows.Interop;
 using System.Windows.Media;
 using Obvevan.Addins.Sdk;
 using Obvevan.Client.Controls;
-using Obvevan.Client.Controls.Combos;
 using Obvevan.Core;
 using Obvevan.Core.Poco;
 
@@ -98,9 +97,10 @@ namespace Obvevan.Client.Windows
         public void Start(string synchronizerName)
         {
             this.synchronizerName = synchronizerName;
-            ShowDialog();
+            // ShowDialog returns only after Stop, so the taskbar progress is switched on before it.
             var handle = new WindowInteropHelper(Owner ?? this).Handle;
             Windows7Taskbar.SetProgressState(handle, ThumbnailProgressState.Normal);
+            ShowDialog();
         }
 
         public void Stop()

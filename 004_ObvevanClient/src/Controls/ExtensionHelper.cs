@@ -15,8 +15,17 @@ namespace Obvevan.Client.Controls
 
     internal static class ExtensionHelper
     {
-        internal static BitmapSource LoadBitmap(string uri)
+        /// <summary>
+        /// A path without a scheme, such as "/Resources/Filter.Someday.png" or
+        /// @"Images\ModeImages\lock.png", is read as a resource of this application.
+        /// </summary>
+        internal static BitmapSource LoadBitmap(this string uri)
         {
+            if (!uri.Contains("://"))
+            {
+                uri = "pack://application:,,,/" + uri.Replace('\\', '/').TrimStart('/');
+            }
+
             BitmapImage bitmap = new BitmapImage();
             bitmap.BeginInit();
             // OnLoad reads the whole image during EndInit, so the resource stream is not needed
@@ -151,12 +160,16 @@ namespace Obvevan.Client.Controls
         /// <summary>
         /// A null key stays null. A key without a resource string comes back unchanged.
         /// </summary>
-        internal static string GetTranslation(string key) {
+        internal static string GetTranslation(this string key) {
             if(key == null) {
                 return key;
             }
 
-            return Resources2.ResourceManager.GetString(key, Resources2.Culture) ?? key;
+            return Resources2.ResourceManager().GetString(key, Resources2.Culture()) ?? key;
+        }
+
+        internal static string Localize(this string key) {
+            return GetTranslation(key);
         }
     }
 }

@@ -39,7 +39,7 @@ namespace Obvevan.Client.Controls
             this.buttonBrowse.Width = 60;
             this.buttonBrowse.Height = 18;
             this.buttonBrowse.Click += this.ButtonBrowseClick;
-            this.buttonBrowse.Content = Resources2.LocalizedText092;
+            this.buttonBrowse.Content = Resources2.LocalizedText092();
 
             this.Children.Add(this.textBox);
 

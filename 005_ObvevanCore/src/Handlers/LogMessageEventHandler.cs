@@ -1,5 +1,4 @@
 using Obvevan.Core.Poco;
-using PostSharp.Laos;
 
 namespace Obvevan.Core.Handlers
 {

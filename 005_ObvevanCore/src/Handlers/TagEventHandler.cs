@@ -1,5 +1,4 @@
 using Obvevan.Addins.Sdk;
-using PostSharp.Laos;
 
 namespace Obvevan.Core.Handlers
 {

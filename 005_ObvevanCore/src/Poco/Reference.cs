@@ -11,14 +11,23 @@ namespace Obvevan.Core.Poco
     {
         #region Public Members
 
-        public ReferenceType Type { get; set; }
-        public ReferenceSource Source { get; set; }
-        public string Title { get; set; }
-        public string Location { get; set; }
-        public DateTime Date { get; set; }
-        public string Hashkey { get; set; }
-        public int Size { get; set; }
-        public Guid? DataKey { get; set; }
+        private ReferenceType type;
+        private ReferenceSource source;
+        private string title;
+        private string location;
+        private DateTime date;
+        private string hashkey;
+        private int size;
+        private Guid? dataKey;
+
+        public ReferenceType Type { get { return type; } set { SetProperty(ref type, value); } }
+        public ReferenceSource Source { get { return source; } set { SetProperty(ref source, value); } }
+        public string Title { get { return title; } set { SetProperty(ref title, value); } }
+        public string Location { get { return location; } set { SetProperty(ref location, value); } }
+        public DateTime Date { get { return date; } set { SetProperty(ref date, value); } }
+        public string Hashkey { get { return hashkey; } set { SetProperty(ref hashkey, value); } }
+        public int Size { get { return size; } set { SetProperty(ref size, value); } }
+        public Guid? DataKey { get { return dataKey; } set { SetProperty(ref dataKey, value); } }
 
         public string ShortTitle
         {
@@ -43,7 +52,7 @@ namespace Obvevan.Core.Poco
                 if(Date != otherReference.Date) return false;
 
                 // Hashkey and Size count only for files. DataKey is never compared.
-                if(Type == ReferenceType.File)
+                if(Type == ReferenceType.Copy)
                 {
                     if(Hashkey != otherReference.Hashkey) return false;
                     if(Size != otherReference.Size) return false;
@@ -62,8 +71,8 @@ namespace Obvevan.Core.Poco
 
         public override string ToString()
         {
-            // Any type other than Url is described as a file, with hash and size.
-            return (Type == ReferenceType.Url) ? ("Url: " + Title) : "File: " + Title + ", " + Hashkey + ", " + Size + " bytes";
+            // Any type other than Link is described as a file, with hash and size.
+            return (Type == ReferenceType.Link) ? ("Url: " + Title) : "File: " + Title + ", " + Hashkey + ", " + Size + " bytes";
         }
 
         #endregion Public Members

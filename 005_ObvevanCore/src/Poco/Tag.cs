@@ -1,8 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Security.Cryptography;
+using System.Text;
 using System.Xml.Serialization;
 using Obvevan.Addins.Sdk;
-using Obvevan.Addins.Sdk.Attributes;
 using Obvevan.Core.Handlers;
 
 namespace Obvevan.Core.Poco
@@ -10,11 +11,27 @@ namespace Obvevan.Core.Poco
     [Serializable]
     public class Tag : TaggedItem, ITag
     {
+        private String title;
+        private RgbColor color;
+
         [Synchronize(SynchronizeAttributeType.Title), NotifyPropertyChanged]
-        public String Title { get; set; }
+        public String Title { get { return title; } set { SetProperty(ref title, value); } }
 
         [Synchronize(SynchronizeAttributeType.CategoryIDs), NotifyPropertyChanged]
-        public RgbColor Color { get; set; }
+        public RgbColor Color { get { return color; } set { SetProperty(ref color, value); } }
+
+        /// <summary>
+        /// Tags are known by their title, so the same title gives the same Guid in every store.
+        /// </summary>
+        [XmlIgnore]
+        public override Guid Guid
+        {
+            get
+            {
+                using (MD5 md5 = MD5.Create())
+                    return new Guid(md5.ComputeHash(Encoding.UTF8.GetBytes(Title ?? String.Empty)));
+            }
+        }
         
         public override String ToString() => Title;
 

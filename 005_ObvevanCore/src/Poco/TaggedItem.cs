@@ -1,7 +1,6 @@
 using System;
 using System.Xml.Serialization;
 using Obvevan.Addins.Sdk;
-using Obvevan.Addins.Sdk.Attributes;
 using Obvevan.Core.Handlers;
 
 namespace Obvevan.Core.Poco

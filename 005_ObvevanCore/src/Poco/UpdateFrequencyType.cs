@@ -1,6 +1,5 @@
 #region
 
-using PostSharp.Laos;
 
 #endregion
 

@@ -17,7 +17,7 @@ namespace Obvevan.Core.Poco
         public Guid Id
         {
             get { return this.id; }
-            set { this.id = value; }
+            set { SetProperty(ref this.id, value); }
         }
 
         private string _title;
@@ -27,7 +27,7 @@ namespace Obvevan.Core.Poco
             get { return this._title; }
             set
             {
-                this._title = value;
+                SetProperty(ref this._title, value);
             }
         }
 
@@ -36,9 +36,14 @@ namespace Obvevan.Core.Poco
         public double DaysPerContact
         {
             get { return this.daysPerContact; }
-            set { this.daysPerContact = value; }
+            set { SetProperty(ref this.daysPerContact, value); }
         }
       
+        public override Guid Guid
+        {
+            get { return this.Id; }
+        }
+
         public override string ToString()
         {
             return this.Title;
@@ -53,7 +58,7 @@ namespace Obvevan.Core.Poco
             UserContactGroup group = new UserContactGroup { IsChangeEventsEnabled = false };
 
             group.Id = this.Id;
-            group.CopyStateFrom(this);
+            group.CopyPropertiesFrom(this);
 
             group.IsChangeEventsEnabled = true;
             return group;
@@ -63,7 +68,7 @@ namespace Obvevan.Core.Poco
         /// Throws InvalidCastException unless the argument is a UserContactGroup. Id is not copied
         /// here; Clone sets it separately.
         /// </summary>
-        internal override void CopyStateFrom(ItemBase clone)
+        internal override void CopyPropertiesFrom(ItemBase clone)
         {
             UserContactGroup tmp = (UserContactGroup)clone;
 

@@ -137,15 +137,18 @@ namespace Obvevan.Core.Synchronizer
             set { this.scheduledFor = value; }
         }
 
-        int startTime;
-        public int StartTime
+        /// <summary>
+        /// Seconds after midnight; null means no start time.
+        /// </summary>
+        int? startTime;
+        public int? StartTime
         {
             get { return this.startTime; }
             set { this.startTime = value; }
         }
 
-        int duration;
-        public int Duration
+        int? duration;
+        public int? Duration
         {
             get { return this.duration; }
             set { this.duration = value; }
@@ -195,6 +198,13 @@ namespace Obvevan.Core.Synchronizer
         {
             get { return this.customSortId; }
             set { this.customSortId = value; }
+        }
+
+        bool hasDueDate;
+        public bool HasDueDate
+        {
+            get { return this.hasDueDate; }
+            set { this.hasDueDate = value; }
         }
     }
 }

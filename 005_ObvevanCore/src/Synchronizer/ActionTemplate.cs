@@ -94,6 +94,13 @@ namespace Obvevan.Core.Synchronizer
             set { this.endDate = value; }
         }
 
+        bool hasEndDate;
+        public bool HasEndDate
+        {
+            get { return this.hasEndDate; }
+            set { this.hasEndDate = value; }
+        }
+
         int period;
         /// <summary>
         /// The number behind the period type

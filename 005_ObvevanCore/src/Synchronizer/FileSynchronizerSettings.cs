@@ -8,9 +8,13 @@ namespace Obvevan.Core.Synchronizer
     /// </summary>
     public class FileSynchronizerSettings : SynchronizerSettings
     {
+        public FileSynchronizerSettings(string addInName, System.Guid id) : base(addInName, id)
+        {
+        }
+
         private string _fileName;
 
-        [SynchronizeSettings(1, SynchronizeSettingsAttributeType.FileOpen, "FileSynchronizerSettings_Filename", "FileSynchronizerSettings_FilenameTooltip", "FileSynchronizerSettings_FilenameHint")]
+        [SynchronizeSettings(1, SynchronizeSettingsAttributeType.Editable, "FileSynchronizerSettings_Filename", "FileSynchronizerSettings_FilenameTooltip", "FileSynchronizerSettings_FilenameHint")]
         public string FileName
         {
             get { return this._fileName; }
@@ -22,7 +26,7 @@ namespace Obvevan.Core.Synchronizer
         /// <summary>
         /// When enabled, each write first moves the current file to a dated backup.
         /// </summary>
-        [SynchronizeSettings(2, SynchronizeSettingsAttributeType.FileOpen, "FileSynchronizerSettings_CreateFileBackup", "FileSynchronizerSettings_CreateFileBackupTooltip", null)]
+        [SynchronizeSettings(2, SynchronizeSettingsAttributeType.Editable, "FileSynchronizerSettings_CreateFileBackup", "FileSynchronizerSettings_CreateFileBackupTooltip", null)]
         public bool CreateFileBackup
         {
             get { return this._createFileBackup; }

@@ -22,11 +22,25 @@ namespace Obvevan.Core.Synchronizer
 
 		#endregion Private fields
 
+		internal SynchronisationConflict(ManagerCore manager, IItemBase localItem, IItemBase externalItem, SynchronizerDirectionType syncType, List<PropertyBinding> differences = null)
+		{
+			SetManager(manager);
+			LocalItem = localItem;
+			ExternalItem = externalItem;
+			SetDirectionType(syncType);
+			SetDifferenceEntries(differences ?? new List<PropertyBinding>());
+		}
+
 		#region Public properties
 
 		public IItemBase LocalItem { get { return _localItem; } private set { _localItem = value; } }
 
 		public IItemBase ExternalItem { get { return _externalItem; } private set { _externalItem = value; } }
+
+		/// <summary>
+		/// The Guid of the item on either side; both sides carry the same one.
+		/// </summary>
+		public Guid Guid { get { return ((Poco.ItemBase)(LocalItem ?? ExternalItem)).Guid; } }
 
 		internal ManagerCore GetManager()
 		{
@@ -88,12 +102,12 @@ namespace Obvevan.Core.Synchronizer
 				// A direction the current sync type cannot carry out is silently turned into
 				// Ignore rather than rejected, so reading Direction back can differ from what was
 				// set.
-				if ((GetDirectionType() == SynchronizerDirectionType.ExternalOnly) && (value == SynchronisationDirection.UpdateLocal))
+				if ((GetDirectionType() == SynchronizerDirectionType.Export) && (value == SynchronisationDirection.UpdateLocal))
 				{
 					// It is not possible to update the local version when we are only synchronising with external data.
 					value = SynchronisationDirection.Ignore;
 				}
-				else if ((GetDirectionType() == SynchronizerDirectionType.LocalOnly) && (value == SynchronisationDirection.UpdateExternal))
+				else if ((GetDirectionType() == SynchronizerDirectionType.Import) && (value == SynchronisationDirection.UpdateExternal))
 				{
 					// It is not possible to update the external version when we are only synchronising with local data.
 					value = SynchronisationDirection.Ignore;

@@ -53,5 +53,7 @@ namespace Obvevan.Core.Synchronizer
 		public ActionPriorityType Priority { get; set; }
 
 		public UserType Type { get; set; }
+
+		public string Notes { get; set; }
 	}
 }

@@ -77,7 +77,7 @@ namespace Obvevan.Client.Modes.Settings
 			this.chkSelectDoTodayOnUnlock.UpdateBinding(ToggleButton.IsCheckedProperty, settings, "SelectDoTodayOnUnlock");
 			this.chkMinimizeOnClose.UpdateBinding(ToggleButton.IsCheckedProperty, settings, "MinimizeOnClose");
 			this.cobLanguage.UpdateBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty, settings, "Language", mode: BindingMode.TwoWay);
-			this.cobScaling.UpdateBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty, settings, "Scaling", mode: BindingMode.TwoWay, converter: new EnumConverter());
+			this.cobScaling.UpdateBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty, settings, "DisplayScaling", mode: BindingMode.TwoWay, converter: new EnumConverter());
 			this.cobTheme.UpdateBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty, settings, "Theme", mode: BindingMode.TwoWay, converter: new EnumConverter());
 			this.chkHotkey.UpdateBinding(ToggleButton.IsCheckedProperty, settings, "GlobalHotkeyEnable");
 			this.cobHotkeyFirst.UpdateBinding(System.Windows.Controls.Primitives.Selector.SelectedItemProperty, settings, "GlobalHotkeySys", mode: BindingMode.TwoWay, converter: new EnumConverter(false));

@@ -31,7 +31,7 @@ namespace Obvevan.Client.Modes.Todo
         /// The communicator goes to the references panel, and users fill the delegate list when the
         /// item is waiting.
         /// </summary>
-        internal ActionItemDetailControl(Obvevan.Core.Communicator communicator, ObservableCollection<ITag> tags, IEnumerable<IContact> users)
+        internal ActionItemDetailControl(ClientCommunicator communicator, ObservableCollection<ITag> tags, IEnumerable<IContact> users)
             : base()
         {
             InitializeComponent();

@@ -24,7 +24,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
 		{
 			this.InitializeComponent();
 			
-			if(ManagerCore.Settings.DisplayScaling!=ScalingType.ScreenSize)
+			if(ManagerCore.Settings.DisplayScaling!=ScalingType.Scaling100)
 			{
 				// The numeric value of DisplayScaling is read as a percentage. For example, 125
 				// scales both axes by 1.25. ScreenSize leaves the layout unscaled.
@@ -65,9 +65,9 @@ namespace Obvevan.Client.Modes.Todo.Windows
 				this.listView1.ItemsSource = this.conflicts.Where(
 					n => (this.checkBoxLocalMissing.IsChecked == true || n.LocalMissing == false) &&
 							(this.checkBoxRemoteMissing.IsChecked == true || n.ExternalMissing == false) &&
-							(this.checkBoxChangeLocal.IsChecked == true || n.Direction != SynchronisationDirection.BackExternalToLocal) &&
-							(this.checkBoxChangeRemote.IsChecked == true || n.Direction != SynchronisationDirection.ToExternal) &&
-							(this.checkBoxSkip.IsChecked == true || n.Direction != SynchronisationDirection.Skip)).OrderBy(n=>n.ItemType);
+							(this.checkBoxChangeLocal.IsChecked == true || n.Direction != SynchronisationDirection.UpdateLocal) &&
+							(this.checkBoxChangeRemote.IsChecked == true || n.Direction != SynchronisationDirection.UpdateExternal) &&
+							(this.checkBoxSkip.IsChecked == true || n.Direction != SynchronisationDirection.Ignore)).OrderBy(n=>n.ItemType);
 			}
 			else
 			{
@@ -101,7 +101,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
 				var c = o as SynchronisationConflict;
 				if(c!=null)
 				{
-					c.Direction=SynchronisationDirection.ToExternal;	
+					c.Direction=SynchronisationDirection.UpdateExternal;	
 				}
 			}
 
@@ -120,7 +120,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
 				var c = o as SynchronisationConflict;
 				if(c!=null)
 				{
-					c.Direction=SynchronisationDirection.Skip;	
+					c.Direction=SynchronisationDirection.Ignore;	
 				}
 			}
 
@@ -139,7 +139,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
 				var c = o as SynchronisationConflict;
 				if(c!=null)
 				{
-					c.Direction=SynchronisationDirection.BackExternalToLocal;	
+					c.Direction=SynchronisationDirection.UpdateLocal;	
 				}
 			}
 
@@ -173,7 +173,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
 				{
 					// One undecided conflict is enough to disable OK, so the search stops at the
 					// first one.
-					if(c.Direction==SynchronisationDirection.None)
+					if(c.Direction==SynchronisationDirection.Unknown)
 					{
 						isOk = false;
 						break;

@@ -1,0 +1,10 @@
+using System.Globalization;
+
+/// <summary>
+/// The obfuscator's string decoder. Each lookup gives the number's invariant text.
+/// </summary>
+internal static class StringTable {
+    internal static string Lookup(int key) {
+        return key.ToString(CultureInfo.InvariantCulture);
+    }
+}

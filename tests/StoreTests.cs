@@ -1,0 +1,314 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Security;
+using System.Threading;
+using Obvevan.Addins.Sdk;
+using Obvevan.Core;
+using Obvevan.Core.Poco;
+using Obvevan.Core.Synchronizer;
+using Xunit;
+using Tag = Obvevan.Core.Poco.Tag;
+
+namespace Obvevan.Tests
+{
+    /// <summary>
+    /// The store and its synchronization, run through CommunicatorBase as the client runs it:
+    /// unlock, lock, sync, change password, reference data and the saved synchronizers.
+    /// </summary>
+    public class StoreTests
+    {
+        private readonly string folder = Path.Combine(TestEnvironment.Home, Guid.NewGuid().ToString());
+
+        public StoreTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        [Fact]
+        public void AnEncryptedStoreKeepsItsItemsAndAsksAgainForAWrongPassword()
+        {
+            var file = UseStore("store.wmdb", true);
+            var communicator = Unlock();
+            var project = communicator.TorlaLin.AddProject("garden", new ITag[0], new RgbColor(), null);
+            communicator.TorlaLin.AddAction("dig", null, new ITag[] { new Tag { Title = "outside" } }, null).Project = project;
+            communicator.TorlaLin.AddAction("plant", null, new ITag[0], null);
+            communicator.TorlaLin.AddUser("Ann", "Lee", new[] { "ann@example.org" }, new ITag[0], null, null, null, null, null, null, null, ActionPriorityType.Normal, DateTime.Today);
+            communicator.Core.GetDefaultSynchronizer().Password = Secure("secret");
+            communicator.Dispose();
+
+            Assert.DoesNotContain("garden", File.ReadAllText(file));
+            var reopened = Unlock("wrong", "secret");
+            Assert.Equal(2, reopened.Asked);
+            Assert.Equal(new[] { "dig", "plant" }, reopened.TorlaLin.GetActions().Select(a => a.Title).OrderBy(t => t));
+            var dig = reopened.TorlaLin.GetActions().Single(a => a.Title == "dig");
+            Assert.Same(reopened.TorlaLin.GetProjects().Single(), dig.Project);
+            Assert.Equal("outside", dig.Tags.Single().Title);
+            Assert.Equal("ann@example.org", reopened.TorlaLin.GetUsers().Single().EMails.Single());
+            reopened.Dispose();
+        }
+
+        [Fact]
+        public void NormalSyncJoinsBothSidesAndAsksOnlyForFieldsChangedOnBoth()
+        {
+            UseStore("local.wmdb", false);
+            var communicator = Unlock();
+            var one = communicator.TorlaLin.AddAction("one", null, new ITag[0], null);
+            var two = communicator.TorlaLin.AddAction("two", null, new ITag[0], null);
+            var other = AddFileSynchronizer(communicator, "other.wmdb");
+            communicator.Sync(other);
+
+            var external = OpenStore(other);
+            var externalItems = external.ReadItems(new IItemBase[0], true).OfType<IAction>().ToList();
+            externalItems.Single(a => a.Title == "one").Notes = "changed outside";
+            externalItems.Single(a => a.Title == "two").Title = "two outside";
+            external.AddItem(new Obvevan.Core.Poco.Action { Id = Guid.NewGuid(), Title = "three" });
+            external.StopSynchronisation(false);
+            two.Title = "two inside";
+            communicator.TorlaLin.AddAction("four", null, new ITag[0], null);
+            var asked = new List<string>();
+            communicator.OnConfigure = conflicts =>
+            {
+                foreach (var conflict in conflicts.Where(c => c.Direction == SynchronisationDirection.Unknown))
+                {
+                    asked.Add(((IAction)conflict.LocalItem).Title);
+                    conflict.Direction = SynchronisationDirection.UpdateExternal;
+                }
+                return true;
+            };
+            communicator.Sync(other);
+
+            Assert.Equal(new[] { "two inside" }, asked);
+            Assert.Equal("changed outside", communicator.TorlaLin.GetActions().Single(a => a.Title == "one").Notes);
+            var titles = new[] { "four", "one", "three", "two inside" };
+            Assert.Equal(titles, communicator.TorlaLin.GetActions().Select(a => a.Title).OrderBy(t => t));
+            Assert.Equal(titles, ReadTitles(other));
+            communicator.Dispose();
+        }
+
+        [Fact]
+        public void OverwriteLocalAndOverwriteExternalMakeOneSideEqualTheOther()
+        {
+            UseStore("local.wmdb", false);
+            var communicator = Unlock();
+            communicator.TorlaLin.AddAction("local", null, new ITag[0], null);
+            var other = AddFileSynchronizer(communicator, "other.wmdb");
+            var external = OpenStore(other);
+            external.AddItem(new Obvevan.Core.Poco.Action { Id = Guid.NewGuid(), Title = "external" });
+            external.StopSynchronisation(false);
+
+            communicator.ExecuteSynchronisation(false, other, FavorDirectionType.OverwriteExternal, null, null);
+            Assert.Equal(new[] { "local" }, ReadTitles(other));
+
+            communicator.TorlaLin.AddAction("added later", null, new ITag[0], null);
+            communicator.ExecuteSynchronisation(false, other, FavorDirectionType.OverwriteLocal, null, null);
+            Assert.Equal(new[] { "local" }, communicator.TorlaLin.GetActions().Select(a => a.Title));
+            communicator.Dispose();
+        }
+
+        [Fact]
+        public void AChangedPasswordOpensTheStoreAndTheOldOneNoLonger()
+        {
+            UseStore("store.wmdb", true);
+            var communicator = Unlock("old", "new");
+            communicator.TorlaLin.AddAction("secret plan", null, new ITag[0], null);
+            communicator.ChangePassword(communicator.Core.GetDefaultSynchronizer());
+            communicator.ChangePassword(communicator.Core.GetDefaultSynchronizer());
+            communicator.Dispose();
+
+            var reopened = Unlock("old", "new");
+            Assert.Equal(2, reopened.Asked);
+            Assert.Equal("secret plan", reopened.TorlaLin.GetActions().Single().Title);
+            reopened.Dispose();
+        }
+
+        [Fact]
+        public void ReferenceDataIsStoredLoadedBackAndRemoved()
+        {
+            var file = UseStore("store.wmdb", false);
+            var communicator = Unlock();
+            var reference = new Reference { Type = ReferenceType.Copy, Source = ReferenceSource.File, Title = "plan.txt" };
+            communicator.TorlaLin.AddAction("read", null, new ITag[0], new IReference[] { reference });
+            var data = new byte[] { 1, 2, 3, 250 };
+            communicator.Core.SetReferenceData(reference, data);
+            communicator.Dispose();
+
+            var reopened = Unlock();
+            var loaded = reopened.TorlaLin.GetActions().Single().References.Single();
+            Assert.Equal(data, reopened.Core.GetReferenceData(loaded).Data);
+            var referenceFolder = Path.Combine(Path.GetDirectoryName(file), "References");
+            Assert.Single(Directory.GetFiles(referenceFolder));
+            reopened.Core.RemoveReferenceData(loaded);
+            Assert.Empty(Directory.GetFiles(referenceFolder));
+            reopened.Dispose();
+        }
+
+        [Fact]
+        public void ConfiguredSynchronizersAreThereAgainAfterARestartAlsoWithoutTheirAddin()
+        {
+            UseStore("store.wmdb", false);
+            var unavailable = new ConfiguredSyncSave { Name = "Unavailable Synchronizer", Id = Guid.NewGuid() };
+            unavailable.Settings.Add(new ConfiguredSyncSaveSetting { Name = "Id", Value = unavailable.Id.ToString() });
+            ManagerCore.Settings.ConfiguredSyncs.Add(unavailable);
+            var communicator = Unlock();
+            var added = AddFileSynchronizer(communicator, "other.wmdb");
+            added.Settings.Name = "backup";
+            communicator.Dispose();
+
+            ManagerCore.LoadSettings();
+            var restarted = Unlock();
+            Assert.Equal(new[] { unavailable.Id, added.Id }, restarted.Core.CustomSynchronizers.Select(s => s.Id));
+            var restored = restarted.Core.CustomSynchronizers.Last();
+            Assert.Equal("backup", restored.Settings.Name);
+            Assert.Equal(((FileSynchronizerSettings)added.Settings).FileName, ((FileSynchronizerSettings)restored.Settings).FileName);
+            restarted.Dispose();
+        }
+
+        /// <summary>
+        /// Makes the file in this test's folder the default store, as a saved setting would.
+        /// </summary>
+        private string UseStore(string name, bool encrypted)
+        {
+            var file = Path.Combine(folder, name);
+            ManagerCore.Settings.ConfiguredSyncs.Clear();
+            ManagerCore.Settings.ConfiguredSyncs.Add(new ConfiguredSyncSave
+            {
+                Name = "File Synchronizer",
+                Id = Guid.NewGuid(),
+                Settings = new List<ConfiguredSyncSaveSetting>
+                {
+                    new ConfiguredSyncSaveSetting { Name = "FileName", Value = file },
+                    new ConfiguredSyncSaveSetting { Name = "EnableEncryption", Value = encrypted.ToString() }
+                }
+            });
+            return file;
+        }
+
+        private ConfiguredSynchronizer AddFileSynchronizer(TestCommunicator communicator, string name)
+        {
+            var synchronizer = communicator.Core.AddSynchronizer(communicator.Core.AddinManager.FindAddin("File Synchronizer"));
+            ((FileSynchronizerSettings)synchronizer.Settings).FileName = Path.Combine(folder, name);
+            return synchronizer;
+        }
+
+        private static ISynchronizer OpenStore(ConfiguredSynchronizer synchronizer)
+        {
+            var store = synchronizer.Synchronizer.CreateAddin();
+            store.Configure(synchronizer.Settings, null);
+            store.StartSynchronisation(true, null);
+            return store;
+        }
+
+        private static IEnumerable<string> ReadTitles(ConfiguredSynchronizer synchronizer)
+        {
+            var store = OpenStore(synchronizer);
+            var titles = store.ReadItems(new IItemBase[0], true).OfType<IAction>().Select(a => a.Title).OrderBy(t => t).ToList();
+            store.StopSynchronisation(true);
+            return titles;
+        }
+
+        private static TestCommunicator Unlock(params string[] passwords)
+        {
+            var communicator = new TestCommunicator(new Queue<string>(passwords));
+            communicator.Unlock();
+            Assert.False(communicator.IsLocked, string.Join(Environment.NewLine, communicator.Errors));
+            return communicator;
+        }
+
+        private static SecureString Secure(string text)
+        {
+            var result = new SecureString();
+            foreach (var c in text)
+                result.AppendChar(c);
+            return result;
+        }
+
+        /// <summary>
+        /// The client's communicator without its windows: calls run inline, the password prompt
+        /// answers from a queue, and the progress window waits until the background run stops.
+        /// </summary>
+        private class TestCommunicator : CommunicatorBase, IProgressWindow
+        {
+            private readonly ManualResetEvent stopped = new ManualResetEvent(false);
+
+            public TestCommunicator(Queue<string> passwords) : this(new int[1], passwords)
+            {
+            }
+
+            private TestCommunicator(int[] asked, Queue<string> passwords)
+                : base(name => { asked[0]++; return passwords.Count > 0 ? Secure(passwords.Dequeue()) : null; })
+            {
+                AskedCounter = asked;
+            }
+
+            private int[] AskedCounter { get; }
+
+            public int Asked => AskedCounter[0];
+
+            public List<string> Errors { get; } = new List<string>();
+
+            public Func<IEnumerable<SynchronisationConflict>, bool> OnConfigure { get; set; } = conflicts => true;
+
+            protected override IObservableListEx<ITag> CreateTagList() => new TagCollection();
+
+            protected override void ManagerCoreReportWarning(string warningTranslationKey)
+            {
+            }
+
+            protected override object Invoke(Delegate method, object[] objects) => method.DynamicInvoke(objects);
+
+            protected override void BeginInvoke(Delegate method, object[] objects) => method.DynamicInvoke(objects);
+
+            protected override bool AskUserToContinue(string text) => true;
+
+            protected override bool Configure(ISynchronizer synchronizer, IEnumerable<SynchronisationConflict> conflicts) => OnConfigure(conflicts);
+
+            protected override void UpdateCheckFinished(bool reportIfUpToDate)
+            {
+            }
+
+            protected override bool IsTrusted(string filename) => false;
+
+            protected override IProgressWindow CreateProgressWindow()
+            {
+                stopped.Reset();
+                return this;
+            }
+
+            public void Start(string synchronizerName) => stopped.WaitOne(TimeSpan.FromMinutes(2));
+
+            public void Stop() => stopped.Set();
+
+            public void ShowError(string errorKey) => Errors.Add(errorKey);
+
+            public void ReportSectionCount(int maxSectionsNewValue)
+            {
+            }
+
+            public void ReportProgressSection(string titleKey, int maxProgress)
+            {
+            }
+
+            public void ReportProgress(int progres)
+            {
+            }
+
+            public void ReportUserInput()
+            {
+            }
+        }
+
+        private class TagCollection : ObservableCollection<ITag>, IObservableListEx<ITag>
+        {
+            public void SuspendEvents()
+            {
+            }
+
+            public void ResumeEvents()
+            {
+            }
+        }
+    }
+}
