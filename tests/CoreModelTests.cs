@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Obvevan.Addins.Sdk;
@@ -12,7 +13,7 @@ namespace Obvevan.Tests
     /// The item model through ManagerCore and TorlaLin, built the way CommunicatorBase.Unlock
     /// builds them (without loading the store).
     /// </summary>
-    public class CoreModelTests
+    public class CoreModelTests : IDisposable
     {
         private readonly ManagerCore core;
         private readonly TorlaLin torlaLin;
@@ -22,6 +23,11 @@ namespace Obvevan.Tests
             AddinManager<ISynchronizer, SynchronizerSettings>.Scan();
             core = new ManagerCore();
             torlaLin = new TorlaLin(core);
+        }
+
+        public void Dispose()
+        {
+            core.Dispose();
         }
 
         [Fact]

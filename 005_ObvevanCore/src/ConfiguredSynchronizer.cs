@@ -24,14 +24,14 @@ namespace Obvevan.Core
         }
 
         /// <summary>
-        /// A new entry for the add-in with a new id and the given settings, or the add-in's own
-        /// settings for that id when none are given.
+        /// An entry for the add-in with the given settings and their id (a new id when they have
+        /// none), or with a new id and the add-in's own settings for it when none are given.
         /// </summary>
         public ConfiguredSynchronizer(Addin<ISynchronizer, SynchronizerSettings> addin, SynchronizerSettings settings)
         {
             SetSynchronizerAddin(addin);
             Name = addin.Name;
-            SetId(Guid.NewGuid());
+            SetId(settings == null || settings.Id == Guid.Empty ? Guid.NewGuid() : settings.Id);
             SetSynchronizerSettings(settings ?? addin.CreateSettings(Id));
         }
 
@@ -81,7 +81,7 @@ namespace Obvevan.Core
         }
 
         /// <summary>
-        /// The password of this run, held only in memory.
+        /// The password entered for this synchronizer, held in memory only.
         /// </summary>
         private SecureString password;
 

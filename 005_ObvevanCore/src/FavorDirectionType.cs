@@ -7,12 +7,12 @@ namespace Obvevan.Core
     public enum FavorDirectionType
     {
         /// <summary>
-        /// Overwrites the local manager.
+        /// Overwrites the external system with the local manager.
         /// </summary>
         OverwriteExternal,
 
         /// <summary>
-        /// Overwrites the external system.
+        /// Overwrites the local manager with the external system.
         /// </summary>
         OverwriteLocal,
         

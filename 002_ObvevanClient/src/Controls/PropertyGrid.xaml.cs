@@ -64,16 +64,16 @@ namespace Obvevan.Client.Controls
                         if (editorAttribute != null)
                         {
                             // Only the first SynchronizeSettingsAttribute on a property counts;
-                            // every branch ends the attribute loop with break, and NotSupported
+                            // every branch ends the attribute loop with break, and Hide
                             // skips the property.
-                            if (editorAttribute.Type == SynchronizeSettingsAttributeType.NotSupported)
+                            if (editorAttribute.Type == SynchronizeSettingsAttributeType.Hide)
                                 break;
                             var name = editorAttribute.TitleKey.GetTranslation();
                             var tooltip = editorAttribute.TooltipKey.GetTranslation();
                             var watermark = editorAttribute.HintKey.GetTranslation();
-                            // ValueWithActivation wins over the type checks, so such a property
+                            // EditableEx wins over the type checks, so such a property
                             // gets the checkbox-and-text editor whatever its type.
-                            if (editorAttribute.Type == SynchronizeSettingsAttributeType.ValueWithActivation)
+                            if (editorAttribute.Type == SynchronizeSettingsAttributeType.EditableEx)
                             {
                                 var pt = new PropertyItemTextEnable(selectedObject, p, name, tooltip, watermark);
                                 pt.Order = editorAttribute.OrderId;

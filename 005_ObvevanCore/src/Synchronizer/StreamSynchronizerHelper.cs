@@ -16,7 +16,8 @@ namespace Obvevan.Core.Synchronizer
     /// The store behind every stream synchronizer: all items of a store are one
     /// <see cref="TodoList"/> written as XML to the data stream, encrypted with the password when
     /// the settings ask for encryption. Each reference's data is a <see cref="ReferenceData"/>
-    /// written as XML to its own stream. The streams are reached only through <see cref="Base"/>.
+    /// written as XML to its own stream at once, unencrypted, so a change of password leaves it
+    /// readable. The streams are reached only through <see cref="Base"/>.
     /// </summary>
     public class StreamSynchronizerHelper : IStreamSynchronizerHelper
     {
@@ -129,6 +130,9 @@ namespace Obvevan.Core.Synchronizer
 
         #region IReferenceDataSynchronizer Members
 
+        /// <summary>
+        /// Reference data is read and written at once, so there is nothing to start or stop.
+        /// </summary>
         public void StartReferenceDataSynchronisation(bool readRequired, SecureString readPassword)
         {
         }

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Windows.Controls;
 using Obvevan.Client.Controls;
 using Obvevan.Core;
@@ -11,9 +10,9 @@ namespace Obvevan.Client.Modes.Settings
 		/// The items are added in display order; Security is preselected, so it is the first page
 		/// shown.
 		/// </summary>
-		protected override List<TreeViewItem> CreateFilterList()
+		protected override void BuildFilterList()
 		{
-			List<System.Windows.Controls.TreeViewItem> list = base.CreateFilterList();
+			base.BuildFilterList();
 
 			var sectionGeneral = new TreeViewItem { Header = new ViewCategoryTreeViewItem(Z.Section_General) };
 			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.security, Z.securityTooltip, @"Images\ModeImages\lock.png", typeof(SecurityView))) { IsSelected = true, EnableCount = false });
@@ -21,15 +20,13 @@ namespace Obvevan.Client.Modes.Settings
 			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.globalHotkeyEnable, Z.interfaceTooltip, @"Images\ModeImages\window.png", typeof(InterfaceView))) { EnableCount = false });
 			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.files, Z.filesToolTip, @"Images\ModeImages\page.png", typeof(FilesView))) { EnableCount = false });
 			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.settings_updates, Z.settings_updates_tooltip, @"Images\ModeImages\computer_go.png", typeof(UpdateView))) { EnableCount = false });
-            list.Add(sectionGeneral);
+            this.treeView1.Items.Add(sectionGeneral);
 
 
             var sectionDebug = new TreeViewItem { Header = new ViewCategoryTreeViewItem(Z.Section_Debugging) };
             sectionDebug.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.synchronize, Z.settings_synchronizer_tooltip, @"Images\ModeImages\wand.png", typeof(SynchronizerView))) { EnableCount = false });
             sectionDebug.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.information_log, Z.optionsShowLogDetailsTooltip, @"Images\ModeImages\ZoomToFit.png", typeof(LogView))) { EnableCount = false });
-            list.Add(sectionDebug);
-
-			return list;
+            this.treeView1.Items.Add(sectionDebug);
 		}
 
 		protected override void SelectedFilterChanged(ViewFilter filter)
