@@ -169,7 +169,7 @@ namespace Obvevan.Tests
         /// <summary>
         /// Makes the file in this test's folder the default store, as a saved setting would.
         /// </summary>
-        private string UseStore(string name, bool encrypted)
+        internal string UseStore(string name, bool encrypted)
         {
             var file = Path.Combine(folder, name);
             ManagerCore.Settings.ConfiguredSyncs.Clear();
@@ -186,7 +186,7 @@ namespace Obvevan.Tests
             return file;
         }
 
-        private ConfiguredSynchronizer AddFileSynchronizer(TestCommunicator communicator, string name)
+        internal ConfiguredSynchronizer AddFileSynchronizer(TestCommunicator communicator, string name)
         {
             var synchronizer = communicator.Core.AddSynchronizer(communicator.Core.AddinManager.FindAddin("File Synchronizer"));
             ((FileSynchronizerSettings)synchronizer.Settings).FileName = Path.Combine(folder, name);
@@ -209,7 +209,7 @@ namespace Obvevan.Tests
             return titles;
         }
 
-        private static TestCommunicator Unlock(params string[] passwords)
+        internal static TestCommunicator Unlock(params string[] passwords)
         {
             var communicator = new TestCommunicator(new Queue<string>(passwords));
             communicator.Unlock();
@@ -229,7 +229,7 @@ namespace Obvevan.Tests
         /// The client's communicator without its windows: calls run inline, the password prompt
         /// answers from a queue, and the progress window waits until the background run stops.
         /// </summary>
-        private class TestCommunicator : CommunicatorBase, IProgressWindow
+        internal class TestCommunicator : CommunicatorBase, IProgressWindow
         {
             private readonly ManualResetEvent stopped = new ManualResetEvent(false);
 

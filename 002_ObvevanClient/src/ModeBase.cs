@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Linq;
 using Obvevan.Addins.Sdk;
 using Obvevan.Client.Controls;
 
@@ -37,9 +38,25 @@ namespace Obvevan.Client
         }
 
         /// <summary>
-        /// The items selected in the main content, which the ribbon's commands act on.
+        /// The items selected in the main content, which the ribbon's commands act on. The ribbon
+        /// is told which kinds of item the selection holds.
         /// </summary>
-        internal List<IItemBase> SelectedItems { get; set; }
+        internal List<IItemBase> SelectedItems
+        {
+            get { return selectedItems; }
+            set
+            {
+                selectedItems = value;
+                RibbonBase ribbon = GetRibbon();
+                if (ribbon != null)
+                {
+                    List<IItemBase> items = value ?? new List<IItemBase>();
+                    ribbon.UpdateControls(items.Any(i => i is ITag), items.Any(i => i is IAction), items.Any(i => i is IActionTemplate), items.Any(i => i is IContact));
+                }
+            }
+        }
+
+        private List<IItemBase> selectedItems;
 
         internal abstract RibbonBase GetRibbon();
 

@@ -8,9 +8,9 @@ internal sealed class ContactViewSorter : IViewSorter
     public string GetTitle() => "Top Closing";
 
     /// <summary>
-    /// Every item must be an IUser or the cast throws; required contacts sort first, then higher
+    /// Every item must be an IContact or the cast throws; required contacts sort first, then higher
     /// ratings.
     /// </summary>
     public IEnumerable<IItemBase> Sort(IEnumerable<IItemBase> Items) => 
-        Items.OrderByDescending(e => ((IUser)e).ContactRequired).ThenByDescending(f => ((IUser)f).ContactRating);
+        Items.OrderByDescending(e => ((IContact)e).ContactRequired).ThenByDescending(f => ((IContact)f).ContactRating);
 }

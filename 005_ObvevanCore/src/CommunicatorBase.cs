@@ -1255,15 +1255,13 @@ namespace Obvevan.Core
         /// <param name="reportIfUpToDate">Whether to report when no update is available.</param>
         public void CheckForUpdates(bool reportIfUpToDate)
         {
-            // Only the first call starts a search; updater stays set, so later calls do nothing.
+            // The updater is made once; every call searches again and reports.
             if (updater == null)
-            {
                 updater = new Updater(ManagerCore.Settings);
-                UpdateCheckDelegate search = new UpdateCheckDelegate(SearchUpdates);
-                // Runs on a thread-pool thread; SearchUpdates marshals the result to the GUI
-                // thread.
-                search.BeginInvoke(reportIfUpToDate, null, null);
-            }
+            UpdateCheckDelegate search = new UpdateCheckDelegate(SearchUpdates);
+            // Runs on a thread-pool thread; SearchUpdates marshals the result to the GUI
+            // thread.
+            search.BeginInvoke(reportIfUpToDate, null, null);
         }
 
         private delegate void SynchronisationDelegate(bool changePassword, ConfiguredSynchronizer synchronizer, FavorDirectionType externalFavourDirection, Func<ISynchronizer, IEnumerable<SynchronisationConflict>, bool> isConflicting, Func<string, bool> changePasswordFunction);

@@ -1012,6 +1012,7 @@ namespace Obvevan.Core
          actionTemplate.Tags.AddRange(tags);
          actionTemplate.CreatePeriodsInAdvance = createPeriodsInAdvance;
          actionTemplate.EndDate = endDate;
+         actionTemplate.HasEndDate = endDate != null;
          actionTemplate.Period = period;
          actionTemplate.Project = project;
          actionTemplate.TemplateType = templateType;

@@ -67,6 +67,13 @@ namespace Obvevan.Core
         /// </summary>
         public void Search()
         {
+            // A failed search leaves no answer of an earlier one behind.
+            Version = null;
+            SetStableUrl(null);
+
+            BetaVersion = null;
+            SetBetaUrl(null);
+
             var client = new WebClient();
 
             var data = client.DownloadData(_settings.UpdateUrl + @"?u=" + _settings.ObvevanId + @"&v=" + GetCurrentVersion());
@@ -77,14 +84,6 @@ namespace Obvevan.Core
 
             var textReader = new XmlTextReader(stream);
             textReader.XmlResolver = null;
-
-            Version = null;
-            SetStableUrl(null);
-
-            BetaVersion = null;
-            SetBetaUrl(null);
-
-
 
             while (textReader.Read())
             {

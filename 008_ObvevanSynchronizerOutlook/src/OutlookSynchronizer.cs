@@ -635,7 +635,7 @@ namespace Obvevan.Synchronizer.Outlook {
                     action.State = ActionStateType.Scheduled;
                     action.Title = foundItem.Subject;
                     action.Notes = foundItem.Body;
-                    action.ScheduledFor = foundItem.Start;
+                    action.ScheduledFor = foundItem.Start.Date;
                     action.StartTime = foundItem.Start.TimeOfDay;
                     // Duration is whole minutes; for example a 09:00 to 10:30 entry gives 90.
                     action.Duration = (int)(foundItem.End.Subtract(foundItem.Start)).TotalMinutes;

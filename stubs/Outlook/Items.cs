@@ -18,7 +18,17 @@ namespace Microsoft.Office.Interop.Outlook
         public DateTime LastModificationTime { get; private set; }
         public string Subject { get; set; }
         public string Body { get; set; }
-        public string Categories { get; set; }
+        private string categories;
+
+        /// <summary>
+        /// An empty string clears the categories; an item without categories reads as null.
+        /// </summary>
+        public string Categories
+        {
+            get { return categories; }
+            set { categories = string.IsNullOrEmpty(value) ? null : value; }
+        }
+
         public OlImportance Importance { get; set; } = OlImportance.olImportanceNormal;
 
         public void Save()

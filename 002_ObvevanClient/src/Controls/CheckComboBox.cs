@@ -64,8 +64,27 @@ namespace Obvevan.Client.Controls
                 checkBox.IsChecked = value.HasFlag((Enum)checkBox.Tag);
             }
 
-            Text = string.Join(", ", Items.Cast<CheckBox>().Where(item => item.IsChecked == true).Select(item => item.Content));
             updating = false;
+            UpdateText();
+        }
+
+        /// <summary>
+        /// An entry is checked, not selected: a selection is undone and the box keeps showing the
+        /// checked names.
+        /// </summary>
+        protected override void OnSelectionChanged(SelectionChangedEventArgs e)
+        {
+            base.OnSelectionChanged(e);
+            if (SelectedIndex != -1)
+            {
+                SelectedIndex = -1;
+                UpdateText();
+            }
+        }
+
+        private void UpdateText()
+        {
+            Text = string.Join(", ", Items.Cast<CheckBox>().Where(item => item.IsChecked == true).Select(item => item.Content));
         }
 
         private void CheckBoxChanged(object sender, RoutedEventArgs e)

@@ -209,7 +209,7 @@ namespace Obvevan.Client.Controls
                                                    Location = item.EntryID,
                                                    Date = DateTime.Now,
                                                    Source = Addins.Sdk.ReferenceSource.Outlook,
-                                                   Type = Addins.Sdk.ReferenceType.Image,
+                                                   Type = Addins.Sdk.ReferenceType.Copy,
                                                };
                             Communicator.Core.SetReferenceData(newReference, dataBuffer);
                             referencesList.Add(newReference);
@@ -242,7 +242,7 @@ namespace Obvevan.Client.Controls
                                    Title = website,
                                    Location = website,
                                    Date = DateTime.Now,
-                                   Source = Addins.Sdk.ReferenceSource.WebsiteLink,
+                                   Source = Addins.Sdk.ReferenceSource.Website,
                                    Type = Addins.Sdk.ReferenceType.Link,
                                };
             referencesList.Add(newReference);
@@ -267,7 +267,7 @@ namespace Obvevan.Client.Controls
                                    Location = filename,
                                    Date = fi.CreationTime,
                                    Source = Addins.Sdk.ReferenceSource.File,
-                                   Type = Addins.Sdk.ReferenceType.Image,
+                                   Type = Addins.Sdk.ReferenceType.Copy,
                                };
             byte[] inputdata = LoadFile(fi);
             if (inputdata == null)
@@ -344,7 +344,7 @@ namespace Obvevan.Client.Controls
                 if (reference.Source == Addins.Sdk.ReferenceSource.File)
                 {
                     byte[] loadFile = LoadFile(new FileInfo(reference.Location));
-                    reference.Type = Addins.Sdk.ReferenceType.Image;
+                    reference.Type = Addins.Sdk.ReferenceType.Copy;
 
                     if (loadFile == null)
                         reference.Type = Addins.Sdk.ReferenceType.Link;
@@ -412,7 +412,7 @@ namespace Obvevan.Client.Controls
         {
             foreach (IReference reference in listBoxReferences.SelectedItems)
             {
-                if (reference.Type == Addins.Sdk.ReferenceType.Image)
+                if (reference.Type == Addins.Sdk.ReferenceType.Copy)
                 {
                     // A save dialog opens once for each selected embedded reference. Link
                     // references are skipped.
@@ -489,7 +489,7 @@ namespace Obvevan.Client.Controls
                         }
                     }
                     break;
-                case ReferenceSource.WebsiteLink:
+                case ReferenceSource.Website:
                     if (reference.Type == Addins.Sdk.ReferenceType.Link)
                     {
                         Process.Start(reference.Location);

@@ -369,7 +369,10 @@ namespace Obvevan.Client.Controls
                             string title = addTag.Text;
                             // The new tag is then looked up by exact title in Tags, so it is only
                             // selected if it has appeared in Tags by the time Execute returns.
-                            Locator.TagManager.Execute(title, this);
+                            // In a dialog the command does not reach the main window's binding
+                            // on its own, so it is sent there.
+                            IInputElement target = Locator.TagManager.CanExecute(title, this) ? (IInputElement)this : Application.Current.MainWindow;
+                            Locator.TagManager.Execute(title, target);
 
                             foreach (var item in Tags)
                             {

@@ -146,7 +146,7 @@ namespace Obvevan.Client.Windows
       this.InitializeComponent();
       // DisplayScaling is cast to a percentage, so a value of 125 scales the content by 1.25. At a
       // hundred, no transform is applied.
-      if (ManagerCore.Settings.DisplayScaling != ScalingType.Hundred)
+      if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
       {
         var ratio = (int)ManagerCore.Settings.DisplayScaling / 100.0;
         this.adorner.LayoutTransform = new ScaleTransform(ratio, ratio);

@@ -196,11 +196,11 @@ namespace Obvevan.Client.Windows
         {
             if (this.Topmost)
             {
-                imagePin.Source = ExtensionHelper.LoadBitmap("pack://application:,,,/Obvevan;Component/Images/pin.png");
+                imagePin.Source = ExtensionHelper.LoadBitmap("pack://application:,,,/Obvevan.Client;component/Images/pin.png");
             }
             else
             {
-                imagePin.Source = ExtensionHelper.LoadBitmap("pack://application:,,,/Obvevan;Component/Images/pin-inactive.png");
+                imagePin.Source = ExtensionHelper.LoadBitmap("pack://application:,,,/Obvevan.Client;component/Images/pin-inactive.png");
             }
         }
     }

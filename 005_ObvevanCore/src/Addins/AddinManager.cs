@@ -27,7 +27,7 @@ namespace Obvevan.Core.Addins
 
             var assemblies = new List<Assembly> { typeof(AddinManager<TAddin, TSettings>).Assembly };
             var sdkName = typeof(AddinAttribute).Assembly.GetName().Name;
-            var folder = Path.GetDirectoryName(assemblies[0].Location);
+            var folder = PathEx.GetApplicationPath();
             foreach (var file in Directory.GetFiles(folder, "*.dll").OrderBy(f => f, StringComparer.OrdinalIgnoreCase))
             {
                 try

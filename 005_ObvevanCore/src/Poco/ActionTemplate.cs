@@ -30,6 +30,14 @@ namespace Obvevan.Core.Poco
         private TemplatePeriodCreationType periodCreationType;
         private TemplatePeriodType periodType;
 
+        /// <summary>
+        /// A new template starts today.
+        /// </summary>
+        public ActionTemplate()
+        {
+            startDate = DateTime.Today;
+        }
+
         [Synchronize(SynchronizeAttributeType.Key), NotifyPropertyChanged]
         public Guid? Id { get { return id; } set { SetProperty(ref id, value); } }
 
@@ -89,8 +97,9 @@ namespace Obvevan.Core.Poco
         /// creates none. A regular recurrence creates the action of each occurrence from today
         /// until CreatePeriodsInAdvance periods ahead (with none in advance, only today's). A
         /// subsequent recurrence creates its next action only once the previous one is done or
-        /// deleted, at the first occurrence after that day. Nothing is created after the end date.
-        /// TemplateCreationId numbers the occurrences, so each is created once.
+        /// deleted, at its first occurrence after that day and after the previous action's day.
+        /// Nothing is created after the end date. TemplateCreationId holds the day number of the
+        /// occurrence, so no day is created twice and none before the last one created.
         /// </summary>
         public IEnumerable<IItemBase> CreateActions(DateTime today, IEnumerable<IItemBase> items)
         {
@@ -100,31 +109,36 @@ namespace Obvevan.Core.Poco
 
             Action last = items.OfType<Action>().Where(action => action.Template != null && SameId(action.Template))
                 .OrderBy(action => action.TemplateCreationId).LastOrDefault();
-            int creationId = last == null ? 0 : last.TemplateCreationId;
+            int lastDay = last == null ? 0 : last.TemplateCreationId;
             if (TemplateType == TemplateType.RecuringSubsequent)
             {
                 if (last != null && !last.Done && !last.IsDeleted)
                     return result;
                 // The series starts again on the day the previous action was closed.
                 DateTime closed = last == null ? StartDate.Date : last.Done ? last.DoneAt.Date : today;
-                DateTime from = last == null ? (closed > today ? closed : today) : closed.AddDays(1);
-                DateTime next = GetOccurrences(closed).First(date => date >= from);
+                DateTime from = last == null ? today : DateTime.MinValue.AddDays(lastDay);
+                if (closed > from)
+                    from = closed;
+                DateTime next = GetOccurrences(closed).First(date => last == null ? date >= from : date > from);
                 if (!IsAfterEnd(next))
-                    result.Add(CreateAction(next, creationId + 1));
+                    result.Add(CreateAction(next));
                 return result;
             }
 
             DateTime until = AddPeriods(today, CreatePeriodsInAdvance);
-            int number = 0;
             foreach (DateTime date in GetOccurrences(StartDate.Date))
             {
-                number++;
                 if ((date > today && date >= until) || IsAfterEnd(date))
                     break;
-                if (number > creationId && date >= today)
-                    result.Add(CreateAction(date, number));
+                if (date >= today && GetDayNumber(date) > lastDay)
+                    result.Add(CreateAction(date));
             }
             return result;
+        }
+
+        private static int GetDayNumber(DateTime date)
+        {
+            return (int)(date.Ticks / TimeSpan.TicksPerDay);
         }
 
         private bool IsAfterEnd(DateTime date)
@@ -136,7 +150,7 @@ namespace Obvevan.Core.Poco
         /// A scheduled action (or a do-ASAP one with CreateAsDoAsap) for the given day. With
         /// DoToday the date is a due date, so the action is marked do-today when it comes.
         /// </summary>
-        private Action CreateAction(DateTime date, int creationId)
+        private Action CreateAction(DateTime date)
         {
             Action action = new Action
             {
@@ -149,7 +163,7 @@ namespace Obvevan.Core.Poco
                 HasDueDate = DoToday,
                 CreatedOn = DateTime.Now,
                 Template = this,
-                TemplateCreationId = creationId
+                TemplateCreationId = GetDayNumber(date)
             };
             action.Tags.AddRange(Tags);
             return action;
@@ -164,8 +178,8 @@ namespace Obvevan.Core.Poco
         private IEnumerable<DateTime> GetOccurrences(DateTime start)
         {
             DateTime periodStart = start;
-            if (PeriodType == TemplatePeriodType.Weekday)
-                periodStart = AddWorkingDays(start.AddDays(-1), 1);
+            if (PeriodType == TemplatePeriodType.Weekday && DayOfWeekIndex(start) > 4)
+                periodStart = AddWorkingDays(start, 1);
             else if (PeriodType == TemplatePeriodType.Week)
                 periodStart = start.AddDays(-DayOfWeekIndex(start));
             else if (PeriodType == TemplatePeriodType.Month)

@@ -12,5 +12,13 @@ namespace Obvevan.Core.Poco
         public DateTime TimeStamp { get; set; }
 
         public LogMessageType Type { get; set; }
+
+        /// <summary>
+        /// The client's log page lists each message as this text.
+        /// </summary>
+        public override string ToString()
+        {
+            return TimeStamp + " " + Type + ": " + Message;
+        }
     }
 }

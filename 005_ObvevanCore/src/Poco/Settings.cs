@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace Obvevan.Core.Poco
 {
@@ -14,9 +15,12 @@ namespace Obvevan.Core.Poco
         {
             ConfiguredSyncs = new List<ConfiguredSyncSave>();
             ClearHeadEntries = new List<Node<string>>();
+            ViewFilters = new List<ViewFilterSettings>();
             DisplayScaling = ScalingType.Scaling100;
             // Hotkey has no member 0, so without a default a new Settings cannot be written.
             GlobalHotkey = Hotkey.A;
+            // The program starts in the tray; a first start shows its window too.
+            ShowObvevanOnStartup = true;
         }
 
         public string ObvevanId { get; set; }
@@ -31,6 +35,11 @@ namespace Obvevan.Core.Poco
         public List<ConfiguredSyncSave> ConfiguredSyncs { get; set; }
 
         public List<Node<string>> ClearHeadEntries { get; set; }
+
+        /// <summary>
+        /// The saved state of each view filter, by the filter's id.
+        /// </summary>
+        public List<ViewFilterSettings> ViewFilters { get; set; }
 
         public string UpdateUrl { get; set; }
 
@@ -98,9 +107,21 @@ namespace Obvevan.Core.Poco
         {
         }
 
+        /// <summary>
+        /// The saved state of the filter with this id, added when there is none yet; its
+        /// SelectedTags is never null.
+        /// </summary>
         public ViewFilterSettings GetViewFilterSettings(string id)
         {
-            return new ViewFilterSettings { Id = id, SelectedTags = new List<Node<string>>() };
+            ViewFilterSettings result = ViewFilters.FirstOrDefault(filter => filter.Id == id);
+            if (result == null)
+            {
+                result = new ViewFilterSettings { Id = id };
+                ViewFilters.Add(result);
+            }
+            if (result.SelectedTags == null)
+                result.SelectedTags = new List<Node<string>>();
+            return result;
         }
     }
 }

@@ -87,10 +87,18 @@ namespace Obvevan.Core.Poco
 
         public bool ContactRequired { get; set; }
 
+        /// <summary>
+        /// How far the contact is through its interval: above 1 it is overdue.
+        /// </summary>
         public double ContactRating { get; private set; }
 
+        /// <summary>
+        /// Takes the overdue ratio of the contact group (days since the last contact divided by the
+        /// days allowed between contacts) as the rating.
+        /// </summary>
         public void UpdateContactProbability(double overdueRatio)
         {
+            ContactRating = overdueRatio;
         }
 
         /// <summary>

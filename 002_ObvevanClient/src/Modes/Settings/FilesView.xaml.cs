@@ -26,8 +26,8 @@ namespace Obvevan.Client.Modes.Settings
 			// Two-way binding pushes the filename back to the sync settings whenever the box
 			// changes, so Shift+Enter sees the current value; settings may be null while no
 			// communicator is set.
-			this.txtDestination.UpdateBinding(FilenameBox.FilenameProperty, settings, "Location", mode: BindingMode.TwoWay); //without databenging, it doesnt get updated on shift+enter
-			this.chkEnableBackup.UpdateBinding(ToggleButton.IsCheckedProperty, settings, "EnableBackupFile");
+			this.txtDestination.UpdateBinding(FilenameBox.FilenameProperty, settings, "FileName", mode: BindingMode.TwoWay); //without databenging, it doesnt get updated on shift+enter
+			this.chkEnableBackup.UpdateBinding(ToggleButton.IsCheckedProperty, settings, "CreateFileBackup");
 
 
 			// The idle controls read the global settings rather than the synchronizer's, so they

@@ -1,6 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
+using System.Windows.Input;
 using Obvevan.Client.Controls;
 using Obvevan.Core;
 using Obvevan.Core.Command;
@@ -16,6 +17,7 @@ namespace Obvevan.Client.Modes.Settings
 			this.chkUnlockObvevanOnStartup.Content = Z.config_UnlockObvevanOnStartup;
 			this.chkEnableEncryption.Content = Z.settings_synchronizer_encrypt;
 			this.chkLockOnIdle.Content = Z.settings_general_lockonidle;
+			this.CommandBindings.Add(new CommandBinding(CoreCommands.ResetPassword, this.ResetPasswordExecuted));
 			// The idle controls are set here from the global settings, which are shown without
 			// needing a communicator.
 			this.UpdateIdleControls();
@@ -39,9 +41,17 @@ namespace Obvevan.Client.Modes.Settings
 			}
 		}
 
+		/// <summary>
+		/// The new password of the default store is asked for and the store is written under it.
+		/// </summary>
+		private void ResetPasswordExecuted(object sender, ExecutedRoutedEventArgs e)
+		{
+			this.Communicator.ChangePassword(this.Communicator.Core.GetDefaultSynchronizer());
+		}
+
 		protected internal override void OnCommunicatorChanged()
 		{
-			// The Checked handler is detached while the Encrypt binding is refreshed, so a bound
+			// The Checked handler is detached while the encryption binding is refreshed, so a bound
 			// value of true does not start a password reset.
 			this.chkEnableEncryption.Checked -= this.ChkEnableEncryptionChecked;
 
@@ -53,7 +63,7 @@ namespace Obvevan.Client.Modes.Settings
 
             var sync = this.Communicator?.Core.GetDefaultSynchronizer();
             var syncSettings = sync?.Settings;
-            this.chkEnableEncryption.UpdateBinding(ToggleButton.IsCheckedProperty, syncSettings, "Encrypt");
+            this.chkEnableEncryption.UpdateBinding(ToggleButton.IsCheckedProperty, syncSettings, "EnableEncryption");
 
             // It is reattached only with a communicator, because the handler needs it to reach the
             // synchronizer.

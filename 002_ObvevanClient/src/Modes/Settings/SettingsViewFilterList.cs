@@ -14,6 +14,11 @@ namespace Obvevan.Client.Modes.Settings
 		{
 			base.BuildFilterList();
 
+			// The pages reach the store through the communicator, so they are listed only while
+			// unlocked.
+			if (this.Communicator == null || this.Communicator.IsLocked)
+				return;
+
 			var sectionGeneral = new TreeViewItem { Header = new ViewCategoryTreeViewItem(Z.Section_General) };
 			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.security, Z.securityTooltip, @"Images\ModeImages\lock.png", typeof(SecurityView))) { IsSelected = true, EnableCount = false });
 			// The Interface page uses the hotkey caption as its title.

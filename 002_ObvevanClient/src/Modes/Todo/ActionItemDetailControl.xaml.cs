@@ -3,12 +3,10 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Collections.ObjectModel;
 using Obvevan.Addins.Sdk;
-using Obvevan.Client.Commands;
 using Obvevan.Client.Controls;
 using Obvevan.Core;
 using Microsoft.Win32;
 using System.Drawing.Imaging;
-using Obvevan.Core.Serializer;
 using Obvevan.Client.Properties;
 using System.Globalization;
 using System.Windows.Data;
@@ -101,7 +99,7 @@ namespace Obvevan.Client.Modes.Todo
 
             // The delegate picker is shown only for waiting items, and its source is set only
             // then.
-            if (action != null && action.State == ActionStateType.Waiting)
+            if (action != null && action.State == ActionStateType.Delegated)
             {
                 borderDelegated.Visibility = Visibility.Visible;
                 cobDelegated.ItemsSource = users;
@@ -113,7 +111,7 @@ namespace Obvevan.Client.Modes.Todo
 
             // Calendar items use start time and duration instead of the due-date checkbox; someday
             // items hide both; every other state shows the checkbox.
-            if (action != null && action.State == ActionStateType.Calendar)
+            if (action != null && action.State == ActionStateType.Scheduled)
             {
                 chkHasDueDate.Visibility = Visibility.Collapsed;
                 startTime.Visibility = Visibility.Visible;
@@ -143,7 +141,7 @@ namespace Obvevan.Client.Modes.Todo
             // All bindings are rebuilt on each item change, so none of them keeps pointing at the
             // previous item.
             ExtensionHelper.UpdateBinding(chkHasDueDate, CheckBox.IsCheckedProperty, action, "HasDueDate");
-            ExtensionHelper.UpdateBinding(datePicker, Microsoft.Windows.Controls.DatePicker.SelectedDateProperty, action, "DueDate", BindingMode.TwoWay);
+            ExtensionHelper.UpdateBinding(datePicker, Microsoft.Windows.Controls.DatePicker.SelectedDateProperty, action, "ScheduledFor", BindingMode.TwoWay);
             ExtensionHelper.UpdateBinding(datePicker, UIElement.IsEnabledProperty, action, "HasDueDate");
             ExtensionHelper.UpdateBinding(startTime, TimePicker.SelectedTimeProperty, action, "StartTime", BindingMode.TwoWay);
             ExtensionHelper.UpdateBinding(duration, DurationPicker.SelectedDurationProperty, action, "Duration", BindingMode.TwoWay);
@@ -151,13 +149,13 @@ namespace Obvevan.Client.Modes.Todo
 
             // Outside the waiting state the combo box is bound to null, so a hidden picker cannot
             // change the contact of another item.
-            if (action != null && action.State == ActionStateType.Waiting)
+            if (action != null && action.State == ActionStateType.Delegated)
             {
-                ExtensionHelper.UpdateBinding(cobDelegated, ComboBox.SelectedItemProperty, action, "Contact");
+                ExtensionHelper.UpdateBinding(cobDelegated, ComboBox.SelectedItemProperty, action, "WaitingFor");
             }
             else
             {
-                ExtensionHelper.UpdateBinding(cobDelegated, ComboBox.SelectedItemProperty, null, "Contact");
+                ExtensionHelper.UpdateBinding(cobDelegated, ComboBox.SelectedItemProperty, null, "WaitingFor");
             }
 
             // CreatedOn is copied once, so this field does not follow later changes to the item.

@@ -30,7 +30,7 @@ namespace Obvevan.Client.Modes.Todo
             ExtensionHelper.UpdateBinding(priority, PriorityControl.PriorityProperty, Item, "Priority", System.Windows.Data.BindingMode.TwoWay);
             ExtensionHelper.UpdateBinding(state, StateControl.StateProperty, Item, "State");
             ExtensionHelper.UpdateBinding(state, StateControl.ProjectProperty, Item, "Project");
-            ExtensionHelper.UpdateBinding(favority, FavoriteControl.CheckedProperty, Item, "Favorite", System.Windows.Data.BindingMode.TwoWay);
+            ExtensionHelper.UpdateBinding(favority, FavoriteControl.CheckedProperty, Item, "DoToday", System.Windows.Data.BindingMode.TwoWay);
         }
 
         /// <summary>

@@ -41,19 +41,19 @@ namespace Obvevan.Client.Modes.Todo
                         break;
 
                     case Key.D1:
-                        todoMode.SetPriorityForSelectedActions(ActionPriorityType.Obivous);
+                        todoMode.SetPriorityForSelectedActions(ActionPriorityType.Normal);
                         break;
 
                     case Key.D2:
-                        todoMode.SetPriorityForSelectedActions(ActionPriorityType.Important);
+                        todoMode.SetPriorityForSelectedActions(ActionPriorityType.High);
                         break;
 
                     case Key.D3:
-                        todoMode.SetPriorityForSelectedActions(ActionPriorityType.Critical);
+                        todoMode.SetPriorityForSelectedActions(ActionPriorityType.Urgent);
                         break;
 
                     case Key.D4:
-                        todoMode.SetPriorityForSelectedActions(ActionPriorityType.None);
+                        todoMode.SetPriorityForSelectedActions(ActionPriorityType.Low);
                         break;
                 }
             }
@@ -279,7 +279,7 @@ namespace Obvevan.Client.Modes.Todo
                     // the number of containers equals the number of filtered actions.
                     while (this.listView1.Items.Count < filteredActions.Count())
                     {
-                        this.listView1.Items.Add(new ExpandableItem(Communicator, null, Communicator.TorlaLin.GetUsers()));
+                        this.listView1.Items.Add(new ActionItemView(Communicator, null, Communicator.TorlaLin.GetUsers()));
                     }
                 }
 
@@ -412,7 +412,7 @@ namespace Obvevan.Client.Modes.Todo
             {
                 // Only these fields can move an action into or out of the current filter or its
                 // order, so only they trigger a full refresh.
-                if (fieldname == "Folder" || fieldname == "ScheduledFor" || fieldname == "StartTime")
+                if (fieldname == "State" || fieldname == "ScheduledFor" || fieldname == "StartTime")
                 {
                     RefreshActions();
                 }

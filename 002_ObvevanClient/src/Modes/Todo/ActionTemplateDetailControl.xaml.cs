@@ -47,12 +47,12 @@ namespace Obvevan.Client.Modes.Todo
             comboPeriodCreationTypeDay.Items.Add(new EnumWrapper(TemplatePeriodCreationType.Sunday));
             // Creation modes for the high byte. None comes last and clears the weekday as well
             // (see ActionTemplateWrapper).
-            comboPeriodCreationType.Items.Add(new EnumWrapper(TemplatePeriodCreationType.DayOfWeek));
-            comboPeriodCreationType.Items.Add(new EnumWrapper(TemplatePeriodCreationType.DayOfMonth));
-            comboPeriodCreationType.Items.Add(new EnumWrapper(TemplatePeriodCreationType.FirstDay));
-            comboPeriodCreationType.Items.Add(new EnumWrapper(TemplatePeriodCreationType.LastDay));
-            comboPeriodCreationType.Items.Add(new EnumWrapper(TemplatePeriodCreationType.FirstWorkingDay));
-            comboPeriodCreationType.Items.Add(new EnumWrapper(TemplatePeriodCreationType.None));
+            comboPeriodCreationType.Items.Add(new EnumWrapper(TemplatePeriodCreationType.First));
+            comboPeriodCreationType.Items.Add(new EnumWrapper(TemplatePeriodCreationType.Second));
+            comboPeriodCreationType.Items.Add(new EnumWrapper(TemplatePeriodCreationType.Third));
+            comboPeriodCreationType.Items.Add(new EnumWrapper(TemplatePeriodCreationType.Fourth));
+            comboPeriodCreationType.Items.Add(new EnumWrapper(TemplatePeriodCreationType.Last));
+            comboPeriodCreationType.Items.Add(new EnumWrapper(TemplatePeriodCreationType.UseCreationPoint));
         }
 
         internal ObservableCollection<ITag> Tags
@@ -162,10 +162,10 @@ namespace Obvevan.Client.Modes.Todo
             {
                 return;
             }
-            bool isTask = template.TemplateType == TemplateType.Task;
+            bool isTask = template.TemplateType == TemplateType.RecuringRegular;
             switch (template.PeriodType)
             {
-                case TemplatePeriodType.Year:
+                case TemplatePeriodType.Weekday:
                     if (isTask)
                     {
                         txtPeriodDescription.Text = T.ActionTemplatePeriodTaskYear;
@@ -228,7 +228,7 @@ namespace Obvevan.Client.Modes.Todo
             }
             // Reminders hide all scheduling parts: start and end dates, period, creation type and
             // do-ASAP.
-            Visibility scheduleVisibility = template.TemplateType != TemplateType.Reminder
+            Visibility scheduleVisibility = template.TemplateType != TemplateType.Template
                                                 ? Visibility.Visible
                                                 : Visibility.Collapsed;
             gridStartDate.Visibility = scheduleVisibility;
@@ -238,13 +238,13 @@ namespace Obvevan.Client.Modes.Todo
             borderPeriodCreationType.Visibility = scheduleVisibility;
             // Only tasks can be created periods in advance. This value also gates the
             // creation-type controls in the period switch below.
-            Visibility createPeriodsInAdvanceVisibility = template.TemplateType == TemplateType.Task
+            Visibility createPeriodsInAdvanceVisibility = template.TemplateType == TemplateType.RecuringRegular
                                                        ? Visibility.Visible
                                                        : Visibility.Collapsed;
             borderCreatePeriodsInAdvance.Visibility = createPeriodsInAdvanceVisibility;
             switch (template.PeriodType)
             {
-                case TemplatePeriodType.Year:
+                case TemplatePeriodType.Weekday:
                     comboPeriodCreationType.Visibility = Visibility.Collapsed;
                     // For yearly templates the weekday combo follows the task-only visibility, so
                     // it is shown only for task templates.

@@ -23,7 +23,7 @@ namespace Obvevan.Client.Modes.Todo
             IActionTemplate template = Item as IActionTemplate;
             ExtensionHelper.UpdateBinding(txtTitle, TextBlock.TextProperty, Item, "Title");
             ExtensionHelper.UpdateBinding(priority, PriorityControl.PriorityProperty, Item, "Priority");
-            ExtensionHelper.UpdateBinding(favority, FavoriteControl.CheckedProperty, Item, "Favorite");
+            ExtensionHelper.UpdateBinding(favority, FavoriteControl.CheckedProperty, Item, "DoToday");
             tagsEditor.SelectedTags = template != null ? template.Tags : null;
         }
     }

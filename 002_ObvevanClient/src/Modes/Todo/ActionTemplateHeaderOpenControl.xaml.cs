@@ -26,7 +26,7 @@ namespace Obvevan.Client.Modes.Todo
         {
             ExtensionHelper.UpdateBinding(txtTitle, TextBox.TextProperty, Item, "Title");
             ExtensionHelper.UpdateBinding(priority, PriorityControl.PriorityProperty, Item, "Priority", BindingMode.TwoWay);
-            ExtensionHelper.UpdateBinding(favority, FavoriteControl.CheckedProperty, Item, "Favorite");
+            ExtensionHelper.UpdateBinding(favority, FavoriteControl.CheckedProperty, Item, "DoToday");
         }
     }
 }

@@ -27,7 +27,7 @@ namespace Obvevan.Client.Modes.Todo
             }
             set
             {
-                if (value != TemplatePeriodCreationType.None)
+                if (value != TemplatePeriodCreationType.UseCreationPoint)
                 {
                     // Keeps the current weekday byte and replaces the mode byte. Setting None
                     // writes None on its own, which also drops the weekday.
@@ -52,7 +52,7 @@ namespace Obvevan.Client.Modes.Todo
                 // In monthly mode with no creation mode, a weekday is not stored, so it cannot be
                 // packed next to None.
                 if (template.PeriodType != TemplatePeriodType.Month ||
-                    PeriodCreationType != TemplatePeriodCreationType.None)
+                    PeriodCreationType != TemplatePeriodCreationType.UseCreationPoint)
                 {
                     template.PeriodCreationType = PeriodCreationType | value;
                 }

@@ -325,7 +325,7 @@ namespace Obvevan.Client.Modes.Todo
                 Communicator.UserContactGroupAdded -= OnUserContactGroupAdded;
                 Communicator.UserContactGroupChanged -= OnUserContactGroupChanged;
                 Communicator.UserContactGroupDeleted -= OnUserContactGroupDeleted;
-                Communicator.Tags.CollectionChanged -= CommunicatorTagsChanged;
+                ((INotifyCollectionChanged)Communicator.Tags).CollectionChanged -= CommunicatorTagsChanged;
 
                 // The lists are rebuilt while the old communicator is still set, since both
                 // methods read Communicator.IsLocked and would fail on null.
@@ -423,7 +423,7 @@ namespace Obvevan.Client.Modes.Todo
                 Communicator.UserContactGroupAdded += OnUserContactGroupAdded;
                 Communicator.UserContactGroupChanged += OnUserContactGroupChanged;
                 Communicator.UserContactGroupDeleted += OnUserContactGroupDeleted;
-                Communicator.Tags.CollectionChanged += CommunicatorTagsChanged;
+                ((INotifyCollectionChanged)Communicator.Tags).CollectionChanged += CommunicatorTagsChanged;
 
                 UpdateProjectList();
                 UpdateContactGroupList();
@@ -698,12 +698,12 @@ namespace Obvevan.Client.Modes.Todo
                 var filter = item.Tag as ViewFilter;
                 if (filter != null)
                 {
-                    // The filter needs the current communicator before IsWantedItem is asked.
+                    // The filter needs the current communicator before AssignmentPossible is asked.
                     filter.Communicator = Communicator;
                     bool enabled = true;
                     if (ModeBase != null && ModeBase.SelectedItems != null && ModeBase.SelectedItems.Count > 0)
                     {
-                        if (ModeBase.SelectedItems.Any(x => !filter.IsWantedItem(x))) enabled = false;
+                        if (ModeBase.SelectedItems.Any(x => !filter.AssignmentPossible(x))) enabled = false;
                     }
                     else
                     {
@@ -828,9 +828,9 @@ namespace Obvevan.Client.Modes.Todo
         internal void UpdateCreateButton()
         {
             var window = (ItemBaseWindow)ModeBase;
-            // In contact context the quick-create button creates an action; otherwise it creates a
-            // user.
-            if (window.GetInContactContext())
+            // In contact context the quick-create button creates a user; otherwise it creates an
+            // action.
+            if (!window.GetInContactContext())
             {
                 buttonCreate.Content = "ACTION_SINGLE".Localize();
                 tooltipCreate.Title = "ACTION_SINGLE".Localize();

@@ -24,8 +24,8 @@ namespace Obvevan.Client.Modes.Users
 		{
 			base.OnItemChanged();
 
-			this.state.UpdateBinding(UserTypeControl.TypeProperty, this.Item, "State");
-			this.txtName.UpdateBinding(System.Windows.Controls.TextBlock.TextProperty, this.Item, "Name");
+			this.state.UpdateBinding(UserTypeControl.TypeProperty, this.Item, "Type");
+			this.txtName.UpdateBinding(System.Windows.Controls.TextBlock.TextProperty, this.Item, "Fullname");
 			// Two-way, so a priority the user picks here is written back to the item.
 			this.priority.UpdateBinding(PriorityControl.PriorityProperty, this.Item, "Priority", System.Windows.Data.BindingMode.TwoWay);
 			this.favority.UpdateBinding(FavoriteControl.CheckedProperty, this.Item, "Favorited");

@@ -22,9 +22,14 @@ namespace Obvevan.Client.Modes.Users
         {
         }
 
-        protected override List<TreeViewItem> CreateFilterList()
+        protected override void BuildFilterList()
         {
-            List<TreeViewItem> filterList = base.CreateFilterList();
+            base.BuildFilterList();
+
+            // The filters are listed only while unlocked: selecting one hands it to the
+            // communicator.
+            if (Communicator == null || Communicator.IsLocked)
+                return;
 
             //UserAddressFilters
             var userAddressRoot = new TreeViewItem { Header = new ViewCategoryTreeViewItem(WindowTitles.Filter_Cat_Address) };
@@ -33,23 +38,11 @@ namespace Obvevan.Client.Modes.Users
             userAddressRoot.Items.Add(new ViewTreeViewItem(new PrivateFilter()) {IsSelected = true});
             userAddressRoot.Items.Add(new ViewTreeViewItem(new BusinessFilter()));
             userAddressRoot.Items.Add(new ViewTreeViewItem(new OtherFilter()));       
-            filterList.Add(userAddressRoot);
+            treeView1.Items.Add(userAddressRoot);
 
             //ContactGroups
             userContactGroupRoot = new TreeViewItem { Header = new ViewCategoryTreeViewItem(WindowTitles.Filter_Cat_ContactGroup) };
-            filterList.Add(userContactGroupRoot);
-
-            return filterList;
-        }
-
-        protected override void OnFilterListUpdated()
-        {
-            base.OnFilterListUpdated();
-
-            // The base update still runs, but groups and counts are left alone while there is no
-            // communicator or it is locked.
-            if (Communicator == null || Communicator.IsLocked)
-                return;
+            treeView1.Items.Add(userContactGroupRoot);
 
             RebuildDynamicViewFilters();
             UpdateCounts();
@@ -135,7 +128,7 @@ namespace Obvevan.Client.Modes.Users
              UpdateCounts();
          }
 
-        protected override bool AreViewFiltersMissing()
+        private bool AreViewFiltersMissing()
         {
             var userContactGroups = new List<IContactGroup>(Communicator.TorlaLin.GetUserContactGroups());
 
@@ -149,13 +142,13 @@ namespace Obvevan.Client.Modes.Users
                 var actionTagFilter = item.Filter as UserContactGroupFilter;
                 // The null-group entry has no ContactGroup and is never reported as missing.
                 if (actionTagFilter != null)
-                    if (actionTagFilter.ContactGroup != null && !userContactGroups.Contains(actionTagFilter.ContactGroup))
+                    if (actionTagFilter.UserContactGroup != null && !userContactGroups.Contains(actionTagFilter.UserContactGroup))
                         return true;
             }
             return false;
         }
 
-        protected override void RebuildDynamicViewFilters()
+        private void RebuildDynamicViewFilters()
         {
             if (userContactGroupRoot != null)
             {
@@ -188,7 +181,7 @@ namespace Obvevan.Client.Modes.Users
 
             // Only real groups get the delete menu. The null-group entry and the address filters
             // do not.
-            if (viewFilter == null || viewFilter.ContactGroup == null)
+            if (viewFilter == null || viewFilter.UserContactGroup == null)
                 return;
 
             var contextMenu = new ContextMenu();

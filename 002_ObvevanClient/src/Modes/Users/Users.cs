@@ -89,13 +89,13 @@ namespace Obvevan.Client.Modes.Users
 			base.OnItemChanged();
 
 			// detail box
-			this.txtMobile.UpdateBinding(TextBox.TextProperty, Item, "CellPhone");
+			this.txtMobile.UpdateBinding(TextBox.TextProperty, Item, "MobilePhone");
 			this.txtBusiness.UpdateBinding(TextBox.TextProperty, Item, "BusinessPhone");
-			this.txtPrivate.UpdateBinding(TextBox.TextProperty, Item, "HomePhone");
-			this.txtMail1.UpdateBinding(MailsControl.MailsProperty, Item, "Mail");
+			this.txtPrivate.UpdateBinding(TextBox.TextProperty, Item, "PrivatePhone");
+			this.txtMail1.UpdateBinding(MailsControl.MailsProperty, Item, "EMails");
 			this.txtCompany.UpdateBinding(TextBox.TextProperty, Item, "Company");
-			this.txtPrivateFax.UpdateBinding(TextBox.TextProperty, Item, "FaxHome");
-			this.txtBusinessFax.UpdateBinding(TextBox.TextProperty, Item, "FaxBusiness");
+			this.txtPrivateFax.UpdateBinding(TextBox.TextProperty, Item, "PrivateFax");
+			this.txtBusinessFax.UpdateBinding(TextBox.TextProperty, Item, "BusinessFax");
 			this.datePickerLastContact.UpdateBinding(Microsoft.Windows.Controls.DatePicker.SelectedDateProperty, Item, "LastContact", BindingMode.TwoWay);
 
 			IContact user = Item as IContact;
@@ -268,9 +268,9 @@ namespace Obvevan.Client.Modes.Users
 							{
 								// First photo for this contact: a new image reference is created
 								// and its data stored before it is assigned to the contact.
-								Reference r = new Reference();
-								r.Type = ReferenceType.Image;
-								r.Source = ReferenceSource.System;
+								Obvevan.Core.Poco.Reference r = new Obvevan.Core.Poco.Reference();
+								r.Type = ReferenceType.Copy;
+								r.Source = ReferenceSource.Image;
 								r.Date = DateTime.Now;
 
 								this.Communicator.Core.SetReferenceData(r, imageData);
@@ -354,7 +354,7 @@ namespace Obvevan.Client.Modes.Users
 			this.txtLastname.UpdateBinding(TextBox.TextProperty, this.Item, "Lastname");
 			this.txtFirstname.UpdateBinding(TextBox.TextProperty, this.Item, "Firstname");
 			this.priority.UpdateBinding(PriorityControl.PriorityProperty, this.Item, "Priority", BindingMode.TwoWay);
-			this.state.UpdateBinding(UserTypeControl.TypeProperty, this.Item, "State");
+			this.state.UpdateBinding(UserTypeControl.TypeProperty, this.Item, "Type");
 			this.favority.UpdateBinding(FavoriteControl.CheckedProperty, this.Item, "Favorite", BindingMode.TwoWay);
 		}
 	}
@@ -571,28 +571,28 @@ namespace Obvevan.Client.Modes.Users
 							// priority.
 							if (e.KeyboardDevice.Modifiers == ModifierKeys.Control)
 							{
-								user.Priority = Obvevan.Addins.Sdk.ActionPriorityType.None;
+								user.Priority = Obvevan.Addins.Sdk.ActionPriorityType.Low;
 								item.UpdateValues();
 							}
 							break;
 						case Key.D2:
 							if (e.KeyboardDevice.Modifiers == ModifierKeys.Control)
 							{
-								user.Priority = Obvevan.Addins.Sdk.ActionPriorityType.Low;
+								user.Priority = Obvevan.Addins.Sdk.ActionPriorityType.Normal;
 								item.UpdateValues();
 							}
 							break;
 						case Key.D3:
 							if (e.KeyboardDevice.Modifiers == ModifierKeys.Control)
 							{
-								user.Priority = Obvevan.Addins.Sdk.ActionPriorityType.Medium;
+								user.Priority = Obvevan.Addins.Sdk.ActionPriorityType.High;
 								item.UpdateValues();
 							}
 							break;
 						case Key.D4:
 							if (e.KeyboardDevice.Modifiers == ModifierKeys.Control)
 							{
-								user.Priority = Obvevan.Addins.Sdk.ActionPriorityType.High;
+								user.Priority = Obvevan.Addins.Sdk.ActionPriorityType.Urgent;
 								item.UpdateValues();
 							}
 							break;
@@ -709,7 +709,7 @@ namespace Obvevan.Client.Modes.Users
 		/// Identifies the type property.
 		/// </summary>
 		public static readonly DependencyProperty TypeProperty =
-			DependencyProperty.Register("Type", typeof(UserType), typeof(UserTypeControl), new PropertyMetadata(UserType.None, OnTypePropertyChanged));
+			DependencyProperty.Register("Type", typeof(UserType), typeof(UserTypeControl), new PropertyMetadata(UserType.Other, OnTypePropertyChanged));
 
 		/// <summary>
 		/// Initializes a new instance of the <see cref="UserTypeControl"/> class.
@@ -720,7 +720,7 @@ namespace Obvevan.Client.Modes.Users
 			this.Height = 16;
 
 			// Sets the image at construction, because the change callback does not run for the
-			// default value None.
+			// default value Other.
 			this.UpdateType();
 		}
 
@@ -767,7 +767,7 @@ namespace Obvevan.Client.Modes.Users
 					this.Source = imageBusiness;
 					
 					break;
-				// None and all other values show the friend icon.
+				// Other and PrivateAndBusiness show the friend icon.
 				default:
 					this.Source = imageFriend;
 

@@ -20,7 +20,7 @@ namespace Obvevan.Client.Modes.Settings.Windows
       InitializeComponent();
       // The scaling enum is cast to a percentage; an underlying value of 125 gives a scale factor
       // of 1.25.
-      if (ManagerCore.Settings.DisplayScaling != ScalingType._100)
+      if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
       {
         var scaling = (int)ManagerCore.Settings.DisplayScaling / 100d;
         adorner.LayoutTransform = new ScaleTransform (scaling, scaling);

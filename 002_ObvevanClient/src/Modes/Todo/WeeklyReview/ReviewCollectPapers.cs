@@ -27,7 +27,7 @@ namespace Obvevan.Client.Modes.Todo.WeeklyReview
         {
             var action = wa as IAction;
 
-            return (action != null && action.State == ActionStateType.None && !action.IsDeleted && !action.Done);
+            return (action != null && action.State == ActionStateType.Inbox && !action.IsDeleted && !action.Done);
         }
    }
 }

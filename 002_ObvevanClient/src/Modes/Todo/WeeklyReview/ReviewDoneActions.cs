@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Obvevan.Client;
 using Obvevan.Client.Modes;
-using Obvevan.Client.Modes.Todo.Subtasks;
 using Obvevan.Addins.Sdk;
 
 namespace Obvevan.Client.Modes.Todo.WeeklyReview

@@ -25,7 +25,7 @@ namespace Obvevan.Client.Modes.Todo.WeeklyReview
         {
             var action = wa as IAction;
 
-            return (action != null && action.State == ActionStateType.Next && !action.Done && !action.IsDeleted);
+            return (action != null && action.State == ActionStateType.DoAsap && !action.Done && !action.IsDeleted);
         }
     }
 }

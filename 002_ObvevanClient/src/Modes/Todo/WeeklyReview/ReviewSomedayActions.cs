@@ -2,7 +2,6 @@ using System.Windows;
 using System.Windows.Controls;
 using Obvevan.Client;
 using Obvevan.Client.Modes;
-using Obvevan.Client.Modes.Todo.Subtasks;
 using Obvevan.Addins.Sdk;
 
 namespace Obvevan.Client.Modes.Todo.WeeklyReview
@@ -25,7 +24,7 @@ namespace Obvevan.Client.Modes.Todo.WeeklyReview
         {
             var action = wa as IAction;
 
-            return (action != null && action.State == ActionStateType.MayBeSomeday && !action.IsDeleted);
+            return (action != null && action.State == ActionStateType.Someday && !action.IsDeleted);
         }
    }
 }

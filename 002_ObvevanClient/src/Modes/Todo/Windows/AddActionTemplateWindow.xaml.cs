@@ -23,7 +23,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
 		{
 			this.InitializeComponent();
 			
-			if(ManagerCore.Settings.DisplayScaling!=ScalingType.ScreenSize)
+			if(ManagerCore.Settings.DisplayScaling!=ScalingType.Scaling100)
 			{
 				// The setting's numeric value is a percentage. For example, 150 becomes a 1.5
 				// scale. ScreenSize skips the transform.
@@ -32,7 +32,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
 			}
 
 			this.action = new Core.Poco.ActionTemplate();
-			detailControl.Tags = communicator.Tags;
+			detailControl.Tags = (System.Collections.ObjectModel.ObservableCollection<ITag>)communicator.Tags;
 			detailControl.Projects = communicator.TorlaLin.GetProjects();
 			// The control edits this object directly, so the values the user enters land in the
 			// template.

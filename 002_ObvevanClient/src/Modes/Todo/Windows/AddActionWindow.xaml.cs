@@ -27,7 +27,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
 		{
 			this.InitializeComponent();
 			
-			if(ManagerCore.Settings.DisplayScaling!=ScalingType.ScreenSize)
+			if(ManagerCore.Settings.DisplayScaling!=ScalingType.Scaling100)
 			{
 				// Percentage to factor, e.g. 110 becomes 1.1. ScreenSize leaves the layout
 				// unscaled.
@@ -36,7 +36,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
 			}
 
 			this.action = new Core.Poco.Action();
-			this.listBoxTag.Tags = communicator.Tags;
+			this.listBoxTag.Tags = (System.Collections.ObjectModel.ObservableCollection<ITag>)communicator.Tags;
 			this.listBoxTag.SelectedTags = this.action.Tags;
 			this.referencesControl.References = action.References;
 			

@@ -25,13 +25,13 @@ namespace Obvevan.Client.Modes.Todo.Windows
 		{
 			this.InitializeComponent();
 			
-			if(ManagerCore.Settings.DisplayScaling!=ScalingType.ScreenSize)
+			if(ManagerCore.Settings.DisplayScaling!=ScalingType.Scaling100)
 			{
 				double scaleRate = (int)ManagerCore.Settings.DisplayScaling / 100.0;
 				this.adorner.LayoutTransform = new ScaleTransform(scaleRate, scaleRate);
 			}
 
-			this.listBoxTag.Tags = communicator.Tags;
+			this.listBoxTag.Tags = (System.Collections.ObjectModel.ObservableCollection<ITag>)communicator.Tags;
 
 			this.tags = new TagList(null);
 			if (project != null)

@@ -22,8 +22,8 @@ namespace Obvevan.Client.Modes.Users.Windows
             InitializeComponent();
 
             // The enum's integer value is read as a percentage, so 150 gives a zoom of 1.5. At
-            // SC100 no transform is set.
-            if (ManagerCore.Settings.DisplayScaling != ScalingType.SC100)
+            // Scaling100 no transform is set.
+            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
             {
                 double zoom = (int)ManagerCore.Settings.DisplayScaling / 100.0d;
 

@@ -1,6 +1,7 @@
 using System.Windows.Media;
 using Obvevan.Client.Properties;
 using Obvevan.Core;
+using Obvevan.Core.Poco;
 using Obvevan.Client.Controls;
 
 namespace Obvevan.Client.Modes.Users.Windows
@@ -14,7 +15,7 @@ namespace Obvevan.Client.Modes.Users.Windows
         {
             InitializeComponent();
 
-            if (ManagerCore.Settings.DisplayScaling != ScalingType.SC100)
+            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
             {
                 // The enum's integer value is a percentage, so 125 gives a zoom of 1.25.
                 double zoom = (int)ManagerCore.Settings.DisplayScaling / 100.0d;

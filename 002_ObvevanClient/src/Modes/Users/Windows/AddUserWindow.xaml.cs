@@ -18,7 +18,7 @@ namespace Obvevan.Client.Modes.Users.Windows
         {
             InitializeComponent();
 
-            if (ManagerCore.Settings.DisplayScaling != ScalingType.SC100)
+            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
             {
                 double zoom = (int) ManagerCore.Settings.DisplayScaling/100.0d;
 
@@ -32,7 +32,7 @@ namespace Obvevan.Client.Modes.Users.Windows
             // The image reference is built by this window in ButtonOkClick rather than by the
             // detail control.
             userDetails.CreateReferenceForContactImage = false;
-            userDetails.Tags = communicator.Tags;
+            userDetails.Tags = (System.Collections.ObjectModel.ObservableCollection<ITag>)(object)communicator.Tags;
             userDetails.Communicator = communicator;
             userDetails.Item =InstanceCreator.Create<IContact>();
         }
@@ -78,24 +78,25 @@ namespace Obvevan.Client.Modes.Users.Windows
             {
                 // Values are copied out now because userDetails is disposed in OnClosed.
                 // Afterwards only these properties carry the data.
-                EMails = userDetails.Item.EMails;
-                Tags = userDetails.Item.Tags;
-                PrivatePhone = userDetails.Item.PrivatePhone;
-                PrivateFax = userDetails.Item.PrivateFax;
-                BusinessPhone = userDetails.Item.BusinessPhone;
-                BusinessFax = userDetails.Item.BusinessFax;
-                MobilePhone = userDetails.Item.MobilePhone;
-                Company = userDetails.Item.Company;
-                Priority = userDetails.Item.Priority;
-                LastContact = userDetails.Item.LastContact;
+                var contact = (IContact)userDetails.Item;
+                EMails = contact.EMails;
+                Tags = contact.Tags;
+                PrivatePhone = contact.PrivatePhone;
+                PrivateFax = contact.PrivateFax;
+                BusinessPhone = contact.BusinessPhone;
+                BusinessFax = contact.BusinessFax;
+                MobilePhone = contact.MobilePhone;
+                Company = contact.Company;
+                Priority = contact.Priority;
+                LastContact = contact.LastContact;
 
                 //ImageRaw
                 if (userDetails.SelectedImage!=null)
                 {
                     ImageRaw = new Reference
                                    {
-                                       Type = ReferenceType.Image,
-                                       Source = ReferenceSource.Net,
+                                       Type = ReferenceType.Copy,
+                                       Source = ReferenceSource.Image,
                                        Date = DateTime.Now
                                    };
                     // The reference object is created first, then the core fills it with the
@@ -104,7 +105,8 @@ namespace Obvevan.Client.Modes.Users.Windows
                 }
             }
 
-            DialogResult = true;
+            // Without a name the window closes as cancelled, as no contact can be made from it.
+            DialogResult = allInputOk;
         }
 
         private void ButtonCancelClick(object sender, System.Windows.RoutedEventArgs e)

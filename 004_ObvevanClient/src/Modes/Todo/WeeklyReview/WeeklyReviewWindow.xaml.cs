@@ -22,7 +22,7 @@ namespace Obvevan.Client.Modes.Todo.WeeklyReview
         internal WeeklyReviewWindow(ClientCommunicator communicator)
         {
             this.InitializeComponent();
-            if (ManagerCore.Settings.DisplayScaling != ScalingType.Normal)
+            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
             {
                 // The scaling value is read as a percentage. For example, an underlying value of
                 // 125 gives a factor of 1.25, applied to both axes.

@@ -1,0 +1,41 @@
+using Obvevan.Addins.Sdk;
+using Obvevan.Client.Controls;
+
+namespace Obvevan.Client.Modes.Todo.Filters
+{
+    /// <summary>
+    /// Lists the actions to do as soon as possible; assigning makes an action one of them.
+    /// </summary>
+    internal sealed class DoNextFilter : ActionFilter
+    {
+        public override string GetImageUrl()
+        {
+            return "/Resources/Filter.DoNext.png";
+        }
+
+        public override string GetTitle()
+        {
+            return "FILTER_DO_NEXT".Localize();
+        }
+
+        public override string GetToolTip()
+        {
+            return "FILTER_DO_NEXT_DESCRIPTION".Localize();
+        }
+
+        protected override bool MatchesSomedayAction(IAction action, bool includeDone)
+        {
+            return action.State == ActionStateType.DoAsap && !action.IsDeleted && (includeDone || !action.Done);
+        }
+
+        public override void Assign(IItemBase item)
+        {
+            var action = item as IAction;
+            if (action != null)
+            {
+                action.State = ActionStateType.DoAsap;
+                action.IsDeleted = false;
+            }
+        }
+    }
+}

@@ -1,0 +1,41 @@
+using Obvevan.Addins.Sdk;
+using Obvevan.Client.Controls;
+
+namespace Obvevan.Client.Modes.Todo.Filters
+{
+    /// <summary>
+    /// Lists the collected thoughts, actions not yet sorted into any list; assigning sends an action back there.
+    /// </summary>
+    internal sealed class ProcessThoughtsFilter : ActionFilter
+    {
+        public override string GetImageUrl()
+        {
+            return "/Resources/Filter.ProcessThoughts.png";
+        }
+
+        public override string GetTitle()
+        {
+            return "FILTER_PROCESS_THOUGHTS".Localize();
+        }
+
+        public override string GetToolTip()
+        {
+            return "FILTER_PROCESS_THOUGHTS_DESCRIPTION".Localize();
+        }
+
+        protected override bool MatchesSomedayAction(IAction action, bool includeDone)
+        {
+            return action.State == ActionStateType.Inbox && !action.IsDeleted && (includeDone || !action.Done);
+        }
+
+        public override void Assign(IItemBase item)
+        {
+            var action = item as IAction;
+            if (action != null)
+            {
+                action.State = ActionStateType.Inbox;
+                action.IsDeleted = false;
+            }
+        }
+    }
+}

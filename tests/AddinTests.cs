@@ -1,0 +1,272 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.RegularExpressions;
+using System.Threading;
+using Obvevan.Addins.Sdk;
+using Obvevan.Core;
+using Obvevan.Core.Addins;
+using Obvevan.Core.Poco;
+using Obvevan.Synchronizer.Ftp;
+using Obvevan.Synchronizer.Notes;
+using Obvevan.Synchronizer.Outlook;
+using Xunit;
+using Outlook = Microsoft.Office.Interop.Outlook;
+using Tag = Obvevan.Core.Poco.Tag;
+
+namespace Obvevan.Tests
+{
+    /// <summary>
+    /// The synchronizer add-ins, each found by the core's AddinManager in the program's folder and
+    /// run through ManagerCore.Synchronize.
+    /// </summary>
+    public class AddinTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(TestEnvironment.Home, Guid.NewGuid().ToString());
+        private readonly List<ManagerCore> cores = new List<ManagerCore>();
+
+        public AddinTests()
+        {
+            Directory.CreateDirectory(folder);
+        }
+
+        /// <summary>
+        /// Disposing saves the settings now rather than from a finalizer while another test runs.
+        /// </summary>
+        public void Dispose()
+        {
+            cores.ForEach(core => core.Dispose());
+        }
+
+        [Fact]
+        public void ScanFindsTheSynchronizersInTheProgramsFolder()
+        {
+            AddinManager<ISynchronizer, SynchronizerSettings>.Scan();
+            var names = new AddinManager<ISynchronizer, SynchronizerSettings>().Addins.Select(a => a.Name).ToList();
+
+            Assert.Subset(new HashSet<string>(names), new HashSet<string> { "File Synchronizer", "FTP Synchronizer", "Lotus Notes Synchronizer", "Outlook Synchronizer" });
+        }
+
+        [Fact]
+        public void AStoreSyncedToAnFtpServerComesBackIntoAFreshCore()
+        {
+            var ftpFolder = Path.Combine(folder, "ftp");
+            Directory.CreateDirectory(ftpFolder);
+            using (var server = new FtpServer(ftpFolder))
+            {
+                var core = NewCore("one.wmdb");
+                var torlaLin = new TorlaLin(core);
+                var reference = new Reference { Type = ReferenceType.Copy, Source = ReferenceSource.File, Title = "plan.txt" };
+                torlaLin.AddAction("dig", "deep", new ITag[] { new Tag { Title = "garden" } }, new IReference[] { reference });
+                torlaLin.AddAction("plant", null, new ITag[0], null);
+                torlaLin.AddUser("Ann", "Lee", new[] { "ann@example.org" }, new ITag[0], null, null, null, null, "0170 1", null, null, ActionPriorityType.High, DateTime.Today);
+                var data = new byte[] { 1, 2, 3, 250 };
+                core.SetReferenceData(reference, data);
+                Synchronize(core, AddFtp(core, server.Port));
+
+                var fresh = NewCore("two.wmdb");
+                var freshLin = new TorlaLin(fresh);
+                Synchronize(fresh, AddFtp(fresh, server.Port));
+
+                Assert.Equal(new[] { "dig", "plant" }, freshLin.GetActions().Select(a => a.Title).OrderBy(t => t));
+                var dig = freshLin.GetActions().Single(a => a.Title == "dig");
+                Assert.Equal("deep", dig.Notes);
+                Assert.Equal("garden", dig.Tags.Single().Title);
+                var user = freshLin.GetUsers().Single();
+                Assert.Equal(new[] { "Ann", "Lee", "0170 1", "ann@example.org" }, new[] { user.Firstname, user.Lastname, user.MobilePhone, user.EMails.Single() });
+                Assert.Equal(ActionPriorityType.High, user.Priority);
+                Assert.Equal(data, fresh.GetReferenceData(dig.References.Single()).Data);
+            }
+        }
+
+        [Fact]
+        public void TheCalendarImportAddsConfirmedEventsAndDeletesThoseGoneFromTheFile()
+        {
+            var file = Path.Combine(folder, "calendar.ics");
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "calendar.ics"), file);
+            var core = NewCore("store.wmdb");
+            var torlaLin = new TorlaLin(core);
+            var import = core.AddSynchronizer(core.AddinManager.FindAddin("Lotus Notes Synchronizer"));
+            var settings = (LotusNotesSynchronizerSettings)import.Settings;
+            settings.FileName = file;
+            settings.Tag = "calendar";
+
+            Synchronize(core, import);
+            var actions = torlaLin.GetActions().OrderBy(a => a.ScheduledFor).ToList();
+            Assert.Equal(new[] { "Dentist", "Review: budget, Q2", "Team lunch" }, actions.Select(a => a.Title));
+            Assert.All(actions, a => Assert.Equal(ActionStateType.Scheduled, a.State));
+            Assert.All(actions, a => Assert.Equal("calendar", a.Tags.Single().Title));
+            Assert.Equal(new DateTime(2099, 3, 10), actions[0].ScheduledFor);
+            Assert.Equal(new TimeSpan(9, 30, 0), actions[0].StartTime);
+            Assert.Equal(45, actions[0].Duration);
+
+            File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), @"BEGIN:VEVENT\r\nUID:remote-event-3\r\n(.*\r\n)*?END:VEVENT\r\n", string.Empty));
+            Synchronize(core, import);
+            actions = torlaLin.GetActions().OrderBy(a => a.ScheduledFor).ToList();
+            Assert.Equal(new[] { false, false, true }, actions.Select(a => a.IsDeleted));
+            Assert.Equal("Team lunch", actions[2].Title);
+        }
+
+        [Fact]
+        public void OutlookContactsAndTasksTravelBothWays()
+        {
+            var outlook = new Outlook.Application();
+            var outlookContact = (Outlook.ContactItem)outlook.CreateItem(Outlook.OlItemType.olContactItem);
+            outlookContact.FirstName = "Olga";
+            outlookContact.LastName = "Outlook";
+            outlookContact.Email1Address = "olga@example.org";
+            outlookContact.Save();
+            var outlookTask = (Outlook.TaskItem)outlook.CreateItem(Outlook.OlItemType.olTaskItem);
+            outlookTask.Subject = "call the bank";
+            outlookTask.Save();
+            var core = NewCore("store.wmdb");
+            var torlaLin = new TorlaLin(core);
+            torlaLin.AddUser("Lena", "Local", new[] { "lena@example.org" }, new ITag[0], null, null, null, null, null, null, null, ActionPriorityType.Normal, DateTime.Today);
+            torlaLin.AddAction("buy milk", null, new ITag[0], null);
+            var dentist = torlaLin.AddAction("dentist", null, new ITag[0], null);
+            dentist.State = ActionStateType.Scheduled;
+            dentist.ScheduledFor = DateTime.Today.AddDays(3);
+            dentist.StartTime = new TimeSpan(9, 0, 0);
+            dentist.Duration = 30;
+            var synchronizer = core.AddSynchronizer(core.AddinManager.FindAddin("Outlook Synchronizer"));
+
+            Synchronize(core, synchronizer);
+            Assert.Equal(new[] { "Lena", "Olga" }, torlaLin.GetUsers().Select(u => u.Firstname).OrderBy(n => n));
+            Assert.Equal(new[] { "buy milk", "call the bank", "dentist" }, torlaLin.GetActions().Select(a => a.Title).OrderBy(t => t));
+            Assert.Equal(new[] { "Lena", "Olga" }, Items<Outlook._ContactItem>(outlook, Outlook.OlDefaultFolders.olFolderContacts).Select(c => c.FirstName).OrderBy(n => n));
+            Assert.Equal(new[] { "buy milk", "call the bank" }, Items<Outlook._TaskItem>(outlook, Outlook.OlDefaultFolders.olFolderTasks).Select(t => t.Subject).OrderBy(t => t));
+            Assert.Equal(DateTime.Today.AddDays(3).AddHours(9), Items<Outlook._AppointmentItem>(outlook, Outlook.OlDefaultFolders.olFolderCalendar).Single().Start);
+
+            var changedContact = (Outlook._ContactItem)outlook.Session.GetItemFromID(outlookContact.EntryID);
+            changedContact.MobileTelephoneNumber = "0170 2";
+            changedContact.Save();
+            torlaLin.GetActions().Single(a => a.Title == "call the bank").Title = "call the bank today";
+            Synchronize(core, synchronizer);
+            Assert.Equal("0170 2", torlaLin.GetUsers().Single(u => u.Firstname == "Olga").MobilePhone);
+            Assert.Equal("call the bank today", ((Outlook._TaskItem)outlook.Session.GetItemFromID(outlookTask.EntryID)).Subject);
+            Assert.Empty(torlaLin.GetTags());
+            Assert.Equal(DateTime.Today.AddDays(3), torlaLin.GetActions().Single(a => a.Title == "dentist").ScheduledFor);
+        }
+
+        private static IEnumerable<T> Items<T>(Outlook.Application outlook, Outlook.OlDefaultFolders folder)
+        {
+            return outlook.Session.GetDefaultFolder(folder).Items.OfType<T>();
+        }
+
+        /// <summary>
+        /// A core whose default store is a file in this test's folder, as a saved setting would make it.
+        /// </summary>
+        private ManagerCore NewCore(string storeName)
+        {
+            ManagerCore.Settings.ConfiguredSyncs.Clear();
+            ManagerCore.Settings.ConfiguredSyncs.Add(new ConfiguredSyncSave
+            {
+                Name = "File Synchronizer",
+                Id = Guid.NewGuid(),
+                Settings = new List<ConfiguredSyncSaveSetting> { new ConfiguredSyncSaveSetting { Name = "FileName", Value = Path.Combine(folder, storeName) } }
+            });
+            cores.Add(new ManagerCore());
+            return cores.Last();
+        }
+
+        private static ConfiguredSynchronizer AddFtp(ManagerCore core, int port)
+        {
+            var synchronizer = core.AddSynchronizer(core.AddinManager.FindAddin("FTP Synchronizer"));
+            var settings = (FtpSynchronizerSettings)synchronizer.Settings;
+            settings.Url = "ftp://127.0.0.1:" + port + "/store.xml";
+            settings.UserName = "obvevan";
+            settings.FtpPassword = "secret";
+            settings.PassivMode = true;
+            return synchronizer;
+        }
+
+        private static void Synchronize(ManagerCore core, ConfiguredSynchronizer synchronizer)
+        {
+            core.Synchronize(null, synchronizer, FavorDirectionType.Normal, (s, conflicts) => true, null, new Progress());
+            Assert.Empty(core.Messages.Where(m => m.Type == LogMessageType.Error).Select(m => m.Message));
+        }
+
+        private class Progress : IProgressWindow
+        {
+            public void Start(string synchronizerName)
+            {
+            }
+
+            public void Stop()
+            {
+            }
+
+            public void ShowError(string errorKey)
+            {
+            }
+
+            public void ReportSectionCount(int maxSectionsNewValue)
+            {
+            }
+
+            public void ReportProgressSection(string titleKey, int maxProgress)
+            {
+            }
+
+            public void ReportProgress(int progres)
+            {
+            }
+
+            public void ReportUserInput()
+            {
+            }
+        }
+
+        /// <summary>
+        /// Debian's pyftpdlib on 127.0.0.1 on a free port, serving the given folder to one user.
+        /// </summary>
+        private sealed class FtpServer : IDisposable
+        {
+            private readonly Process process;
+
+            public FtpServer(string root)
+            {
+                var listener = new TcpListener(IPAddress.Loopback, 0);
+                listener.Start();
+                Port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                listener.Stop();
+                process = Process.Start(new ProcessStartInfo("/usr/bin/python3", "-m pyftpdlib -i 127.0.0.1 -p " + Port + " -w -u obvevan -P secret -d \"" + root + "\"")
+                {
+                    UseShellExecute = false,
+                    RedirectStandardOutput = true,
+                    RedirectStandardError = true
+                });
+                process.OutputDataReceived += (sender, e) => { };
+                process.ErrorDataReceived += (sender, e) => { };
+                process.BeginOutputReadLine();
+                process.BeginErrorReadLine();
+                for (var i = 0; ; i++)
+                {
+                    try
+                    {
+                        using (new TcpClient("127.0.0.1", Port))
+                            return;
+                    }
+                    catch (SocketException)
+                    {
+                        if (i == 100 || process.HasExited)
+                            throw;
+                        Thread.Sleep(100);
+                    }
+                }
+            }
+
+            public int Port { get; }
+
+            public void Dispose()
+            {
+                process.Kill();
+                process.WaitForExit();
+            }
+        }
+    }
+}
