@@ -19,7 +19,7 @@ namespace Obvevan.Tests
     /// The rules run around every sync (recurring templates, contact ratings), the saved view
     /// filters, the update check and the log.
     /// </summary>
-    public class RulesTests
+    public class RulesTests : IDisposable
     {
         private readonly ManagerCore core;
         private readonly TorlaLin torlaLin;
@@ -29,6 +29,11 @@ namespace Obvevan.Tests
             AddinManager<ISynchronizer, SynchronizerSettings>.Scan();
             core = new ManagerCore();
             torlaLin = new TorlaLin(core);
+        }
+
+        public void Dispose()
+        {
+            core.Dispose();
         }
 
         [Fact]
@@ -83,6 +88,9 @@ namespace Obvevan.Tests
         [Fact]
         public void TheSelectedFilterKeepsItsTagsAndSorterThroughTheSettingsFile()
         {
+            // Cores left undisposed by other tests save the settings from the finalizer thread.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             new StoreTests().UseStore("filters.wmdb", false);
             var communicator = StoreTests.Unlock();
             communicator.TorlaLin.AddTag("work", new List<ITag>(), new RgbColor());
@@ -114,6 +122,7 @@ namespace Obvevan.Tests
                 Assert.True(CheckForUpdates(communicator, server, new Version(current.Major + 1, 0)));
                 Assert.False(CheckForUpdates(communicator, server, current));
             }
+            communicator.Dispose();
         }
 
         [Fact]

@@ -7,10 +7,10 @@ namespace Obvevan.Core.Poco
     public enum ScalingType
     {
         // ReSharper disable InconsistentNaming
-        Scaling85 = 85+3,
+        Scaling85 = 85,
         Scaling100 = 100,
         Scaling110 = 110,
-        Scaling125 = 120+3
+        Scaling125 = 125
         // ReSharper restore InconsistentNaming
     }
 }

@@ -76,7 +76,7 @@ namespace Obvevan.Client.Modes.Settings.Windows
       var synctype = cobSyncType.SelectedValue as Addin<ISynchronizer, SynchronizerSettings>;
       if (synctype != null)
       {
-        var settings = synctype.CreateSettings(Guid.Empty);
+        var settings = synctype.CreateSettings(Guid.NewGuid());
         // Keeps the name typed so far when the user switches the synchronizer type.
         settings.Name = Settings.Name;
         propertyGrid.SelectedObject = settings;
