@@ -1090,7 +1090,6 @@ namespace Obvevan.Core
             }
             catch (Exception)
             {
-                _Settings.LicenseAccepted = true;
                 // The warning goes only to ReportWarning subscribers registered before settings
                 // are first accessed.
                 ReportWarningInternal("Unable to load your settings\nYour settings will be deleted.\nContact the Developer if you had another Problem, this cause no loss of any settings.\n\nExplanation:\n" + "Probably from old version");
