@@ -46,13 +46,11 @@ namespace Obvevan.Client.Controls
                         if (reference.Type == ReferenceType.Link)
                              return imageFileLink;
                         return imageFile;
-                    // Both mail sources share the mail icons.
-                    case ReferenceSource.OutlookAPI:
-                    case ReferenceSource.Outlookmsg:
+                    case ReferenceSource.Outlook:
                         if (reference.Type == ReferenceType.Link)
                             return imageMailLink;
                         return imageMail;
-                    case ReferenceSource.UriLink:
+                    case ReferenceSource.Website:
                         if (reference.Type == ReferenceType.Link)
                             return imageWebsiteLink;
                         return imageWebsite;
