@@ -60,6 +60,8 @@ namespace Obvevan.Client
             // The program stays in the tray when its windows close; only ExitApplication ends it.
             ShutdownMode = ShutdownMode.OnExplicitShutdown;
             DispatcherUnhandledException += OnDispatcherUnhandledException;
+            // The template and brush every list entry (ExpandableItem) asks for.
+            Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/004/Controls/ExpandableItemResources.xaml", UriKind.Relative) });
 
             if (ExtensionHelper.AlreadyRunning())
             {
