@@ -36,7 +36,7 @@ namespace Obvevan.Client.Properties {
         internal static string Help() => Get("Help");
         internal static string HelpDescription() => Get("HelpDescription");
         internal static string NameHelpTitle() => Get("NameHelpTitle");
-        internal static string Ok() => Get("Ok");
+        internal static string Ok() => Get("OK");
         internal static string ParentHelpTitle() => Get("ParentHelpTitle");
         internal static string ProjectColorHelp() => Get("ProjectColorHelp");
         internal static string ProjectNameHelp() => Get("ProjectNameHelp");
@@ -167,7 +167,7 @@ namespace Obvevan.Client.Properties {
         internal static string NotesDetail => Get("NotesDetail");
         internal static string optionsShowLogDetailsTooltip => Get("optionsShowLogDetailsTooltip");
         internal static string PrintReportFilteredOnDate => Get("PrintReportFilteredOnDate");
-        internal static string Priority => Get("Priority");
+        internal static string Priority => Get("PRIORITY");
         internal static string PriorityFormLabel => Get("PriorityFormLabel");
         internal static string PriorityFormText => Get("PriorityFormText");
         internal static string Project => Get("Project");

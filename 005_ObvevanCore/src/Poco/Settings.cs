@@ -21,6 +21,8 @@ namespace Obvevan.Core.Poco
             GlobalHotkey = Hotkey.A;
             // The program starts in the tray; a first start shows its window too.
             ShowObvevanOnStartup = true;
+            // The main window folds its section bar at a width of 5 or less; a first start shows it.
+            TreeViewWidth = 200;
         }
 
         public string ObvevanId { get; set; }
