@@ -7,6 +7,8 @@ using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using Obvevan.Addins.Sdk;
+using Obvevan.Client.Modes.Todo.Filters;
+using Obvevan.Client.Modes.Todo.Sorter;
 using Obvevan.Core;
 using Obvevan.Core.Addins;
 using Obvevan.Core.Poco;
@@ -95,15 +97,15 @@ namespace Obvevan.Tests
             var communicator = StoreTests.Unlock();
             communicator.TorlaLin.AddTag("work", new List<ITag>(), new RgbColor());
             communicator.TorlaLin.AddTag("home", new List<ITag>(), new RgbColor());
-            communicator.SelectedActionFilter = new TitleFilter { Communicator = communicator };
+            communicator.SelectedActionFilter = new ReviewScheduledFilter { Communicator = communicator };
             communicator.SelectedTags = new[] { communicator.TorlaLin.GetTag("work") };
-            communicator.SelectedActionFilter.CurrentSorter = communicator.SelectedActionFilter.AvailableSorters.Last();
+            communicator.SelectedActionFilter.CurrentSorter = communicator.SelectedActionFilter.AvailableSorters.OfType<ActionCalendarSorter>().Single();
             ManagerCore.SaveSettings();
 
             ManagerCore.LoadSettings();
-            var reloaded = new TitleFilter { Communicator = communicator };
+            var reloaded = new ReviewScheduledFilter { Communicator = communicator };
             Assert.Equal(new[] { "work" }, reloaded.SelectedActionTags.Select(tag => tag.Title));
-            Assert.IsType<DescendingSorter>(reloaded.CurrentSorter);
+            Assert.IsType<ActionCalendarSorter>(reloaded.CurrentSorter);
             communicator.Dispose();
         }
 
@@ -207,38 +209,6 @@ namespace Obvevan.Tests
             public BlockingCollection<bool> Reports { get; } = new BlockingCollection<bool>();
 
             protected override void UpdateCheckFinished(bool reportIfUpToDate) => Reports.Add(updater.IsNewVersionAvailable());
-        }
-
-        private class TitleFilter : ViewFilter
-        {
-            public override string GetImageUrl() => null;
-
-            public override string GetTitle() => "titles";
-
-            public override string GetToolTip() => null;
-
-            public override bool Filter(IItemBase item, string text, IEnumerable<ITag> filterTags) => true;
-
-            public override bool AssignmentPossible(IItemBase item) => false;
-
-            public override void Assign(IItemBase item)
-            {
-            }
-
-            protected override IViewSorter GetDefaultCurrentSorter() => AvailableSorters[0];
-
-            public override List<IViewSorter> InitAvailableSorters() => new List<IViewSorter> { new AscendingSorter(), new DescendingSorter() };
-        }
-
-        private class AscendingSorter : IViewSorter
-        {
-            public string GetTitle() => GetType().Name;
-
-            public IEnumerable<IItemBase> Sort(IEnumerable<IItemBase> items) => items;
-        }
-
-        private class DescendingSorter : AscendingSorter
-        {
         }
     }
 }

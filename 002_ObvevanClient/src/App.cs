@@ -331,9 +331,7 @@ namespace Obvevan.Client
 
                 if (hotkey != null)
                 {
-                    // Alt and Ctrl carry their Win32 flags; Win is 0 in the settings, MOD_WIN (8) here.
-                    uint modifiers = settings.GlobalHotkeySys == HotkeySys.Win ? 8u : (uint)settings.GlobalHotkeySys;
-                    RegisterHotKey(IntPtr.Zero, HotkeyId, modifiers, (uint)settings.GlobalHotkey);
+                    RegisterHotKey(IntPtr.Zero, HotkeyId, (uint)settings.GlobalHotkeySys, (uint)settings.GlobalHotkey);
                 }
 
                 registeredHotkey = hotkey;

@@ -7,10 +7,6 @@ namespace Obvevan.Addins.Sdk
    {
       Ignore,
       Key,
-      Synchronize,
-      Title,
-      CategoryIDs,
-      Translatable,
-      ReferencePath
+      Synchronize
    }
 }

@@ -1318,7 +1318,7 @@ namespace Obvevan.Core
                // the start of today.
                if (DateTime.Today >= waitingAction.ScheduledFor.Value.Date)
                {
-                  // Once the scheduled date arrives, the action becomes Waiting. ScheduledFor is
+                  // Once the scheduled date arrives, the action becomes DoAsap. ScheduledFor is
                   // cleared so the transition happens only once.
                   waitingAction.State = ActionStateType.DoAsap;
                   waitingAction.ScheduledFor = null;

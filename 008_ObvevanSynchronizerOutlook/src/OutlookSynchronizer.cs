@@ -321,12 +321,12 @@ namespace Obvevan.Synchronizer.Outlook {
 
                         ((IItemBase)action).AddMissingSynchronizerIDs(otherAction);
 
-                        // Reading back turns VeryHigh into High, so a known VeryHigh action that
-                        // now reads as High keeps VeryHigh instead of being lowered.
+                        // Reading back turns Urgent into High, so a known Urgent action that
+                        // now reads as High keeps Urgent instead of being lowered.
                         if (otherAction.Priority == ActionPriorityType.Urgent && action.Priority == ActionPriorityType.High)
                             action.Priority = otherAction.Priority;
 
-                        // When the states agree, a Calendar action takes its Done flag from the
+                        // When the states agree, a Scheduled action takes its Done flag from the
                         // known item, and a future one deleted on the client marks the known item
                         // deleted too.
                         if (action.State == otherAction.State) {
@@ -341,7 +341,7 @@ namespace Obvevan.Synchronizer.Outlook {
                         }
                         else {
                             // Inbox is written to the client as an unchanged status, which reads
-                            // back as Open, so a known Inbox action stays in Inbox.
+                            // back as DoAsap, so a known Inbox action stays in Inbox.
                             if (otherAction.State == ActionStateType.Inbox && action.State == ActionStateType.DoAsap)
                                 action.State = ActionStateType.Inbox;
 
@@ -441,14 +441,14 @@ namespace Obvevan.Synchronizer.Outlook {
 
             result.Subject = item.Title;
 
-            // Inbox, Calendar and any other state leave Status unchanged, so an existing task
+            // Inbox, Scheduled and any other state leave Status unchanged, so an existing task
             // keeps its current status and a new one keeps the client default.
             switch (item.State) {
                 case ActionStateType.Delegated:
                     result.Status = Outlook.OlTaskStatus.olTaskWaiting;
                     break;
 
-                // Completed and WaitingForResponse both become Deferred; reading back tells them
+                // Someday and Hold both become Deferred; reading back tells them
                 // apart only by whether the due date is the year-4501 placeholder.
                 case ActionStateType.Someday:
                 case ActionStateType.Hold:
@@ -479,8 +479,8 @@ namespace Obvevan.Synchronizer.Outlook {
         }
 
         /// <summary>
-        /// Undefined maps to Normal and Low to Low; every other priority, including VeryHigh,
-        /// becomes High, so VeryHigh reads back as High.
+        /// Normal maps to Normal and Low to Low; every other priority, including Urgent,
+        /// becomes High, so Urgent reads back as High.
         /// </summary>
         private static Outlook.OlImportance TranslateTo(ActionPriorityType priority) {
             switch (priority) {
@@ -698,9 +698,9 @@ namespace Obvevan.Synchronizer.Outlook {
 
                         case Outlook.OlTaskStatus.olTaskDeferred:
                             // A deferred task whose due date is year 3000 or later maps back to
-                            // Completed; SaveAt writes 4501-01-01 for undated items, so an undated
-                            // Completed action round-trips as Completed, while a dated one reads
-                            // back as WaitingForResponse.
+                            // Someday; SaveAt writes 4501-01-01 for undated items, so an undated
+                            // Someday action round-trips as Someday, while a dated one reads
+                            // back as Hold.
                             action.State = foundItem.DueDate.Year < 3000 ? ActionStateType.Hold : ActionStateType.Someday;
                             break;
 

@@ -179,7 +179,7 @@ namespace Obvevan.Core.Poco
         /// <summary>
         /// Win
         /// </summary>
-        Win = 0
+        Win = 8
 
     }
 }

@@ -17,8 +17,10 @@ namespace Obvevan.Core.Poco
             ClearHeadEntries = new List<Node<string>>();
             ViewFilters = new List<ViewFilterSettings>();
             DisplayScaling = ScalingType.Scaling100;
-            // Hotkey has no member 0, so without a default a new Settings cannot be written.
+            // Hotkey and HotkeySys have no member 0, so without defaults a new Settings cannot be
+            // written.
             GlobalHotkey = Hotkey.A;
+            GlobalHotkeySys = HotkeySys.Win;
             // The program starts in the tray; a first start shows its window too.
             ShowObvevanOnStartup = true;
             // The main window folds its section bar at a width of 5 or less; a first start shows it.

@@ -14,10 +14,10 @@ namespace Obvevan.Core.Poco
         private String title;
         private RgbColor color;
 
-        [Synchronize(SynchronizeAttributeType.Title), NotifyPropertyChanged]
+        [Synchronize(SynchronizeAttributeType.Key), NotifyPropertyChanged]
         public String Title { get { return title; } set { SetProperty(ref title, value); } }
 
-        [Synchronize(SynchronizeAttributeType.CategoryIDs), NotifyPropertyChanged]
+        [Synchronize(SynchronizeAttributeType.Synchronize), NotifyPropertyChanged]
         public RgbColor Color { get { return color; } set { SetProperty(ref color, value); } }
 
         /// <summary>

@@ -17,7 +17,7 @@ namespace Obvevan.Core.Poco
             Tags.ItemRemoved += OnTagRemoved;
         }
 
-        [Synchronize(SynchronizeAttributeType.CategoryIDs)]
+        [Synchronize(SynchronizeAttributeType.Synchronize)]
         public IObservableList<ITag> Tags { get; private set; }
         
         private void OnTagAdded(ITag item) => 

@@ -13,7 +13,7 @@ namespace Obvevan.Core.Poco
     public class UserContactGroup : ItemBase, IContactGroup
     {
         Guid id;
-        [Synchronize(SynchronizeAttributeType.ReferencePath)]
+        [Synchronize(SynchronizeAttributeType.Key)]
         public Guid Id
         {
             get { return this.id; }
@@ -21,7 +21,7 @@ namespace Obvevan.Core.Poco
         }
 
         private string _title;
-        [Synchronize(SynchronizeAttributeType.Translatable)]
+        [Synchronize(SynchronizeAttributeType.Synchronize)]
         public string Title
         {
             get { return this._title; }
@@ -32,7 +32,7 @@ namespace Obvevan.Core.Poco
         }
 
         private double daysPerContact;
-        [Synchronize(SynchronizeAttributeType.Translatable)]
+        [Synchronize(SynchronizeAttributeType.Synchronize)]
         public double DaysPerContact
         {
             get { return this.daysPerContact; }
