@@ -6,8 +6,13 @@ namespace Obvevan.Client.Modes.Todo.Filters
     /// <summary>
     /// Lists the actions to do as soon as possible; assigning makes an action one of them.
     /// </summary>
-    internal sealed class DoNextFilter : ActionFilter
+    internal sealed class DoNextFilter : StateFilter
     {
+        public DoNextFilter()
+            : base(ActionStateType.DoAsap)
+        {
+        }
+
         public override string GetImageUrl()
         {
             return "/Resources/Filter.DoNext.png";
@@ -21,21 +26,6 @@ namespace Obvevan.Client.Modes.Todo.Filters
         public override string GetToolTip()
         {
             return "FILTER_DO_NEXT_DESCRIPTION".Localize();
-        }
-
-        protected override bool MatchesSomedayAction(IAction action, bool includeDone)
-        {
-            return action.State == ActionStateType.DoAsap && !action.IsDeleted && (includeDone || !action.Done);
-        }
-
-        public override void Assign(IItemBase item)
-        {
-            var action = item as IAction;
-            if (action != null)
-            {
-                action.State = ActionStateType.DoAsap;
-                action.IsDeleted = false;
-            }
         }
     }
 }

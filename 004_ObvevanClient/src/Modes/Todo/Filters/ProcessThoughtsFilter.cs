@@ -6,8 +6,13 @@ namespace Obvevan.Client.Modes.Todo.Filters
     /// <summary>
     /// Lists the collected thoughts, actions not yet sorted into any list; assigning sends an action back there.
     /// </summary>
-    internal sealed class ProcessThoughtsFilter : ActionFilter
+    internal sealed class ProcessThoughtsFilter : StateFilter
     {
+        public ProcessThoughtsFilter()
+            : base(ActionStateType.Inbox)
+        {
+        }
+
         public override string GetImageUrl()
         {
             return "/Resources/Filter.ProcessThoughts.png";
@@ -21,21 +26,6 @@ namespace Obvevan.Client.Modes.Todo.Filters
         public override string GetToolTip()
         {
             return "FILTER_PROCESS_THOUGHTS_DESCRIPTION".Localize();
-        }
-
-        protected override bool MatchesSomedayAction(IAction action, bool includeDone)
-        {
-            return action.State == ActionStateType.Inbox && !action.IsDeleted && (includeDone || !action.Done);
-        }
-
-        public override void Assign(IItemBase item)
-        {
-            var action = item as IAction;
-            if (action != null)
-            {
-                action.State = ActionStateType.Inbox;
-                action.IsDeleted = false;
-            }
         }
     }
 }

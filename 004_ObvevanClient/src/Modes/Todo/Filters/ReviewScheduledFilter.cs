@@ -10,8 +10,13 @@ namespace Obvevan.Client.Modes.Todo.Filters
     /// Lists the actions planned for a date, as a list or as a month calendar; assigning plans an
     /// action.
     /// </summary>
-    internal sealed class ReviewScheduledFilter : ActionFilter
+    internal sealed class ReviewScheduledFilter : StateFilter
     {
+        public ReviewScheduledFilter()
+            : base(ActionStateType.Scheduled)
+        {
+        }
+
         public override string GetImageUrl()
         {
             return "/Resources/Filter.Scheduled.png";
@@ -32,21 +37,6 @@ namespace Obvevan.Client.Modes.Todo.Filters
             List<IViewSorter> sorters = base.InitAvailableSorters();
             sorters.Add(new ActionCalendarSorter());
             return sorters;
-        }
-
-        protected override bool MatchesSomedayAction(IAction action, bool includeDone)
-        {
-            return action.State == ActionStateType.Scheduled && !action.IsDeleted && (includeDone || !action.Done);
-        }
-
-        public override void Assign(IItemBase item)
-        {
-            var action = item as IAction;
-            if (action != null)
-            {
-                action.State = ActionStateType.Scheduled;
-                action.IsDeleted = false;
-            }
         }
     }
 }
