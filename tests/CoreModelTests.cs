@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Obvevan.Addins.Sdk;
 using Obvevan.Core;
-using Obvevan.Core.Addins;
 using Obvevan.Core.Poco;
 using Xunit;
 
@@ -13,23 +12,8 @@ namespace Obvevan.Tests
     /// The item model through ManagerCore and TorlaLin, built the way CommunicatorBase.Unlock
     /// builds them (without loading the store).
     /// </summary>
-    public class CoreModelTests : IDisposable
+    public class CoreModelTests : CoreTest
     {
-        private readonly ManagerCore core;
-        private readonly TorlaLin torlaLin;
-
-        public CoreModelTests()
-        {
-            AddinManager<ISynchronizer, SynchronizerSettings>.Scan();
-            core = new ManagerCore();
-            torlaLin = new TorlaLin(core);
-        }
-
-        public void Dispose()
-        {
-            core.Dispose();
-        }
-
         [Fact]
         public void NewTagsOfAnActionAreCreatedOnceAndShared()
         {

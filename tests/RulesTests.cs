@@ -10,7 +10,6 @@ using Obvevan.Addins.Sdk;
 using Obvevan.Client.Modes.Todo.Filters;
 using Obvevan.Client.Modes.Todo.Sorter;
 using Obvevan.Core;
-using Obvevan.Core.Addins;
 using Obvevan.Core.Poco;
 using Obvevan.Core.Synchronizer;
 using Xunit;
@@ -21,23 +20,8 @@ namespace Obvevan.Tests
     /// The rules run around every sync (recurring templates, contact ratings), the saved view
     /// filters, the update check and the log.
     /// </summary>
-    public class RulesTests : IDisposable
+    public class RulesTests : CoreTest
     {
-        private readonly ManagerCore core;
-        private readonly TorlaLin torlaLin;
-
-        public RulesTests()
-        {
-            AddinManager<ISynchronizer, SynchronizerSettings>.Scan();
-            core = new ManagerCore();
-            torlaLin = new TorlaLin(core);
-        }
-
-        public void Dispose()
-        {
-            core.Dispose();
-        }
-
         [Fact]
         public void AWeeklyTemplateCreatesTheNextTwoMondaysOnceAndNothingAfterItsEndDate()
         {

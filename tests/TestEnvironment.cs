@@ -1,6 +1,9 @@
 using System;
 using System.IO;
 using System.Runtime.CompilerServices;
+using Obvevan.Addins.Sdk;
+using Obvevan.Core;
+using Obvevan.Core.Addins;
 using Xunit;
 
 // The core keeps its settings in static state, so the tests run one at a time.
@@ -32,6 +35,28 @@ namespace Obvevan.Tests
                 Directory.Delete(Home, true);
             Directory.CreateDirectory(Home);
             Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", Home);
+        }
+    }
+
+    /// <summary>
+    /// A ManagerCore and its TorlaLin, built the way CommunicatorBase.Unlock builds them (without
+    /// loading the store), and disposed after each test.
+    /// </summary>
+    public abstract class CoreTest : IDisposable
+    {
+        protected readonly ManagerCore core;
+        protected readonly TorlaLin torlaLin;
+
+        protected CoreTest()
+        {
+            AddinManager<ISynchronizer, SynchronizerSettings>.Scan();
+            core = new ManagerCore();
+            torlaLin = new TorlaLin(core);
+        }
+
+        public void Dispose()
+        {
+            core.Dispose();
         }
     }
 }

@@ -5,7 +5,6 @@ using Obvevan.Addins.Sdk;
 using Obvevan.Client.Modes.Todo.Filters;
 using Obvevan.Client.Modes.Todo.Sorter;
 using Obvevan.Core;
-using Obvevan.Core.Addins;
 using Obvevan.Core.Poco;
 using Xunit;
 using Tag = Obvevan.Core.Poco.Tag;
@@ -17,23 +16,8 @@ namespace Obvevan.Tests
     /// window's chosen filter or moved by the ribbon's Assign (after AssignmentPossible), and the
     /// list is what CommunicatorBase.GetFilteredActions asks TorlaLin for.
     /// </summary>
-    public class TodoFilterTests : IDisposable
+    public class TodoFilterTests : CoreTest
     {
-        private readonly ManagerCore core;
-        private readonly TorlaLin torlaLin;
-
-        public TodoFilterTests()
-        {
-            AddinManager<ISynchronizer, SynchronizerSettings>.Scan();
-            core = new ManagerCore();
-            torlaLin = new TorlaLin(core);
-        }
-
-        public void Dispose()
-        {
-            core.Dispose();
-        }
-
         [Theory]
         [InlineData(typeof(DoNextFilter), ActionStateType.DoAsap)]
         [InlineData(typeof(ReviewDelegatedFilter), ActionStateType.Delegated)]

@@ -4,7 +4,6 @@ using System.Linq;
 using Obvevan.Addins.Sdk;
 using Obvevan.Client.Modes.Users.Filters;
 using Obvevan.Core;
-using Obvevan.Core.Addins;
 using Xunit;
 
 namespace Obvevan.Tests
@@ -14,23 +13,8 @@ namespace Obvevan.Tests
     /// Assign or a drop on the filter tree (after AssignmentPossible), and the list is what
     /// CommunicatorBase.GetFilteredUsers asks TorlaLin for.
     /// </summary>
-    public class UserFilterTests : IDisposable
+    public class UserFilterTests : CoreTest
     {
-        private readonly ManagerCore core;
-        private readonly TorlaLin torlaLin;
-
-        public UserFilterTests()
-        {
-            AddinManager<ISynchronizer, SynchronizerSettings>.Scan();
-            core = new ManagerCore();
-            torlaLin = new TorlaLin(core);
-        }
-
-        public void Dispose()
-        {
-            core.Dispose();
-        }
-
         [Theory]
         [InlineData(typeof(PrivateFilter), UserType.Private)]
         [InlineData(typeof(BusinessFilter), UserType.Business)]
