@@ -132,9 +132,21 @@ namespace Obvevan.Tests
             Assert.Equal(new[] { "early", "late", "undated" }, Listed(filter));
         }
 
+        [Fact]
+        public void TemplatesAndTagsListOnlyTheirOwnItemsByTitleWhateverTheSearch()
+        {
+            var water = torlaLin.AddAction("water", null, new ITag[] { new Tag { Title = "work" } }, null, new DoNextFilter());
+            torlaLin.AddTag("home", new List<ITag>(), new RgbColor());
+            torlaLin.ConvertActionToTemplate(water);
+            torlaLin.ConvertActionToTemplate(torlaLin.AddAction("feed", null, new ITag[0], null));
+
+            Assert.Equal(new[] { "feed", "water" }, Listed(new TemplatesFilter(), "work"));
+            Assert.Equal(new[] { "home", "work" }, Listed(new TagsFilter(), "feed"));
+        }
+
         private List<string> Listed(ViewFilter filter, string text = "")
         {
-            return torlaLin.GetFilteredItems(filter.Filter, text, filter.CurrentSorter).Cast<IAction>().Select(a => a.Title).ToList();
+            return torlaLin.GetFilteredItems(filter.Filter, text, filter.CurrentSorter).Select(item => item.ToString()).ToList();
         }
     }
 }

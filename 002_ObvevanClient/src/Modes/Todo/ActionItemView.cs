@@ -26,7 +26,7 @@ namespace Obvevan.Client.Modes.Todo
                 return new ActionItemHeaderCloseControl();
             }
 
-            return Item is IActionTemplate ? new ActionTemplateHeaderCloseControl() : null;
+            return Item is IActionTemplate || Item is ITag ? new ActionTemplateHeaderCloseControl() : null;
         }
 
         public override ExpandableItemView CreateHeaderOpenControl()
@@ -36,7 +36,7 @@ namespace Obvevan.Client.Modes.Todo
                 return new ActionItemHeaderOpenControl();
             }
 
-            return Item is IActionTemplate ? new ActionTemplateHeaderOpenControl() : null;
+            return Item is IActionTemplate || Item is ITag ? new ActionTemplateHeaderOpenControl() : null;
         }
 
         /// <summary>

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Obvevan.Addins.Sdk;
 using Obvevan.Client.Controls;
+using Obvevan.Client.Modes.Todo.Filters;
 
 namespace Obvevan.Client.Modes.Todo
 {
@@ -161,7 +162,7 @@ namespace Obvevan.Client.Modes.Todo
         /// </summary>
         internal void ApplyTemplate()
         {
-            if (Communicator != null && !Communicator.IsLocked && Communicator.SelectedActionFilter != null)
+            if (Communicator != null && !Communicator.IsLocked && Communicator.SelectedActionFilter is ActionFilter)
             {
                 Communicator.TorlaLin.ResetSortOrderBy(Communicator.SelectedActionFilter.CurrentSorter);
                 mainContent.RefreshActions();

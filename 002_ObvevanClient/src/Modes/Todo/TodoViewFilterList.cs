@@ -41,6 +41,8 @@ namespace Obvevan.Client.Modes.Todo
             review.Items.Add(new ViewTreeViewItem(new ReviewSomedayFilter()));
             review.Items.Add(new ViewTreeViewItem(new ReviewHoldFilter()));
             review.Items.Add(new ViewTreeViewItem(new ReviewDeletedFilter()));
+            review.Items.Add(new ViewTreeViewItem(new TemplatesFilter()));
+            review.Items.Add(new ViewTreeViewItem(new TagsFilter()));
             treeView1.Items.Add(review);
 
             projects = new TreeViewItem { Header = new ViewCategoryTreeViewItem("FILTER_CATEGORY_PROJECTS".Localize()), IsExpanded = true };
@@ -61,6 +63,10 @@ namespace Obvevan.Client.Modes.Todo
                 Communicator.ActionAdded -= OnActionAdded;
                 Communicator.ActionChanged -= OnActionChanged;
                 Communicator.ActionDeleted -= OnActionAdded;
+                Communicator.ActionTemplateAdded -= OnActionTemplateAdded;
+                Communicator.ActionTemplateDeleted -= OnActionTemplateAdded;
+                Communicator.ActionTagAdded -= OnActionTagAdded;
+                Communicator.ActionTagDeleted -= OnActionTagAdded;
                 Communicator.ProjectAdded -= OnProjectAdded;
                 Communicator.ProjectChanged -= OnProjectChanged;
                 Communicator.ProjectDeleted -= OnProjectAdded;
@@ -75,6 +81,10 @@ namespace Obvevan.Client.Modes.Todo
                 Communicator.ActionAdded += OnActionAdded;
                 Communicator.ActionChanged += OnActionChanged;
                 Communicator.ActionDeleted += OnActionAdded;
+                Communicator.ActionTemplateAdded += OnActionTemplateAdded;
+                Communicator.ActionTemplateDeleted += OnActionTemplateAdded;
+                Communicator.ActionTagAdded += OnActionTagAdded;
+                Communicator.ActionTagDeleted += OnActionTagAdded;
                 Communicator.ProjectAdded += OnProjectAdded;
                 Communicator.ProjectChanged += OnProjectChanged;
                 Communicator.ProjectDeleted += OnProjectAdded;
@@ -87,6 +97,16 @@ namespace Obvevan.Client.Modes.Todo
         }
 
         private void OnActionChanged(IAction action, string fieldname)
+        {
+            UpdateCounts();
+        }
+
+        private void OnActionTemplateAdded(IActionTemplate template)
+        {
+            UpdateCounts();
+        }
+
+        private void OnActionTagAdded(ITag tag)
         {
             UpdateCounts();
         }

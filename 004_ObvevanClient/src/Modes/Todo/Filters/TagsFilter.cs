@@ -1,5 +1,6 @@
 using Obvevan.Addins.Sdk;
 using System.Collections.Generic;
+using Obvevan.Client.Modes.Todo.Sorter;
 using Obvevan.Core;
 
 namespace Obvevan.Client.Modes.Todo.Filters
@@ -9,9 +10,9 @@ namespace Obvevan.Client.Modes.Todo.Filters
     /// </summary>
     public sealed class TagsFilter : ViewFilter
     {
-        public TagsFilter()
+        protected override IViewSorter GetDefaultCurrentSorter()
         {
-            CurrentSorter = new TagsSorter();
+            return new TagsSorter();
         }
 
         public override string GetTitle()
@@ -21,9 +22,9 @@ namespace Obvevan.Client.Modes.Todo.Filters
         public override string GetToolTip() { return Resources2.LocalizedText121(); }
 
         /// <summary>
-        /// Text, tag and flag arguments are ignored, so every tag shows whatever the search.
+        /// Text and tag arguments are ignored, so every tag shows whatever the search.
         /// </summary>
-        public override bool Filter(IItemBase a, string b, IEnumerable<ITag> c, bool d)
+        public override bool Filter(IItemBase a, string b, IEnumerable<ITag> c)
         {
             return a is ITag;
         }

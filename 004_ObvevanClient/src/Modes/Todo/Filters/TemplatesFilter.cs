@@ -1,4 +1,5 @@
 using Obvevan.Addins.Sdk;
+using Obvevan.Client.Modes.Todo.Sorter;
 using Obvevan.Core;
 using System.Collections.Generic;
 
@@ -9,9 +10,9 @@ namespace Obvevan.Client.Modes.Todo.Filters
     /// </summary>
     public sealed class TemplatesFilter: ViewFilter
     {
-        public TemplatesFilter()
+        protected override IViewSorter GetDefaultCurrentSorter()
         {
-            CurrentSorter = new TemplatesSorter();
+            return new TemplatesSorter();
         }
 
         public override string GetTitle()
@@ -21,9 +22,9 @@ namespace Obvevan.Client.Modes.Todo.Filters
         public override string GetToolTip() { return Resources2.LocalizedText123(); }
 
         /// <summary>
-        /// Text, tag and flag arguments are ignored, so every template shows whatever the search.
+        /// Text and tag arguments are ignored, so every template shows whatever the search.
         /// </summary>
-        public override bool Filter(IItemBase a, string b, IEnumerable<ITag> c, bool d)
+        public override bool Filter(IItemBase a, string b, IEnumerable<ITag> c)
         {
             return a is IActionTemplate;
         }
