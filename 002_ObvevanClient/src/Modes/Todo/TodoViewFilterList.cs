@@ -2,6 +2,7 @@ using System.Windows.Controls;
 using Obvevan.Addins.Sdk;
 using Obvevan.Client.Controls;
 using Obvevan.Client.Modes.Todo.Filters;
+using Obvevan.Client.Properties;
 using Obvevan.Core;
 
 namespace Obvevan.Client.Modes.Todo
@@ -53,6 +54,23 @@ namespace Obvevan.Client.Modes.Todo
         protected override void SelectedFilterChanged(ViewFilter viewFilter)
         {
             Communicator.SelectedActionFilter = viewFilter;
+        }
+
+        /// <summary>
+        /// A project's entry, selected by the right click, offers editing and removing the project.
+        /// </summary>
+        protected override void ShowContextMenu(TreeViewItem item)
+        {
+            var treeViewItem = item as ViewTreeViewItem;
+            if (treeViewItem == null || !(treeViewItem.Filter is ReviewProjectFilter))
+            {
+                return;
+            }
+
+            var contextMenu = new ContextMenu { PlacementTarget = this };
+            contextMenu.Items.Add(new IconMenuItem("PROJECT_PROPERTIES_TITLE".Localize(), "Resources/Filter.Project.png", Obvevan.Client.CommandBindings.TagProject));
+            contextMenu.Items.Add(new IconMenuItem(WindowTitles.Default_Delete, ImageProvider.Default_Icon_Delete16, Obvevan.Client.CommandBindings.RemoveProject));
+            contextMenu.IsOpen = true;
         }
 
         protected internal override void OnCommunicatorChanging()
