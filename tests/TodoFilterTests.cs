@@ -133,6 +133,20 @@ namespace Obvevan.Tests
         }
 
         [Fact]
+        public void AnActionAddedOrAssignedToScheduledHasADateToEnter()
+        {
+            var scheduled = new ReviewScheduledFilter();
+            var added = torlaLin.AddAction("dentist", null, new ITag[0], null, scheduled);
+            var moved = torlaLin.AddAction("car", null, new ITag[0], null, new DoNextFilter());
+
+            Assert.False(moved.HasDueDate);
+            scheduled.Assign(moved);
+
+            Assert.True(added.HasDueDate);
+            Assert.True(moved.HasDueDate);
+        }
+
+        [Fact]
         public void TemplatesAndTagsListOnlyTheirOwnItemsByTitleWhateverTheSearch()
         {
             var water = torlaLin.AddAction("water", null, new ITag[] { new Tag { Title = "work" } }, null, new DoNextFilter());

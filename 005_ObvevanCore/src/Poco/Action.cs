@@ -46,8 +46,19 @@ namespace Obvevan.Core.Poco
         [Synchronize, NotifyPropertyChanged]
         public string Title { get { return title; } set { SetProperty(ref title, value); } }
 
+        /// <summary>
+        /// A scheduled action has a date: becoming scheduled sets HasDueDate.
+        /// </summary>
         [Synchronize, NotifyPropertyChanged]
-        public ActionStateType State { get { return state; } set { SetProperty(ref state, value); } }
+        public ActionStateType State
+        {
+            get { return state; }
+            set
+            {
+                if (SetProperty(ref state, value) && value == ActionStateType.Scheduled)
+                    HasDueDate = true;
+            }
+        }
 
         /// <summary>
         /// Setting Done records the time in DoneAt.
