@@ -198,7 +198,7 @@ namespace Obvevan.Client.Windows
       this.CommandBindings.Add(new CommandBinding(Obvevan.Client.CommandBindings.Sync, this.SyncExecuted));
       this.CommandBindings.Add(new CommandBinding(Obvevan.Client.CommandBindings.ToggleLock, this.ToggleLockExecuted));
       this.CommandBindings.Add(new CommandBinding(Obvevan.Client.CommandBindings.RemoveTag, this.TagRemoveExecuted));
-      this.CommandBindings.Add(new CommandBinding(Obvevan.Client.CommandBindings.CreateUser, this.CreateUserExecuted));
+      this.CommandBindings.Add(new CommandBinding(Obvevan.Client.CommandBindings.CreateUser, this.CreateUserExecuted, CreateIssueCanExecute));
       this.CommandBindings.Add(new CommandBinding(Obvevan.Client.CommandBindings.CreateUserContactGroup, this.CreateUserContactGroupExecuted));
       this.CommandBindings.Add(new CommandBinding(Obvevan.Client.CommandBindings.RemoveContactGroup, this.RemoveContactGroupExecuted));
       this.buttonSave.Command = Obvevan.Client.CommandBindings.Save;
@@ -412,6 +412,13 @@ namespace Obvevan.Client.Windows
       if (this.communicator != null && this.communicator.IsLocked && ManagerCore.Settings.HideObvevanWhenLocked)
       {
         this.Close();
+      }
+
+      // The ribbons follow the lock: nothing stays selected, and each ribbon enables what the
+      // lock state allows.
+      foreach (ObvevanSection section in this.outlookBar.Sections)
+      {
+        section.ModeBase.SelectedItems = null;
       }
 
       this.UpdateTitle();
@@ -729,9 +736,12 @@ namespace Obvevan.Client.Windows
       e.CanExecute = true;
     }
 
-    private static void CreateIssueCanExecute(object sender, CanExecuteRoutedEventArgs e)
+    /// <summary>
+    /// Creating an action or a contact needs the store, so it waits for the unlock.
+    /// </summary>
+    private void CreateIssueCanExecute(object sender, CanExecuteRoutedEventArgs e)
     {
-      e.CanExecute = true;
+      e.CanExecute = this.communicator != null && !this.communicator.IsLocked;
     }
 
     private static void DuplicateIssueCanExecute(object sender, CanExecuteRoutedEventArgs e)

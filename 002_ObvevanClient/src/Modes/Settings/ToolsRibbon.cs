@@ -40,6 +40,14 @@ namespace Obvevan.Client.Modes.Settings
 
 
     }
+
+    /// <summary>
+    /// The integrity check reads the store, so it is off while locked.
+    /// </summary>
+    protected internal override void UpdateControls(bool containsTag, bool containsAction, bool containsActionTemplate, bool containsUser)
+    {
+      buttonIntegriy.IsEnabled = Communicator != null && !Communicator.IsLocked;
+    }
     
 
     

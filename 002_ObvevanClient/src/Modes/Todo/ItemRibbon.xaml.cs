@@ -847,8 +847,6 @@ namespace Obvevan.Client.Modes.Todo
                 buttonCreate.LargeImage = buttonCreate.SmallImage = "InvUsers_128x128".LoadBitmap();
             }
 
-            // Refreshed here too because the lock state can change without a call to
-            // UpdateControls.
             buttonCreateMulti.IsEnabled = Communicator != null && !Communicator.IsLocked;
         }
 
