@@ -55,7 +55,7 @@ namespace Obvevan.Client.Printing
             currentView.Style = style;
 
             currentView.DataContext = dataContext;
-            var binding = new Binding("Items");
+            var binding = new Binding("PageItems");
             binding.Source = dataContext;
             binding.Mode = BindingMode.OneWay;
             currentView.SetBinding(ListView.ItemsSourceProperty, binding);
