@@ -412,7 +412,7 @@ namespace Obvevan.Client.Modes.Todo
             {
                 // Only these fields can move an action into or out of the current filter or its
                 // order, so only they trigger a full refresh.
-                if (fieldname == "State" || fieldname == "ScheduledFor" || fieldname == "StartTime")
+                if (fieldname == "State" || fieldname == "ScheduledFor" || fieldname == "StartTime" || fieldname == "IsDeleted" || fieldname == "Project" || fieldname == "DoToday")
                 {
                     RefreshActions();
                 }

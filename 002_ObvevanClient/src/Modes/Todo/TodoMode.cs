@@ -81,9 +81,6 @@ namespace Obvevan.Client.Modes.Todo
                     Communicator.TorlaLin.RemoveTag((ITag)item);
                 }
             }
-
-            // A deleted action only changes, so the list is not rebuilt on its own.
-            mainContent.RefreshActions();
         }
 
         internal override void OnSelectedItemsDuplicate()
