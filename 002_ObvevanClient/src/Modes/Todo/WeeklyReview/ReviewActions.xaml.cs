@@ -181,7 +181,7 @@ namespace Obvevan.Client.Modes.Todo.WeeklyReview
                 IEnumerable<IItemBase> thoughtsAndActions = GetCommunicator().TorlaLin.GetFilteredItems(FilterActions, String.Empty, (IViewSorter)null);
                 foreach (var ia in thoughtsAndActions)
                 {
-                    ThoughtItem i = new ThoughtItem(GetCommunicator(), ia, null);
+                    ThoughtItem i = new ThoughtItem(GetCommunicator(), ia, GetCommunicator().TorlaLin.GetUsers());
                     listThoughts.Items.Add(i);
                 }
                 // Selecting the first row gives the move buttons a target right after a refresh.
