@@ -19,7 +19,7 @@ namespace Obvevan.Client.Modes.Settings
 			if (this.Communicator == null || this.Communicator.IsLocked)
 				return;
 
-			var sectionGeneral = new TreeViewItem { Header = new ViewCategoryTreeViewItem(Z.Section_General) };
+			var sectionGeneral = new TreeViewItem { Header = new ViewCategoryTreeViewItem(Z.Section_General), IsExpanded = true };
 			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.security, Z.securityTooltip, @"Images\ModeImages\lock.png", typeof(SecurityView))) { IsSelected = true, EnableCount = false });
 			// The Interface page uses the hotkey caption as its title.
 			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.globalHotkeyEnable, Z.interfaceTooltip, @"Images\ModeImages\window.png", typeof(InterfaceView))) { EnableCount = false });

@@ -32,7 +32,7 @@ namespace Obvevan.Client.Modes.Users
                 return;
 
             //UserAddressFilters
-            var userAddressRoot = new TreeViewItem { Header = new ViewCategoryTreeViewItem(WindowTitles.Filter_Cat_Address) };
+            var userAddressRoot = new TreeViewItem { Header = new ViewCategoryTreeViewItem(WindowTitles.Filter_Cat_Address), IsExpanded = true };
             userAddressRoot.Items.Add(new ViewTreeViewItem(new AllFilter()));
             // PrivateFilter, not AllFilter, is the entry selected when the tree is first built.
             userAddressRoot.Items.Add(new ViewTreeViewItem(new PrivateFilter()) {IsSelected = true});
