@@ -28,7 +28,7 @@ namespace Obvevan.Client.Modes.Users
 			this.txtName.UpdateBinding(System.Windows.Controls.TextBlock.TextProperty, this.Item, "Fullname");
 			// Two-way, so a priority the user picks here is written back to the item.
 			this.priority.UpdateBinding(PriorityControl.PriorityProperty, this.Item, "Priority", System.Windows.Data.BindingMode.TwoWay);
-			this.favority.UpdateBinding(FavoriteControl.CheckedProperty, this.Item, "Favorited");
+			this.favority.UpdateBinding(FavoriteControl.CheckedProperty, this.Item, "ContactRequired");
 			var contact = this.Item as Obvevan.Addins.Sdk.IContact;
 			// An item that is not an IContact gets null tags instead of keeping the previous
 			// person's tags.

@@ -355,7 +355,7 @@ namespace Obvevan.Client.Modes.Users
 			this.txtFirstname.UpdateBinding(TextBox.TextProperty, this.Item, "Firstname");
 			this.priority.UpdateBinding(PriorityControl.PriorityProperty, this.Item, "Priority", BindingMode.TwoWay);
 			this.state.UpdateBinding(UserTypeControl.TypeProperty, this.Item, "Type");
-			this.favority.UpdateBinding(FavoriteControl.CheckedProperty, this.Item, "Favorite", BindingMode.TwoWay);
+			this.favority.UpdateBinding(FavoriteControl.CheckedProperty, this.Item, "ContactRequired", BindingMode.TwoWay);
 		}
 	}
 
