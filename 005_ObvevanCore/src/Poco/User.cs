@@ -27,7 +27,14 @@ namespace Obvevan.Core.Poco
         private UserType type;
         private DateTime lastContact;
         private string notes;
-        private readonly List<string> eMails = new List<string>();
+        private readonly ObservableList<string> eMails = new ObservableList<string>();
+
+        public User()
+        {
+            // Each address added or removed is reported as a child change of EMails, as Tags are.
+            eMails.ItemAdded += mail => OnChildAdded(nameof(EMails), mail);
+            eMails.ItemRemoved += mail => OnChildRemoved(nameof(EMails), mail);
+        }
 
         [Synchronize(SynchronizeAttributeType.Key), NotifyPropertyChanged]
         public Guid? Id { get { return id; } set { SetProperty(ref id, value); } }
