@@ -351,14 +351,15 @@ namespace Obvevan.Client.Windows
 
     #region Interior methods
 
-    private void UpdateAfterLockChanged()
+    internal void UpdateAfterLockChanged()
     {
       if (this.communicator != null)
       {
         this.buttonToggleLock.SmallImage = (communicator.IsLocked ? "LockSmall" : "UnLockSmall").LoadBitmap();
       }
 
-      // The sync menu is rebuilt on every lock change. The default synchronizer and entries with
+      // The sync menu is rebuilt on every lock change and when the synchronizers page adds or
+      // removes one. The default synchronizer and entries with
       // no Synchronizer instance are left out, and each remaining entry gets a numeric key tip
       // starting at 1.
       this.buttonSync.Items.Clear();

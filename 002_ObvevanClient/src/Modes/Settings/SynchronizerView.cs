@@ -4,6 +4,7 @@ using Obvevan.Client.Modes.Settings.Windows;
 using Obvevan.Core;
 using Odyssey.Controls;
 using Obvevan.Client.Controls;
+using Obvevan.Client.Windows;
 using ComboBox=System.Windows.Controls.ComboBox;
 
 namespace Obvevan.Client.Modes.Settings
@@ -74,6 +75,7 @@ namespace Obvevan.Client.Modes.Settings
       {
         Communicator.Core.AddSynchronizer (dlg.Synchronizer, dlg.Settings);
         UpdateList();
+        ((MainWindow)Window.GetWindow(this)).UpdateAfterLockChanged();
       }
     }
 
@@ -95,6 +97,7 @@ namespace Obvevan.Client.Modes.Settings
       {
         Communicator.Core.RemoveSynchronizer(sync);
         UpdateList();
+        ((MainWindow)Window.GetWindow(this)).UpdateAfterLockChanged();
       }
     }
 
