@@ -124,6 +124,36 @@ namespace Obvevan.Tests
             reopened.Dispose();
         }
 
+        /// <summary>
+        /// Ticking encryption on the security page sets EnableEncryption and asks for the new
+        /// password through ChangePassword; the password window is cancelled here.
+        /// </summary>
+        [Fact]
+        public void CancellingThePasswordWindowLeavesTheStoreAsItWas()
+        {
+            var plain = UseStore("plain.wmdb", false);
+            var communicator = Unlock();
+            communicator.TorlaLin.AddAction("plain plan", null, new ITag[0], null);
+            communicator.Core.GetDefaultSynchronizer().Settings.EnableEncryption = true;
+            communicator.ChangePassword(communicator.Core.GetDefaultSynchronizer());
+            communicator.Dispose();
+            Assert.Contains("plain plan", File.ReadAllText(plain));
+            var reopened = Unlock();
+            Assert.Equal(0, reopened.Asked);
+            reopened.Dispose();
+
+            UseStore("secret.wmdb", true);
+            communicator = Unlock();
+            communicator.TorlaLin.AddAction("secret plan", null, new ITag[0], null);
+            communicator.Core.GetDefaultSynchronizer().Password = Secure("secret");
+            communicator.ChangePassword(communicator.Core.GetDefaultSynchronizer());
+            communicator.Dispose();
+            reopened = Unlock("secret");
+            Assert.Equal(1, reopened.Asked);
+            Assert.Equal("secret plan", reopened.TorlaLin.GetActions().Single().Title);
+            reopened.Dispose();
+        }
+
         [Fact]
         public void ReferenceDataIsStoredLoadedBackAndRemoved()
         {

@@ -1202,7 +1202,11 @@ namespace Obvevan.Core
         {
             if (!IsLocked)
             {
-                ExecuteSynchronisation(true, synchronizer, FavorDirectionType.OverwriteExternal, null, null);
+                // An unencrypted store holds no password after its last run; when the change is
+                // cancelled, it stays unencrypted instead of taking the stored placeholder.
+                var encrypted = synchronizer.Password != null;
+                if (!ExecuteSynchronisation(true, synchronizer, FavorDirectionType.OverwriteExternal, null, null) && !encrypted)
+                    synchronizer.Settings.EnableEncryption = false;
             }
         }
 

@@ -34,10 +34,11 @@ namespace Obvevan.Client.Modes.Settings
 		{
 			if (this.Communicator != null)
 			{
-				// Enabling encryption clears the stored password and then runs the reset command,
-				// so the new password is set through that command.
-				this.Communicator.Core.GetDefaultSynchronizer().Password = null;
+				// Enabling encryption runs the reset command, so the new password is set through
+				// that command; the held password stays, so a cancelled change keeps the store as it was.
 				CoreCommands.ResetPassword.Execute(this, this);
+				// The box shows the setting again, which a cancelled change has turned off.
+				this.chkEnableEncryption.GetBindingExpression(ToggleButton.IsCheckedProperty).UpdateTarget();
 			}
 		}
 
