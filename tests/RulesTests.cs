@@ -105,8 +105,36 @@ namespace Obvevan.Tests
                 server.Prefixes.Add("http://127.0.0.1:" + port + "/");
                 server.Start();
 
-                Assert.True(CheckForUpdates(communicator, server, new Version(current.Major + 1, 0)));
-                Assert.False(CheckForUpdates(communicator, server, current));
+                Assert.True(CheckForUpdates(communicator, server, new Version(current.Major + 1, 0), () => communicator.CheckForUpdates(true)));
+                Assert.False(CheckForUpdates(communicator, server, current, () => communicator.CheckForUpdates(true)));
+            }
+            communicator.Dispose();
+        }
+
+        /// <summary>
+        /// The program's start runs CheckForUpdatesIfDue: manual and a week not yet past start no
+        /// check, a week past starts one.
+        /// </summary>
+        [Fact]
+        public void AtStartTheUpdateCheckRunsOnlyWhenItsFrequencyIsDue()
+        {
+            var port = FreePort();
+            ManagerCore.Settings.UpdateUrl = "http://127.0.0.1:" + port + "/update";
+            var communicator = new UpdateCommunicator();
+            using (var server = new HttpListener())
+            {
+                server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+                server.Start();
+                ManagerCore.Settings.UpdateFrequency = UpdateFrequencyType.Manual;
+                communicator.CheckForUpdatesIfDue();
+                ManagerCore.Settings.UpdateFrequency = UpdateFrequencyType.Weekly;
+                ManagerCore.Settings.LastUpdateCheck = DateTime.Now.AddDays(-6);
+                communicator.CheckForUpdatesIfDue();
+                ManagerCore.Settings.LastUpdateCheck = DateTime.Now.AddDays(-8);
+
+                Assert.False(CheckForUpdates(communicator, server, new Version(0, 1), communicator.CheckForUpdatesIfDue));
+                Assert.False(server.BeginGetContext(null, null).AsyncWaitHandle.WaitOne(TimeSpan.FromSeconds(1)), "a check not due ran");
+                Assert.True(ManagerCore.Settings.LastUpdateCheck > DateTime.Now.AddMinutes(-1));
             }
             communicator.Dispose();
         }
@@ -170,9 +198,9 @@ namespace Obvevan.Tests
         /// Starts a check, answers its request with the given latest version and returns whether
         /// the check reported a newer version.
         /// </summary>
-        private static bool CheckForUpdates(UpdateCommunicator communicator, HttpListener server, Version latest)
+        private static bool CheckForUpdates(UpdateCommunicator communicator, HttpListener server, Version latest, System.Action start)
         {
-            communicator.CheckForUpdates(true);
+            start();
             var request = server.BeginGetContext(null, null);
             Assert.True(request.AsyncWaitHandle.WaitOne(TimeSpan.FromMinutes(1)), "no update request");
             var context = server.EndGetContext(request);

@@ -82,6 +82,7 @@ namespace Obvevan.Client
             }
 
             communicator = new ClientCommunicator(AskPassword);
+            communicator.CheckForUpdatesIfDue();
 
             trayIcon = new Forms.NotifyIcon { Text = "Obvevan" };
             trayIcon.MouseClick += TrayIconMouseClick;

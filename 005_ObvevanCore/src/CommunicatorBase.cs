@@ -1262,10 +1262,26 @@ namespace Obvevan.Core
             // The updater is made once; every call searches again and reports.
             if (updater == null)
                 updater = new Updater(ManagerCore.Settings);
+            ManagerCore.Settings.LastUpdateCheck = DateTime.Now;
             UpdateCheckDelegate search = new UpdateCheckDelegate(SearchUpdates);
             // Runs on a thread-pool thread; SearchUpdates marshals the result to the GUI
             // thread.
             search.BeginInvoke(reportIfUpToDate, null, null);
+        }
+
+        /// <summary>
+        /// The check at start: reports only a new version, and runs when the update frequency
+        /// finds one due since the last check; Manual never checks here.
+        /// </summary>
+        public void CheckForUpdatesIfDue()
+        {
+            var frequency = ManagerCore.Settings.UpdateFrequency;
+            var last = ManagerCore.Settings.LastUpdateCheck;
+            var due = frequency == UpdateFrequencyType.Daily ? last.AddDays(1)
+                : frequency == UpdateFrequencyType.Weekly ? last.AddDays(7)
+                : frequency == UpdateFrequencyType.Monthly ? last.AddMonths(1) : last;
+            if (frequency != UpdateFrequencyType.Manual && due <= DateTime.Now)
+                CheckForUpdates(false);
         }
 
         private delegate void SynchronisationDelegate(bool changePassword, ConfiguredSynchronizer synchronizer, FavorDirectionType externalFavourDirection, Func<ISynchronizer, IEnumerable<SynchronisationConflict>, bool> isConflicting, Func<string, bool> changePasswordFunction);

@@ -51,6 +51,11 @@ namespace Obvevan.Core.Poco
 
         public UpdateFrequencyType UpdateFrequency { get; set; }
 
+        /// <summary>
+        /// When the last update check started; UpdateFrequency counts from it.
+        /// </summary>
+        public DateTime LastUpdateCheck { get; set; }
+
         public bool CheckForBetaVersion { get; set; }
 
         public string Language { get; set; }
