@@ -5,6 +5,7 @@ using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Threading;
 using Obvevan.Addins.Sdk;
@@ -150,6 +151,21 @@ namespace Obvevan.Tests
             Assert.Equal("call the bank today", ((Outlook._TaskItem)outlook.Session.GetItemFromID(outlookTask.EntryID)).Subject);
             Assert.Empty(torlaLin.GetTags());
             Assert.Equal(DateTime.Today.AddDays(3), torlaLin.GetActions().Single(a => a.Title == "dentist").ScheduledFor);
+
+            // The program ends, saving the store and the settings, and starts again; Outlook
+            // starts again too, with the folders its stand-in kept in its file.
+            Synchronize(core, core.GetDefaultSynchronizer(), FavorDirectionType.OverwriteExternal);
+            core.Dispose();
+            ManagerCore.LoadSettings();
+            typeof(Outlook.Application).GetField("session", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, new Outlook.NameSpace());
+            cores.Add(new ManagerCore());
+            var restarted = new TorlaLin(cores.Last());
+            Synchronize(cores.Last(), cores.Last().GetDefaultSynchronizer(), FavorDirectionType.OverwriteLocal);
+            Synchronize(cores.Last(), cores.Last().CustomSynchronizers.Single());
+            Assert.Equal(new[] { "Lena", "Olga" }, restarted.GetUsers().Select(u => u.Firstname).OrderBy(n => n));
+            Assert.Equal(new[] { "buy milk", "call the bank today", "dentist" }, restarted.GetActions().Where(a => !a.IsDeleted).Select(a => a.Title).OrderBy(t => t));
+            Assert.Equal("call the bank today", ((Outlook._TaskItem)outlook.Session.GetItemFromID(outlookTask.EntryID)).Subject);
+            Assert.Equal(2, Items<Outlook._TaskItem>(outlook, Outlook.OlDefaultFolders.olFolderTasks).Count());
         }
 
         private static IEnumerable<T> Items<T>(Outlook.Application outlook, Outlook.OlDefaultFolders folder)
@@ -184,9 +200,9 @@ namespace Obvevan.Tests
             return synchronizer;
         }
 
-        private static void Synchronize(ManagerCore core, ConfiguredSynchronizer synchronizer)
+        private static void Synchronize(ManagerCore core, ConfiguredSynchronizer synchronizer, FavorDirectionType direction = FavorDirectionType.Normal)
         {
-            core.Synchronize(null, synchronizer, FavorDirectionType.Normal, (s, conflicts) => true, null, new Progress());
+            core.Synchronize(null, synchronizer, direction, (s, conflicts) => true, null, new Progress());
             Assert.Empty(core.Messages.Where(m => m.Type == LogMessageType.Error).Select(m => m.Message));
         }
 

@@ -1,7 +1,13 @@
 // Stand-in for Outlook's Application (and its ApplicationClass), NameSpace, Explorer and Selection
-// from the Outlook interop assembly: an in-memory Outlook running in this process. Every
-// Application talks to the one session, as every connection to a running Outlook does.
+// from the Outlook interop assembly: an Outlook running in this process. Every Application talks
+// to the one session, as every connection to a running Outlook does. Like Outlook, it keeps its
+// folders between runs: in the file Outlook.xml in the per-user application-data folder, read
+// when the session is first used and written on each item's Save and Delete.
+using System;
 using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Xml.Linq;
 
 namespace Microsoft.Office.Interop.Outlook
 {
@@ -42,9 +48,21 @@ namespace Microsoft.Office.Interop.Outlook
 
     public class NameSpace
     {
+        private static readonly string file = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), "Outlook.xml");
+
         private readonly Dictionary<OlDefaultFolders, MAPIFolder> folders = new Dictionary<OlDefaultFolders, MAPIFolder>();
 
         internal readonly Explorer Explorer = new Explorer();
+
+        /// <summary>
+        /// Reads the folders kept in the file, one element per folder holding its items.
+        /// </summary>
+        public NameSpace()
+        {
+            if (File.Exists(file))
+                foreach (var folder in XElement.Load(file).Elements())
+                    folders[(OlDefaultFolders)Enum.Parse(typeof(OlDefaultFolders), folder.Name.LocalName)] = new MAPIFolder(this, folder.Elements());
+        }
 
         public MAPIFolder GetDefaultFolder(OlDefaultFolders folderType)
         {
@@ -52,9 +70,18 @@ namespace Microsoft.Office.Interop.Outlook
             {
                 MAPIFolder folder;
                 if (!folders.TryGetValue(folderType, out folder))
-                    folders[folderType] = folder = new MAPIFolder();
+                    folders[folderType] = folder = new MAPIFolder(this, new XElement[0]);
                 return folder;
             }
+        }
+
+        /// <summary>
+        /// Writes every folder to the file.
+        /// </summary>
+        internal void Save()
+        {
+            lock (folders)
+                new XElement("Outlook", folders.Select(f => new XElement(f.Key.ToString(), f.Value.ToXml()))).Save(file);
         }
 
         /// <summary>

@@ -1,11 +1,14 @@
 // Stand-in for Outlook's item types from the Outlook interop assembly (ContactItem, TaskItem,
 // AppointmentItem, MailItem with their _X interfaces, Attachment, PropertyAccessor): plain
 // in-memory items. An item is a copy; Save writes it into its folder, Delete removes it there.
+// In the session's file an item is one element named by its type, holding its set properties.
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
+using System.Xml;
+using System.Xml.Linq;
 
 namespace Microsoft.Office.Interop.Outlook
 {
@@ -60,6 +63,31 @@ namespace Microsoft.Office.Interop.Outlook
         internal OutlookItem Copy()
         {
             return (OutlookItem)MemberwiseClone();
+        }
+
+        /// <summary>
+        /// A private setter is found only on the property as its declaring type has it.
+        /// </summary>
+        internal XElement ToXml()
+        {
+            return new XElement(GetType().Name, GetType().GetProperties().Select(p => p.DeclaringType.GetProperty(p.Name))
+                .Where(p => p.CanWrite && p.GetValue(this, null) != null)
+                .Select(p => new XElement(p.Name, p.GetValue(this, null))));
+        }
+
+        internal static OutlookItem FromXml(XElement element)
+        {
+            var item = (OutlookItem)Activator.CreateInstance(Type.GetType(typeof(OutlookItem).Namespace + "." + element.Name.LocalName));
+            foreach (var value in element.Elements())
+            {
+                var property = item.GetType().GetProperty(value.Name.LocalName);
+                property = property.DeclaringType.GetProperty(property.Name);
+                var type = property.PropertyType;
+                property.SetValue(item, type.IsEnum ? Enum.Parse(type, value.Value)
+                    : type == typeof(DateTime) ? XmlConvert.ToDateTime(value.Value, XmlDateTimeSerializationMode.RoundtripKind)
+                    : Convert.ChangeType(value.Value, type), null);
+            }
+            return item;
         }
     }
 

@@ -1,8 +1,9 @@
 // Stand-in for Outlook's MAPIFolder from the Outlook interop assembly: a folder that keeps its
-// saved items in memory.
+// saved items in memory and has its session write them to the file on each change.
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using System.Xml.Linq;
 
 namespace Microsoft.Office.Interop.Outlook
 {
@@ -13,6 +14,18 @@ namespace Microsoft.Office.Interop.Outlook
     {
         private readonly List<OutlookItem> items = new List<OutlookItem>();
         private readonly List<MAPIFolder> folders = new List<MAPIFolder>();
+        private readonly NameSpace session;
+
+        internal MAPIFolder(NameSpace session, IEnumerable<XElement> savedItems)
+        {
+            this.session = session;
+            foreach (var savedItem in savedItems)
+            {
+                var item = OutlookItem.FromXml(savedItem);
+                item.Folder = this;
+                items.Add(item);
+            }
+        }
 
         public IEnumerable Folders
         {
@@ -44,12 +57,20 @@ namespace Microsoft.Office.Interop.Outlook
                 items.RemoveAll(i => i.EntryID == item.EntryID);
                 items.Add(item.Copy());
             }
+            session.Save();
         }
 
         internal void Remove(string entryID)
         {
             lock (items)
                 items.RemoveAll(i => i.EntryID == entryID);
+            session.Save();
+        }
+
+        internal List<XElement> ToXml()
+        {
+            lock (items)
+                return items.Select(i => i.ToXml()).ToList();
         }
     }
 }
