@@ -278,6 +278,9 @@ namespace Obvevan.Synchronizer.Outlook {
                     }
 
                     if (matched) {
+                        // The known contact keeps the Outlook id also when it was matched by
+                        // e-mail or name, so later changes on either side find their pair.
+                        ((IItemBase)otherContact).AddMissingSynchronizerIDs(contact);
                         contact.ContactGroup = otherContact.ContactGroup;
                         contact.Priority = otherContact.Priority;
                         contact.Type = otherContact.Type;
