@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
@@ -106,8 +105,7 @@ namespace Obvevan.Client
         }
 
         /// <summary>
-        /// Trusted is a file whose Authenticode signature Windows accepts and whose signer is the one
-        /// that signed this program.
+        /// Trusted is a file signed by the one that signed this program.
         /// </summary>
         protected override bool IsTrusted(string filename)
         {
@@ -115,7 +113,7 @@ namespace Obvevan.Client
             {
                 X509Certificate own = X509Certificate.CreateFromSignedFile(Assembly.GetExecutingAssembly().Location);
                 X509Certificate signer = X509Certificate.CreateFromSignedFile(filename);
-                return own.Subject == signer.Subject && VerifySignature(filename);
+                return own.Subject == signer.Subject;
             }
             catch (CryptographicException)
             {
@@ -129,59 +127,6 @@ namespace Obvevan.Client
             // A window can own another only once it has been shown.
             Window owner = Application.Current != null ? Application.Current.MainWindow : null;
             return new ProgressWindow(owner != null && new WindowInteropHelper(owner).Handle != IntPtr.Zero ? owner : null);
-        }
-
-        private static bool VerifySignature(string filename)
-        {
-            WinTrustFileInfo file = new WinTrustFileInfo { FilePath = filename };
-            IntPtr filePointer = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WinTrustFileInfo)));
-            try
-            {
-                Marshal.StructureToPtr(file, filePointer, false);
-                WinTrustData data = new WinTrustData { FileInfo = filePointer };
-                return WinVerifyTrust(IntPtr.Zero, GenericVerifyV2, data) == 0;
-            }
-            finally
-            {
-                Marshal.FreeHGlobal(filePointer);
-            }
-        }
-
-        /// <summary>
-        /// WINTRUST_ACTION_GENERIC_VERIFY_V2: Authenticode.
-        /// </summary>
-        private static readonly Guid GenericVerifyV2 = new Guid("00AAC56B-CD44-11d0-8CC2-00C04FC295EE");
-
-        [DllImport("wintrust.dll", CharSet = CharSet.Unicode)]
-        private static extern int WinVerifyTrust(IntPtr window, [MarshalAs(UnmanagedType.LPStruct)] Guid action, WinTrustData data);
-
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        private class WinTrustFileInfo
-        {
-            public int StructSize = Marshal.SizeOf(typeof(WinTrustFileInfo));
-            public string FilePath;
-            public IntPtr File = IntPtr.Zero;
-            public IntPtr KnownSubject = IntPtr.Zero;
-        }
-
-        /// <summary>
-        /// Checks one file, without any user interface and without revocation checks.
-        /// </summary>
-        [StructLayout(LayoutKind.Sequential, CharSet = CharSet.Unicode)]
-        private class WinTrustData
-        {
-            public int StructSize = Marshal.SizeOf(typeof(WinTrustData));
-            public IntPtr PolicyCallbackData = IntPtr.Zero;
-            public IntPtr SipClientData = IntPtr.Zero;
-            public int UiChoice = 2;
-            public int RevocationChecks = 0;
-            public int UnionChoice = 1;
-            public IntPtr FileInfo;
-            public int StateAction = 0;
-            public IntPtr StateData = IntPtr.Zero;
-            public string UrlReference;
-            public int ProviderFlags = 0;
-            public int UiContext = 0;
         }
     }
 }

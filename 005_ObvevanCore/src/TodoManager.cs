@@ -340,8 +340,8 @@ namespace Obvevan.Core
 
         /// <summary>
         /// The same three steps run before and after a sync, so items pulled in by the sync get
-        /// promoted, flagged and generated too. Delayed actions are promoted first so that ones
-        /// just moved to DoSoon can be flagged for today in the same pass.
+        /// promoted, flagged and generated too. Scheduled actions are promoted first so that ones
+        /// just moved to DoAsap can be flagged for today in the same pass.
         /// </summary>
         protected internal override void BeforeSync()
         {
@@ -361,20 +361,20 @@ namespace Obvevan.Core
 
         void UpdateDelayedStatues()
         {
-            // Any open actions with the Delayed state which are past their
-            // "scheduled for" date are moved to DoSoon to remind the user to
+            // Any open actions with the Scheduled state which are past their
+            // "scheduled for" date are moved to DoAsap to remind the user to
             // deal with them, without giving them a hard due date.
             foreach (IAction action in GetActions())
             {
                 if (!action.Done && !action.IsDeleted && action.State == ActionStateType.Scheduled)
                 {
-                    // Only the date parts are compared, so a Delayed action scheduled for any time
-                    // today is promoted today. A Delayed action whose ScheduledFor has no value
+                    // Only the date parts are compared, so a Scheduled action scheduled for any time
+                    // today is promoted today. A Scheduled action whose ScheduledFor has no value
                     // throws here.
                     if (DateTime.Today >= action.ScheduledFor.Value.Date)
                     {
                         action.State = ActionStateType.DoAsap;
-                        // Clearing ScheduledFor together with leaving Delayed keeps a later pass
+                        // Clearing ScheduledFor together with leaving Scheduled keeps a later pass
                         // from treating the action as still scheduled.
                         action.ScheduledFor = null;
                     }
@@ -382,7 +382,7 @@ namespace Obvevan.Core
             }
         }
 
-        //Moves any DoSoon actions into DoToday if they are due today or are overdue 
+        //Moves any DoAsap actions into DoToday if they are due today or are overdue 
         void ActivateTodayActions()
         {
             foreach (IAction action in GetActions())

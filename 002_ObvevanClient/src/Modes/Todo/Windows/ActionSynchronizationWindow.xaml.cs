@@ -27,7 +27,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
 			if(ManagerCore.Settings.DisplayScaling!=ScalingType.Scaling100)
 			{
 				// The numeric value of DisplayScaling is read as a percentage. For example, 125
-				// scales both axes by 1.25. ScreenSize leaves the layout unscaled.
+				// scales both axes by 1.25. Scaling100 leaves the layout unscaled.
 				double scaleRate = (int)ManagerCore.Settings.DisplayScaling / 100.0;
 				this.adorner.LayoutTransform = new System.Windows.Media.ScaleTransform(scaleRate, scaleRate);
 			}

@@ -26,7 +26,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
 			if(ManagerCore.Settings.DisplayScaling!=ScalingType.Scaling100)
 			{
 				// The setting's numeric value is a percentage. For example, 150 becomes a 1.5
-				// scale. ScreenSize skips the transform.
+				// scale. Scaling100 skips the transform.
 				double scaleRate = (int)ManagerCore.Settings.DisplayScaling / 100.0;
 				this.adorner.LayoutTransform = new ScaleTransform(scaleRate, scaleRate);
 			}

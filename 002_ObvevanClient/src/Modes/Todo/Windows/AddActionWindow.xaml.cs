@@ -29,7 +29,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
 			
 			if(ManagerCore.Settings.DisplayScaling!=ScalingType.Scaling100)
 			{
-				// Percentage to factor, e.g. 110 becomes 1.1. ScreenSize leaves the layout
+				// Percentage to factor, e.g. 110 becomes 1.1. Scaling100 leaves the layout
 				// unscaled.
 				double scaleRate = (int)ManagerCore.Settings.DisplayScaling / 100.0;
 				this.adorner.LayoutTransform = new ScaleTransform(scaleRate, scaleRate);

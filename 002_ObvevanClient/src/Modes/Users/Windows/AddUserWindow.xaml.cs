@@ -32,7 +32,7 @@ namespace Obvevan.Client.Modes.Users.Windows
             // The image reference is built by this window in ButtonOkClick rather than by the
             // detail control.
             userDetails.CreateReferenceForContactImage = false;
-            userDetails.Tags = (System.Collections.ObjectModel.ObservableCollection<ITag>)(object)communicator.Tags;
+            userDetails.Tags = (System.Collections.ObjectModel.ObservableCollection<ITag>)communicator.Tags;
             userDetails.Communicator = communicator;
             userDetails.Item =InstanceCreator.Create<IContact>();
         }
