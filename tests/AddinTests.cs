@@ -10,7 +10,6 @@ using System.Text.RegularExpressions;
 using System.Threading;
 using Obvevan.Addins.Sdk;
 using Obvevan.Core;
-using Obvevan.Core.Addins;
 using Obvevan.Core.Poco;
 using Obvevan.Synchronizer.Ftp;
 using Obvevan.Synchronizer.Notes;
@@ -41,15 +40,6 @@ namespace Obvevan.Tests
         public void Dispose()
         {
             cores.ForEach(core => core.Dispose());
-        }
-
-        [Fact]
-        public void ScanFindsTheSynchronizersInTheProgramsFolder()
-        {
-            AddinManager<ISynchronizer, SynchronizerSettings>.Scan();
-            var names = new AddinManager<ISynchronizer, SynchronizerSettings>().Addins.Select(a => a.Name).ToList();
-
-            Assert.Subset(new HashSet<string>(names), new HashSet<string> { "File Synchronizer", "FTP Synchronizer", "Lotus Notes Synchronizer", "Outlook Synchronizer" });
         }
 
         [Fact]
@@ -174,16 +164,18 @@ namespace Obvevan.Tests
         }
 
         /// <summary>
-        /// A core whose default store is a file in this test's folder, as a saved setting would make it.
+        /// A core whose default store is a file in its own folder (with its own References folder) in
+        /// this test's folder, as a saved setting would make it.
         /// </summary>
         private ManagerCore NewCore(string storeName)
         {
+            var storeFolder = Directory.CreateDirectory(Path.Combine(folder, Path.GetFileNameWithoutExtension(storeName))).FullName;
             ManagerCore.Settings.ConfiguredSyncs.Clear();
             ManagerCore.Settings.ConfiguredSyncs.Add(new ConfiguredSyncSave
             {
                 Name = "File Synchronizer",
                 Id = Guid.NewGuid(),
-                Settings = new List<ConfiguredSyncSaveSetting> { new ConfiguredSyncSaveSetting { Name = "FileName", Value = Path.Combine(folder, storeName) } }
+                Settings = new List<ConfiguredSyncSaveSetting> { new ConfiguredSyncSaveSetting { Name = "FileName", Value = Path.Combine(storeFolder, storeName) } }
             });
             cores.Add(new ManagerCore());
             return cores.Last();

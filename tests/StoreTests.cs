@@ -6,6 +6,7 @@ using System.Linq;
 using System.Security;
 using System.Threading;
 using Obvevan.Addins.Sdk;
+using Obvevan.Client.Controls;
 using Obvevan.Core;
 using Obvevan.Core.Poco;
 using Obvevan.Core.Synchronizer;
@@ -263,6 +264,8 @@ namespace Obvevan.Tests
         {
             private readonly ManualResetEvent stopped = new ManualResetEvent(false);
 
+            private readonly int[] asked;
+
             public TestCommunicator(Queue<string> passwords) : this(new int[1], passwords)
             {
             }
@@ -270,36 +273,57 @@ namespace Obvevan.Tests
             private TestCommunicator(int[] asked, Queue<string> passwords)
                 : base(name => { asked[0]++; return passwords.Count > 0 ? Secure(passwords.Dequeue()) : null; })
             {
-                AskedCounter = asked;
+                this.asked = asked;
+                Errors = new List<string>();
+                OnConfigure = conflicts => true;
             }
 
-            private int[] AskedCounter { get; }
+            public int Asked
+            {
+                get { return asked[0]; }
+            }
 
-            public int Asked => AskedCounter[0];
+            public List<string> Errors { get; private set; }
 
-            public List<string> Errors { get; } = new List<string>();
+            public Func<IEnumerable<SynchronisationConflict>, bool> OnConfigure { get; set; }
 
-            public Func<IEnumerable<SynchronisationConflict>, bool> OnConfigure { get; set; } = conflicts => true;
-
-            protected override IObservableListEx<ITag> CreateTagList() => new TagCollection();
+            protected override IObservableListEx<ITag> CreateTagList()
+            {
+                return new ObservableCollectionEx<ITag>();
+            }
 
             protected override void ManagerCoreReportWarning(string warningTranslationKey)
             {
             }
 
-            protected override object Invoke(Delegate method, object[] objects) => method.DynamicInvoke(objects);
+            protected override object Invoke(Delegate method, object[] objects)
+            {
+                return method.DynamicInvoke(objects);
+            }
 
-            protected override void BeginInvoke(Delegate method, object[] objects) => method.DynamicInvoke(objects);
+            protected override void BeginInvoke(Delegate method, object[] objects)
+            {
+                method.DynamicInvoke(objects);
+            }
 
-            protected override bool AskUserToContinue(string text) => true;
+            protected override bool AskUserToContinue(string text)
+            {
+                return true;
+            }
 
-            protected override bool Configure(ISynchronizer synchronizer, IEnumerable<SynchronisationConflict> conflicts) => OnConfigure(conflicts);
+            protected override bool Configure(ISynchronizer synchronizer, IEnumerable<SynchronisationConflict> conflicts)
+            {
+                return OnConfigure(conflicts);
+            }
 
             protected override void UpdateCheckFinished(bool reportIfUpToDate)
             {
             }
 
-            protected override bool IsTrusted(string filename) => false;
+            protected override bool IsTrusted(string filename)
+            {
+                return false;
+            }
 
             protected override IProgressWindow CreateProgressWindow()
             {
@@ -307,11 +331,20 @@ namespace Obvevan.Tests
                 return this;
             }
 
-            public void Start(string synchronizerName) => stopped.WaitOne(TimeSpan.FromMinutes(2));
+            public void Start(string synchronizerName)
+            {
+                stopped.WaitOne(TimeSpan.FromMinutes(2));
+            }
 
-            public void Stop() => stopped.Set();
+            public void Stop()
+            {
+                stopped.Set();
+            }
 
-            public void ShowError(string errorKey) => Errors.Add(errorKey);
+            public void ShowError(string errorKey)
+            {
+                Errors.Add(errorKey);
+            }
 
             public void ReportSectionCount(int maxSectionsNewValue)
             {
@@ -326,17 +359,6 @@ namespace Obvevan.Tests
             }
 
             public void ReportUserInput()
-            {
-            }
-        }
-
-        private class TagCollection : ObservableCollection<ITag>, IObservableListEx<ITag>
-        {
-            public void SuspendEvents()
-            {
-            }
-
-            public void ResumeEvents()
             {
             }
         }

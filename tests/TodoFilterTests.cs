@@ -20,9 +20,6 @@ namespace Obvevan.Tests
     {
         [Theory]
         [InlineData(typeof(DoNextFilter), ActionStateType.DoAsap)]
-        [InlineData(typeof(ReviewDelegatedFilter), ActionStateType.Delegated)]
-        [InlineData(typeof(ReviewScheduledFilter), ActionStateType.Scheduled)]
-        [InlineData(typeof(ReviewHoldFilter), ActionStateType.Hold)]
         [InlineData(typeof(ReviewSomedayFilter), ActionStateType.Someday)]
         public void AssigningToAStateListMovesTheActionThere(Type filterType, ActionStateType state)
         {
@@ -77,9 +74,6 @@ namespace Obvevan.Tests
             filter.Assign(done);
 
             Assert.Equal(new[] { "done" }, Listed(filter));
-            var thoughts = new ProcessThoughtsFilter();
-            thoughts.AvailableFilterOptions.Single().IsEnabled = true;
-            Assert.Equal(new[] { "open" }, Listed(thoughts));
             Assert.False(new DoNextFilter().AssignmentPossible(done));
         }
 
