@@ -140,12 +140,11 @@ namespace Obvevan.Client
         }
 
         /// <summary>
-        /// Asks for a new action, its notes filled in beforehand, and adds it to the list the user
-        /// picks.
+        /// Asks for a new action and adds it to the list the user picks.
         /// </summary>
-        internal void ShowAddActionWindow(string notes)
+        internal void ShowAddActionWindow()
         {
-            var window = new AddActionWindow(communicator, notes);
+            var window = new AddActionWindow(communicator, string.Empty);
             if (window.ShowDialog() == true)
             {
                 communicator.TorlaLin.AddAction(window.ActionTitle, window.Description, window.Tags, window.References, window.SelectedFilter);

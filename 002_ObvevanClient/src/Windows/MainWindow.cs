@@ -476,7 +476,7 @@ namespace Obvevan.Client.Windows
 
     private void CreateIssueExecuted(object sender, ExecutedRoutedEventArgs e)
     {
-      this.app.ShowAddActionWindow(string.Empty);
+      this.app.ShowAddActionWindow();
     }
 
     private void DuplicateIssueExecuted(object sender, ExecutedRoutedEventArgs e)
