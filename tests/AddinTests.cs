@@ -268,7 +268,7 @@ namespace Obvevan.Tests
                 }
             }
 
-            public int Port { get; }
+            public int Port { get; private set; }
 
             public void Dispose()
             {

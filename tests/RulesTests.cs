@@ -216,11 +216,15 @@ namespace Obvevan.Tests
         {
             public UpdateCommunicator() : base(new Queue<string>())
             {
+                Reports = new BlockingCollection<bool>();
             }
 
-            public BlockingCollection<bool> Reports { get; } = new BlockingCollection<bool>();
+            public BlockingCollection<bool> Reports { get; private set; }
 
-            protected override void UpdateCheckFinished(bool reportIfUpToDate) => Reports.Add(updater.IsNewVersionAvailable());
+            protected override void UpdateCheckFinished(bool reportIfUpToDate)
+            {
+                Reports.Add(updater.IsNewVersionAvailable());
+            }
         }
     }
 }

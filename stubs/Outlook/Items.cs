@@ -32,7 +32,12 @@ namespace Microsoft.Office.Interop.Outlook
             set { categories = string.IsNullOrEmpty(value) ? null : value; }
         }
 
-        public OlImportance Importance { get; set; } = OlImportance.olImportanceNormal;
+        public OlImportance Importance { get; set; }
+
+        protected OutlookItem()
+        {
+            Importance = OlImportance.olImportanceNormal;
+        }
 
         public void Save()
         {
@@ -127,9 +132,14 @@ namespace Microsoft.Office.Interop.Outlook
         /// <summary>
         /// Outlook's "no date" is 4501-01-01.
         /// </summary>
-        public DateTime DueDate { get; set; } = new DateTime(4501, 1, 1);
+        public DateTime DueDate { get; set; }
         public OlTaskStatus Status { get; set; }
         public bool Complete { get; set; }
+
+        protected _TaskItem()
+        {
+            DueDate = new DateTime(4501, 1, 1);
+        }
     }
 
     public class TaskItem : _TaskItem
