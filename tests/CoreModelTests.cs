@@ -59,6 +59,30 @@ namespace Obvevan.Tests
         }
 
         [Fact]
+        public void RemovingAProjectOrphansItsSubprojects()
+        {
+            var parent = torlaLin.AddProject("parent", new ITag[0], new RgbColor(), null);
+            var child = torlaLin.AddProject("child", new ITag[0], new RgbColor(), parent);
+
+            torlaLin.RemoveProject(parent);
+
+            Assert.Null(child.Parent);
+        }
+
+        [Fact]
+        public void RemovingAContactGroupLeavesItsContactsWithoutGroup()
+        {
+            torlaLin.AddUserContactGroup("friends", 7);
+            var group = torlaLin.GetUserContactGroups().Single();
+            var contact = torlaLin.AddUser("Ann", null, new string[0], new ITag[0], null, null, null, null, null, null, null, ActionPriorityType.Low, DateTime.Today);
+            contact.ContactGroup = group;
+
+            torlaLin.RemoveContactGroup(group);
+
+            Assert.Null(contact.ContactGroup);
+        }
+
+        [Fact]
         public void UndoAndRedoAFieldChange()
         {
             var action = torlaLin.AddAction("old", null, new ITag[0], null);

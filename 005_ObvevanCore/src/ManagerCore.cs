@@ -503,7 +503,7 @@ namespace Obvevan.Core
                 undoChange = GetCurrentUndoChange();
                 undoChange.Add(new SecondaryCommand(_Items, item));
             }
-            if (_OnRemovedItem!=null)
+            if (_OnRemovedItem!=null || item is ITag)
             {
                 tItem = item as ITag;
                 // Before the subscribers are called, the removed tag is dropped from the parent
@@ -511,7 +511,7 @@ namespace Obvevan.Core
                 if (tItem!=null)                
                     foreach(var parent in GetTags())
                         ((ITaggedItem)parent).Tags.Remove(tItem);                
-                _OnRemovedItem(item);
+                _OnRemovedItem?.Invoke(item);
             }
             if (undoChange!=null)
                 undoChange.Complete();            

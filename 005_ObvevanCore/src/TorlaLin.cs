@@ -661,10 +661,10 @@ namespace Obvevan.Core
          }
 
          //Project deleted?
-         if (projectDeleted != null)
+         if (item is IProject)
          {
             IProject project = item as IProject;
-            if (project != null && !Core.IsSyncActive)
+            if (projectDeleted != null && !Core.IsSyncActive)
             {
                projectDeleted(project);
             }
@@ -673,7 +673,7 @@ namespace Obvevan.Core
             if (project != null)
             {
                // Child projects are orphaned rather than deleted, so their Parent does not point
-               // at a removed project. This loop sits inside the subscriber check above.
+               // at a removed project. This runs whether or not anyone subscribes.
                foreach (IProject p in GetProjects())
                {
                   if (p.Parent == project)
@@ -693,10 +693,10 @@ namespace Obvevan.Core
          }
 
          //User contact group deleted?
-         if (userContactGroupDeleted != null)
+         if (item is IContactGroup)
          {
             IContactGroup contactGroup = item as IContactGroup;
-            if (contactGroup != null && !Core.IsSyncActive)
+            if (userContactGroupDeleted != null && !Core.IsSyncActive)
             {
                userContactGroupDeleted(contactGroup);
             }
@@ -704,7 +704,7 @@ namespace Obvevan.Core
             if (contactGroup != null)
             {
                // Contacts in the deleted group are left with no group. This runs regardless of
-               // sync, inside the subscriber check.
+               // sync and of subscribers.
                foreach (IContact u in GetUsers())
                {
                   if (u.ContactGroup == contactGroup)
