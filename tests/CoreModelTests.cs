@@ -83,6 +83,19 @@ namespace Obvevan.Tests
         }
 
         [Fact]
+        public void ReferencesWithEqualFieldsAreOneEntryInAHashSet()
+        {
+            var date = DateTime.Today;
+            var references = new HashSet<Reference>
+            {
+                new Reference { Type = ReferenceType.Link, Source = ReferenceSource.Website, Title = "site", Location = "http://example.org", Date = date },
+                new Reference { Type = ReferenceType.Link, Source = ReferenceSource.Website, Title = "site", Location = "http://example.org", Date = date }
+            };
+
+            Assert.Single(references);
+        }
+
+        [Fact]
         public void UndoAndRedoAFieldChange()
         {
             var action = torlaLin.AddAction("old", null, new ITag[0], null);

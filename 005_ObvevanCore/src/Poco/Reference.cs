@@ -66,7 +66,8 @@ namespace Obvevan.Core.Poco
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Built from fields that Equals always compares, so equal references hash alike.
+            return Type.GetHashCode() ^ (Title ?? string.Empty).GetHashCode() ^ (Location ?? string.Empty).GetHashCode() ^ Date.GetHashCode();
         }
 
         public override string ToString()
