@@ -348,13 +348,14 @@ namespace Obvevan.Core
                     torlaLin.UserContactGroupChanged += OnUserContactGroupChanged;
                     torlaLin.UserContactGroupDeleted += OnUserContactGroupDeleted;
 
-                    // OverwriteLocal loads the stored data into the new core; on failure both
-                    // objects are dropped and the instance stays locked.
+                    // OverwriteLocal loads the stored data into the new core; on failure the core
+                    // is disposed, both objects are dropped and the instance stays locked.
                     bool success = ExecuteSynchronisation(false, core.GetDefaultSynchronizer(), FavorDirectionType.OverwriteLocal, null, null);
 
                     if (!success)
                     {
                         IsLocked = true;
+                        core.Dispose();
                         core = null;
                         torlaLin = null;
                     }
