@@ -4,6 +4,7 @@ using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
 using System.Security;
+using System.Text;
 using System.Threading;
 using Obvevan.Addins.Sdk;
 using Obvevan.Client.Controls;
@@ -176,6 +177,10 @@ namespace Obvevan.Tests
             reopened.Dispose();
         }
 
+        /// <summary>
+        /// A synchronizer's password is saved protected for the user: the settings file holds it
+        /// neither plain nor Base64-encoded, and it comes back after the restart.
+        /// </summary>
         [Fact]
         public void ConfiguredSynchronizersAreThereAgainAfterARestartAlsoWithoutTheirAddin()
         {
@@ -186,13 +191,19 @@ namespace Obvevan.Tests
             var communicator = Unlock();
             var added = AddFileSynchronizer(communicator, "other.wmdb");
             added.Settings.Name = "backup";
+            added.Settings.Password = "grüne Wiese ł";
             communicator.Dispose();
 
+            var saved = File.ReadAllText(PathEx.GetSettingsFile());
+            Assert.DoesNotContain("grüne Wiese ł", saved);
+            Assert.DoesNotContain(Convert.ToBase64String(Encoding.UTF8.GetBytes("grüne Wiese ł")), saved);
+            Assert.DoesNotContain(Convert.ToBase64String(Encoding.Default.GetBytes("grüne Wiese ł")), saved);
             ManagerCore.LoadSettings();
             var restarted = Unlock();
             Assert.Equal(new[] { unavailable.Id, added.Id }, restarted.Core.CustomSynchronizers.Select(s => s.Id));
             var restored = restarted.Core.CustomSynchronizers.Last();
             Assert.Equal("backup", restored.Settings.Name);
+            Assert.Equal("grüne Wiese ł", restored.Settings.Password);
             Assert.Equal(((FileSynchronizerSettings)added.Settings).FileName, ((FileSynchronizerSettings)restored.Settings).FileName);
             restarted.Dispose();
         }

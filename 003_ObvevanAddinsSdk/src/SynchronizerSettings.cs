@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Security.Cryptography;
 using System.Text;
 using System.Xml.Serialization;
 
@@ -62,7 +63,15 @@ namespace Obvevan.Addins.Sdk
                     return null;
 
                 var bytes = Convert.FromBase64String(StoredPassword);
-                return Encoding.Default.GetString(bytes, 0, bytes.Length);
+                try
+                {
+                    return Encoding.UTF8.GetString(ProtectedData.Unprotect(bytes, null, DataProtectionScope.CurrentUser));
+                }
+                catch (CryptographicException)
+                {
+                    // A password stored before it was protected holds its plain bytes.
+                    return Encoding.Default.GetString(bytes, 0, bytes.Length);
+                }
             }
             set
             {
@@ -72,7 +81,8 @@ namespace Obvevan.Addins.Sdk
                     return;
                 }
 
-                var bytes = Encoding.Default.GetBytes(value);
+                // Protected for the current user, so the settings file does not reveal it.
+                var bytes = ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser);
                 StoredPassword = Convert.ToBase64String(bytes);
             }
         }
