@@ -27,8 +27,10 @@ namespace Obvevan.Addins.Sdk {
 					// Hashkey is the MD5 of the bytes as 32 uppercase hex characters. It is
 					// recomputed only when Data is assigned, so editing the array in place leaves
 					// it stale.
-					MD5 md5 = MD5.Create();
-					byte[] hash = md5.ComputeHash(data);
+					byte[] hash;
+					using (MD5 md5 = MD5.Create()) {
+						hash = md5.ComputeHash(data);
+					}
 					StringBuilder sb = new StringBuilder();
 					for (int i = 0; i < hash.Length; i++) {
 						sb.Append(hash[i].ToString("X2", CultureInfo.InvariantCulture));
