@@ -19,8 +19,7 @@ namespace Obvevan.Synchronizer.Ftp
         public override void StopSynchronisation(bool abort)
         {
             base.StopSynchronisation(abort);
-            // Dropping the cached request makes the next CreateFtpRequest build a fresh one with
-            // the current settings.
+            // Drops the last call's request.
             _ftpWebRequest = null;
         }
 
@@ -64,20 +63,14 @@ namespace Obvevan.Synchronizer.Ftp
         private FtpWebRequest CreateFtpRequest(string streamName, string method)
         {
             FtpSynchronizerSettings settings = (FtpSynchronizerSettings)Settings;
-            // A request object is reused only while its service point still holds an open
-            // connection; once that count drops to zero, a new request is created from streamName.
-            // A reused request keeps the URL it was created with, so only Method and the per-call
-            // properties change.
-            if (_ftpWebRequest == null || _ftpWebRequest.ServicePoint.CurrentConnections == 0)
-            {
-                _ftpWebRequest = (FtpWebRequest)WebRequest.Create(streamName);
-                // KeepAlive keeps the control connection open so later calls can pass the
-                // CurrentConnections check and reuse it.
-                _ftpWebRequest.KeepAlive = true;
-                _ftpWebRequest.UseBinary = true;
-                _ftpWebRequest.UsePassive = settings.PassivMode;
-                _ftpWebRequest.Credentials = new NetworkCredential(settings.UserName, settings.FtpPassword);
-            }
+            // Each call gets its own request for streamName: a submitted request can't be changed
+            // or sent again.
+            _ftpWebRequest = (FtpWebRequest)WebRequest.Create(streamName);
+            // KeepAlive keeps the control connection open so later requests can reuse it.
+            _ftpWebRequest.KeepAlive = true;
+            _ftpWebRequest.UseBinary = true;
+            _ftpWebRequest.UsePassive = settings.PassivMode;
+            _ftpWebRequest.Credentials = new NetworkCredential(settings.UserName, settings.FtpPassword);
             _ftpWebRequest.Method = method;
             return _ftpWebRequest;
         }
@@ -94,8 +87,7 @@ namespace Obvevan.Synchronizer.Ftp
             try
             {
                 FtpWebRequest ftpWebRequest = CreateFtpRequest(streamName, WebRequestMethods.Ftp.ListDirectoryDetails);
-                // Directory listings and other commands run in ASCII mode; the binary flag stays
-                // off on the shared request until a new one is created.
+                // Directory listings and other commands run in ASCII mode.
                 ftpWebRequest.UseBinary = false;
 
                 FtpWebResponse response = (FtpWebResponse) ftpWebRequest.GetResponse();
