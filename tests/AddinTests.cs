@@ -28,6 +28,7 @@ namespace Obvevan.Tests
     {
         private readonly string folder = Path.Combine(TestEnvironment.Home, Guid.NewGuid().ToString());
         private readonly List<ManagerCore> cores = new List<ManagerCore>();
+        private readonly string zone = Environment.GetEnvironmentVariable("TZ");
 
         public AddinTests()
         {
@@ -40,6 +41,8 @@ namespace Obvevan.Tests
         public void Dispose()
         {
             cores.ForEach(core => core.Dispose());
+            Environment.SetEnvironmentVariable("TZ", zone);
+            TimeZoneInfo.ClearCachedData();
         }
 
         [Fact]
@@ -74,9 +77,15 @@ namespace Obvevan.Tests
             }
         }
 
+        /// <summary>
+        /// The file's times are UTC and come in as local times, here those of a machine in Berlin. An
+        /// event without an end lasts no time.
+        /// </summary>
         [Fact]
         public void TheCalendarImportAddsConfirmedEventsAndDeletesThoseGoneFromTheFile()
         {
+            Environment.SetEnvironmentVariable("TZ", "Europe/Berlin");
+            TimeZoneInfo.ClearCachedData();
             var file = Path.Combine(folder, "calendar.ics");
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "data", "calendar.ics"), file);
             var core = NewCore("store.wmdb");
@@ -88,17 +97,19 @@ namespace Obvevan.Tests
 
             Synchronize(core, import);
             var actions = torlaLin.GetActions().OrderBy(a => a.ScheduledFor).ToList();
-            Assert.Equal(new[] { "Dentist", "Review: budget, Q2", "Team lunch" }, actions.Select(a => a.Title));
+            Assert.Equal(new[] { "Dentist", "Review: budget, Q2", "Team lunch", "Call the plumber" }, actions.Select(a => a.Title));
             Assert.All(actions, a => Assert.Equal(ActionStateType.Scheduled, a.State));
             Assert.All(actions, a => Assert.Equal("calendar", a.Tags.Single().Title));
-            Assert.Equal(new DateTime(2099, 3, 10), actions[0].ScheduledFor);
-            Assert.Equal(new TimeSpan(9, 30, 0), actions[0].StartTime);
+            var start = new DateTime(2099, 3, 10, 9, 30, 0, DateTimeKind.Utc).ToLocalTime();
+            Assert.Equal(start.Date, actions[0].ScheduledFor);
+            Assert.Equal(start.TimeOfDay, actions[0].StartTime);
             Assert.Equal(45, actions[0].Duration);
+            Assert.Equal(0, actions[3].Duration);
 
             File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), @"BEGIN:VEVENT\r\nUID:remote-event-3\r\n(.*\r\n)*?END:VEVENT\r\n", string.Empty));
             Synchronize(core, import);
             actions = torlaLin.GetActions().OrderBy(a => a.ScheduledFor).ToList();
-            Assert.Equal(new[] { false, false, true }, actions.Select(a => a.IsDeleted));
+            Assert.Equal(new[] { false, false, true, false }, actions.Select(a => a.IsDeleted));
             Assert.Equal("Team lunch", actions[2].Title);
         }
 

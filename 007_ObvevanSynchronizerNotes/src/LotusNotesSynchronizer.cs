@@ -199,13 +199,13 @@ namespace Obvevan.Synchronizer.Notes
 
                                 if (description == "CONFIRMED")
                                 {
-                                    // from and until are filled in pairs by RDATE, but a lone
-                                    // DTSTART without DTEND leaves until shorter and indexing
-                                    // fails.
+                                    // from and until are filled in pairs by RDATE; a lone
+                                    // DTSTART without DTEND ends where it starts. The UTC times
+                                    // become local times here.
                                     for (int i = 0; i < from.Count; i++)
                                     {
-                                        DateTime startDate = from[i];
-                                        DateTime endDate = until[i];
+                                        DateTime startDate = from[i].ToLocalTime();
+                                        DateTime endDate = (i < until.Count ? until[i] : from[i]).ToLocalTime();
 
                                         IAction task = InstanceCreator.Create<IAction>();
                                         task.Id = Guid.NewGuid();
@@ -283,8 +283,8 @@ namespace Obvevan.Synchronizer.Notes
         }
 
         /// <summary>
-        /// Expects the UTC form yyyyMMddTHHmmssZ; the values are kept as written, not converted to
-        /// local time, and a date-only value fails the match, so int.Parse throws on empty groups.
+        /// Expects the UTC form yyyyMMddTHHmmssZ and returns it as UTC; a date-only value fails the
+        /// match, so int.Parse throws on empty groups.
         /// </summary>
         static DateTime GetDateTime(string s)
         {
@@ -295,7 +295,8 @@ namespace Obvevan.Synchronizer.Notes
                     int.Parse(m.Groups["day"].Value, CultureInfo.InvariantCulture),
                     int.Parse(m.Groups["hour"].Value, CultureInfo.InvariantCulture),
                     int.Parse(m.Groups["minute"].Value, CultureInfo.InvariantCulture),
-                    int.Parse(m.Groups["second"].Value, CultureInfo.InvariantCulture)
+                    int.Parse(m.Groups["second"].Value, CultureInfo.InvariantCulture),
+                    DateTimeKind.Utc
                     );
         }
 
