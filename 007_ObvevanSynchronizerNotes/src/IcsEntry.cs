@@ -23,12 +23,12 @@ namespace Obvevan.Synchronizer.Notes
         }
 
         /// <summary>
-        /// Unescapes "\," and "\;", then "\\", and turns the literal "\n" sequence into a real line
-        /// break.
+        /// Unescapes "\,", "\;" and "\\", and turns the literal "\n" sequence into a real line
+        /// break, in one pass, so an unescaped backslash never starts another sequence.
         /// </summary>
         public string ClearContent
         {
-            get { return Regex.Replace(Content, "\\\\([,;])", "$1").Replace("\\\\", "\\").Replace("\\n", Environment.NewLine); }
+            get { return Regex.Replace(Content, "\\\\([,;\\\\n])", m => m.Groups[1].Value == "n" ? Environment.NewLine : m.Groups[1].Value); }
         }
 
         /// <summary>
@@ -37,7 +37,7 @@ namespace Obvevan.Synchronizer.Notes
         /// </summary>
         public string ClearContentSingleLine
         {
-            get { return Regex.Replace(Content, "\\\\([,;])", "$1").Replace("\\\\", "\\").Replace("\\n", " "); }
+            get { return Regex.Replace(Content, "\\\\([,;\\\\n])", m => m.Groups[1].Value == "n" ? " " : m.Groups[1].Value); }
         }
     }
 }
