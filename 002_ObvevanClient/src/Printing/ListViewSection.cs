@@ -115,7 +115,7 @@ namespace Obvevan.Client.Printing
                    
                     // Trailing rows are removed until the list fits, but at least one row always
                     // stays even if it alone overflows.
-                    data.Remove(data[data.Count - 1]);
+                    data.RemoveAt(data.Count - 1);
                     ItemIndex--;
                     dataView.Refresh();
                     currentView.Measure(new Size());

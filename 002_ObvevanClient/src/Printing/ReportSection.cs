@@ -327,12 +327,13 @@ namespace Obvevan.Client.Printing
                 Grid.SetRow(header, currentRow + 1);
             }
 
-            // Once Body has run out of data, try to fit the report footer. Otherwise count the
-            // page, which also keeps the report header off the following pages.
+            // Once Body has run out of data, try to fit the report footer. Otherwise, or when the
+            // footer gave data back, count the page, which also keeps the report header off the
+            // following pages.
             if (Body.IsEof)
             {
                 FrameworkElement footer;
-                if (CurrentItemSourceReachesEnd(Body.CurrentPageBody, out footer, pageDataContext, size.Height))
+                if (CurrentItemSourceReachesEnd(Body.CurrentPageBody, out footer, pageDataContext, bodyAvailableHeight))
                 {
                     if (footer != null)
                     {
@@ -345,7 +346,8 @@ namespace Obvevan.Client.Printing
                     }
                 }
             }
-            else
+
+            if (!Body.IsEof)
             {
                 CurrentPage++;
             }
@@ -387,11 +389,11 @@ namespace Obvevan.Client.Printing
 
             if (Footer != null)
             {
-                // If body, body margins and footer together reach the page height, the body is
-                // shrunk by the footer height first.
+                // If body, body margins and footer together reach the height that the headers and
+                // margins leave, the body is shrunk by the footer height first.
                 if ((body.ActualHeight + body.Margin.Top + body.Margin.Bottom + FooterSize.Height) >= pageHeight)
                 {
-                    this.ShrinkControl(FooterSize.Height);
+                    Body.ShrinkControl(FooterSize.Height);
                 }
             }
             else
@@ -446,11 +448,12 @@ namespace Obvevan.Client.Printing
         /// <summary>
         /// Hands both values on to Body and clears IsEof so the paging loop starts.
         /// </summary>
-        internal override void Initialize(object parentDataContext, object mainSourceInit)
+        internal override void Initialize(object mainSourceInit, object parentDataContext)
         {
             mainSource = mainSourceInit;
             ParentDataContext = parentDataContext;
-            Body.Initialize(parentDataContext, mainSourceInit);
+            CurrentPage = 0;
+            Body.Initialize(mainSourceInit, parentDataContext);
             IsEof = false;
         }
     }

@@ -144,10 +144,11 @@ namespace Obvevan.Client.Printing
                                     0,
                                     0,
                                     PageSize.Width - pageMargin.Left - pageMargin.Right,
-                                    pageHeight - pageMargin.Top - pageMargin.Bottom);
+                                    pageHeight);
 
-                // With pageHeight 1000 and margins of 50 at top and bottom, the render area is 900
-                // high. The loop runs until MainSection reports end of data.
+                // pageHeight already lacks the top and bottom margins, so a page 1100 high with
+                // margins of 50 gives a render area 1000 high. The loop runs until MainSection
+                // reports end of data.
                 report.MainSection.Render(size, reportPageNumber);  
 
                 // 2. Pages werden mit allen benötigten Informationen wie Seiten größe, 
@@ -187,7 +188,7 @@ namespace Obvevan.Client.Printing
                                     0,
                                     0,
                                     PageSize.Width - pageMargin.Left - pageMargin.Right,
-                                    pageHeight - pageMargin.Top - pageMargin.Bottom);
+                                    pageHeight);
 
                 report.MainSection.Render(size, reportPageNumber);
 
