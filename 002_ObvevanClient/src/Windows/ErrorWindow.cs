@@ -75,7 +75,7 @@ namespace Obvevan.Client.Windows
         {
             try
             {
-                Process.Start("mailto:" + Context.Msg("wi:error-mailaddr") + "?subject=" + Context.Msg("wi:error-mailsub") + "&body=" + textError.Text);
+                Process.Start("mailto:" + Context.Msg("wi:error-mailaddr") + "?subject=" + Context.Msg("wi:error-mailsub") + "&body=" + Uri.EscapeDataString(textError.Text));
                 // Runs only if Process.Start returns without throwing.
                 ShowDetails();
             }

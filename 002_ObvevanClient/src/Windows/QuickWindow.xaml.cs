@@ -96,9 +96,9 @@ namespace Obvevan.Client.Windows
 
                 // The query is lazy, so it runs when the ItemsControl enumerates it. Every item
                 // the filter accepts must be an IAction or the cast throws. Items are sorted by
-                // ascending Priority, and at most eight are shown.
+                // descending Priority, so urgent ones come first, and at most eight are shown.
                 var itemsToShow = items.Where(n => filter.Filter(n, string.Empty))
-                    .OrderBy(n => ((IAction)n).Priority).Take(8);
+                    .OrderByDescending(n => ((IAction)n).Priority).Take(8);
 
                 listBox.ItemsSource = itemsToShow;
 
@@ -126,7 +126,7 @@ namespace Obvevan.Client.Windows
 
         private void ButtonCustomizeClick(object sender, RoutedEventArgs e)
         {
-            if (!communicator.IsLocked)
+            if (communicator != null && !communicator.IsLocked)
             {
                 var menu = new ContextMenu();
 

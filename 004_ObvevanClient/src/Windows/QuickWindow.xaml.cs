@@ -105,7 +105,7 @@ namespace Obvevan.Client.Windows
                 // whenever the ItemsControl enumerates it.
                 var actions = communicator.Core.Items
                     .Where(n => FilterAction(n))
-                    .OrderBy(n => ((IAction)n).Priority).Take(8);
+                    .OrderByDescending(n => ((IAction)n).Priority).Take(8);
                 listBox.ItemsSource = actions;
             }
             else
