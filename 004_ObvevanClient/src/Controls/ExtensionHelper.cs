@@ -67,7 +67,7 @@ namespace Obvevan.Client.Controls
             int secondsSince1970 = BitConverter.ToInt32(b, i + cLinkerTimestampOffset);
             DateTime dt = new DateTime(1970, 1, 1, 0, 0, 0);
             dt = dt.AddSeconds(secondsSince1970);
-            dt = dt.AddHours(TimeZone.CurrentTimeZone.GetUtcOffset(dt).Hours);
+            dt = dt.AddHours(TimeZone.CurrentTimeZone.GetUtcOffset(dt).TotalHours);
             return dt;
         }
 
@@ -77,9 +77,10 @@ namespace Obvevan.Client.Controls
             // is cleared.
             if (element != null && element.Style != null)
             {
-                foreach (Setter setter in element.Style.Setters)
+                foreach (SetterBase setter in element.Style.Setters)
                 {
-                    FrameworkTemplate value = setter.Value as FrameworkTemplate;
+                    // Event setters carry no value, so only a Setter can hold a template.
+                    FrameworkTemplate value = (setter as Setter)?.Value as FrameworkTemplate;
                     if (value != null)
                     {
                         FieldInfo fi = typeof(FrameworkTemplate).GetField("_templatedParentHasWeakReference", BindingFlags.Instance | BindingFlags.NonPublic);
@@ -107,7 +108,7 @@ namespace Obvevan.Client.Controls
 
             foreach (Process process in processes)
             {
-                if (process.Id != currentProcess.Id && Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == currentProcess.MainModule.FileName)
+                if (process.Id != currentProcess.Id && Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == process.MainModule.FileName)
                 {
                     return true;
                 }

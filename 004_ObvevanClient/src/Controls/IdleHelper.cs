@@ -30,9 +30,9 @@ namespace Obvevan.Client.Controls
 
             if (GetLastInputInfo(ref info))
             {
-                // Both values are milliseconds since system start, so the difference is the idle
-                // time.
-                return TimeSpan.FromMilliseconds((double)(Environment.TickCount - (long)info.dwTime));
+                // Both values are milliseconds since system start, so their unsigned difference is
+                // the idle time, also once the tick count wraps.
+                return TimeSpan.FromMilliseconds((double)unchecked((UInt32)Environment.TickCount - info.dwTime));
             }
             else
             {

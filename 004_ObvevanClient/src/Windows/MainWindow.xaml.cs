@@ -408,7 +408,7 @@ namespace Obvevan.Client.Windows
 			}
 
 			// Layout is saved only when unlocked, because a locked window has the bar collapsed.
-			if(!communicator.IsLocked)
+			if(communicator != null && !communicator.IsLocked)
 			{
 				SaveOutlookbarSettings();
 			}
@@ -623,7 +623,7 @@ namespace Obvevan.Client.Windows
 			// A missing or non-bool parameter means sync. Ctrl+S, the Save button and the menu
 			// pass none, so they save and sync.
 			bool performSync = e.Parameter as bool? ?? true;
-			communicator.SaveToFile(performSync);
+			communicator?.SaveToFile(performSync);
 		}
 
 		private void SyncExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)

@@ -189,9 +189,9 @@ namespace Obvevan.Client.Modes.Todo {
         }
 
         private void OnProjectChanged(IProject item, string fieldname) {
-            // Only a change to Color rebuilds the list. Changes to any other field leave the
-            // existing entries as they are.
-            if (fieldname == "Color") {
+            // Only a change to Title or Color rebuilds the list, as the entries show both. Changes
+            // to any other field leave the existing entries as they are.
+            if (fieldname == "Title" || fieldname == "Color") {
                 UpdateProjectList();
             }
         }
@@ -257,11 +257,12 @@ namespace Obvevan.Client.Modes.Todo {
         }
 
         /// <summary>
-        /// Unlocking refreshes only the tag selection. The project list is rebuilt on project
-        /// events or a Communicator change.
+        /// Unlocking refreshes the tag selection and the project list, which stayed empty while
+        /// locked. The list is also rebuilt on project events or a Communicator change.
         /// </summary>
         private void CommunicatorUnlocked() {
             this.RefreshSelectedTags();
+            this.UpdateProjectList();
         }
 
         private void CommunicatorLocked() {

@@ -28,7 +28,7 @@ namespace Obvevan.Client.Modes.Users.Windows
             WatermarkService.SetWatermark(textBoxName, Resources2.LocalizedText073());
             this.editedGroup = editedGroup;
             group = new UserContactGroup();
-            Init(group.Title, communicator);
+            Init(editedGroup.Title, communicator);
         }
 
         internal AddUserContactGroupWindow(string tagName, ClientCommunicator communicator)
