@@ -34,6 +34,10 @@ namespace Obvevan.Client.Controls {
         Description = tooltipDetail
       };
 
+      if(image != null) {
+        image.ToolTip = tooltip;
+      }
+
       foreach(FrameworkElement editor in editors) {
         editor.ToolTip = tooltip;
       }

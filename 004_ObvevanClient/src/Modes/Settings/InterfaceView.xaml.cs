@@ -53,13 +53,16 @@ namespace Obvevan.Client.Modes.Settings {
         item.Margin = new Thickness(0, 1, 4, 1);
 
         var bmp = ObvevanApplication.GetTrayIcon(16, st);
+        IntPtr hBitmap = bmp.GetHbitmap();
         // Converts the GDI bitmap from GetTrayIcon into a WPF source at 16 by 16 for display in
-        // the combo box.
+        // the combo box. The source keeps its own copy, so the handle and the bitmap are freed.
         item.Source = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-          bmp.GetHbitmap(),
+          hBitmap,
           IntPtr.Zero,
           Int32Rect.Empty,
           BitmapSizeOptions.FromWidthAndHeight(16, 16));
+        DeleteObject(hBitmap);
+        bmp.Dispose();
 
         this.cobTrayIcon.Items.Add(item);
       }
@@ -109,5 +112,8 @@ namespace Obvevan.Client.Modes.Settings {
         ManagerCore.Settings.TrayIcon = (TrayIconType)active.Tag;
       }
     }
+
+    [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+    private static extern bool DeleteObject(IntPtr hObject);
   }
 }

@@ -116,7 +116,7 @@ namespace Obvevan.Client.Modes.Settings
                         var referenceData = Communicator.Core.GetReferenceData(reference);
                         if (referenceData.Hashkey == null)
                         {
-                            if (MessageBox.Show(Localization.ErrorReportDatafileIntegrityMissingKeyError, Localization.ErrorReportDatafileIntegrityErrorForContact + user.Fullname, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
+                            if (MessageBox.Show(Localization.ErrorReportMissingDatafile, Localization.ErrorReportDatafileIntegrityErrorForContact + user.Fullname, MessageBoxButton.YesNo) == MessageBoxResult.Yes)
                             {
                                 user.ImageRaw = null;
                             }
