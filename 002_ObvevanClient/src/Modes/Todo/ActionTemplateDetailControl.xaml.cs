@@ -244,9 +244,9 @@ namespace Obvevan.Client.Modes.Todo
             borderCreatePeriodsInAdvance.Visibility = createPeriodsInAdvanceVisibility;
             switch (template.PeriodType)
             {
-                case TemplatePeriodType.Weekday:
+                case TemplatePeriodType.Week:
                     comboPeriodCreationType.Visibility = Visibility.Collapsed;
-                    // For yearly templates the weekday combo follows the task-only visibility, so
+                    // For weekly templates the weekday combo follows the task-only visibility, so
                     // it is shown only for task templates.
                     comboPeriodCreationTypeDay.Visibility = createPeriodsInAdvanceVisibility;
                     textPeriodCreationPoint.Visibility = Visibility.Collapsed;
@@ -265,7 +265,7 @@ namespace Obvevan.Client.Modes.Todo
                     textPeriodCreationPoint.Visibility = isDay ? createPeriodsInAdvanceVisibility : Visibility.Collapsed;
                     break;
 
-                case TemplatePeriodType.Week:
+                case TemplatePeriodType.Weekday:
                     comboPeriodCreationType.Visibility = Visibility.Collapsed;
                     comboPeriodCreationTypeDay.Visibility = Visibility.Collapsed;
                     textPeriodCreationPoint.Visibility = Visibility.Collapsed;

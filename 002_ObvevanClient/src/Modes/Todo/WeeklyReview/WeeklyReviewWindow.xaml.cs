@@ -27,7 +27,7 @@ namespace Obvevan.Client.Modes.Todo.WeeklyReview
 
             // Scales the whole content by the display setting's percentage, e.g. 125 gives a ratio
             // of 1.25.
-            if (ManagerCore.Settings.DisplayScaling != ScalingType.OneHundred)
+            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
             {
                 double ratio = ((int)ManagerCore.Settings.DisplayScaling) / 100.0;
                 adorner.LayoutTransform = new ScaleTransform(ratio, ratio);
@@ -113,7 +113,7 @@ namespace Obvevan.Client.Modes.Todo.WeeklyReview
             {
                 // Only one page is displayed at a time, so the loop stops after the first removal;
                 // this also keeps the collection from being changed while it is iterated.
-                if (el is ReviewProjects)
+                if (el is ReviewActions || el is ReviewProjects)
                 {
                     grid.Children.Remove(el);
                     break;
@@ -201,7 +201,6 @@ namespace Obvevan.Client.Modes.Todo.WeeklyReview
             {
                 if (wa.Page.SelectNextItem())
                 {
-                    wa.Page.SelectNextItem();
                     return true;
                 }
             }
@@ -243,7 +242,6 @@ namespace Obvevan.Client.Modes.Todo.WeeklyReview
             {
                 if (wa.Page.SelectLastItem())
                 {
-                    wa.Page.SelectLastItem();
                     return true;
                 }
             }
