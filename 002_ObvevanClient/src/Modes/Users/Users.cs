@@ -134,7 +134,7 @@ namespace Obvevan.Client.Modes.Users
 										// picker stores either an original JPEG or a JPEG
 										// re-encoding. Data in another format fails to decode and
 										// falls back to the placeholder below.
-										var decoder = new JpegBitmapDecoder(btmStream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.Default);
+										var decoder = new JpegBitmapDecoder(btmStream, BitmapCreateOptions.PreservePixelFormat, BitmapCacheOption.OnLoad);
 										var bitmapImage = decoder.Frames[0];
 
 										btmStream.Close();
@@ -231,12 +231,22 @@ namespace Obvevan.Client.Modes.Users
 					using (MemoryStream btmStream = new MemoryStream(imageData,false))
 					{
 						// check size
-						var decoder = BitmapDecoder.Create(btmStream, BitmapCreateOptions.PreservePixelFormat,
-																BitmapCacheOption.Default);
+						BitmapDecoder decoder;
+						BitmapFrame image1;
+						try
+						{
+							decoder = BitmapDecoder.Create(btmStream, BitmapCreateOptions.PreservePixelFormat,
+																	BitmapCacheOption.OnLoad);
 
-						// Only the first frame is used, so an animated GIF keeps only its first
-						// frame.
-						var image1 = decoder.Frames[0];
+							// Only the first frame is used, so an animated GIF keeps only its first
+							// frame.
+							image1 = decoder.Frames[0];
+						}
+						catch (Exception)
+						{
+							// A file that is no readable image leaves the photo as it is.
+							return;
+						}
 						// Width is in device-independent units, not pixels, so the limit follows
 						// the image's DPI.
 						if (image1.Width > 120) // max size

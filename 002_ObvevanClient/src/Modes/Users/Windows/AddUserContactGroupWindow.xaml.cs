@@ -35,9 +35,9 @@ namespace Obvevan.Client.Modes.Users.Windows
             //set the group that is being edited
             this.editedGroup = editedGroup;
 
-            // A fresh group supplies the initial name, not editedGroup.
+            // The edited group supplies the initial name.
             group = new UserContactGroup();
-            Init(group.Title);
+            Init(editedGroup.Title);
         }
 
         /// <summary>
