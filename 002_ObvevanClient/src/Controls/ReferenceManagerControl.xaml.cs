@@ -459,7 +459,7 @@ namespace Obvevan.Client.Controls
                         // Embedded data is written to the temp folder under the original file
                         // name, and that file is deleted after the opened process exits.
                         // WaitForExit blocks the UI thread until then. If Process.Start returns
-                        // null, the exception is swallowed and the temp file is still deleted.
+                        // null, the file went to a process already running, so it is kept for it.
                         string tempFile = null;
                         try
                         {
@@ -470,11 +470,15 @@ namespace Obvevan.Client.Controls
                                 using (ReferenceData data = Communicator.Core.GetReferenceData(reference))
                                     File.WriteAllBytes(tempFile, data.Data);
                                 Process process = Process.Start(tempFile);
-                                process.WaitForExit();
+                                if (process != null)
+                                    process.WaitForExit();
+                                else
+                                    tempFile = null;
                             }
                         }
                         catch
                         {
+                            System.Windows.MessageBox.Show(Strings.cannotOpenReference + reference.Location);
                         }
                         finally
                         {

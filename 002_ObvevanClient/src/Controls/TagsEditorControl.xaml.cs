@@ -325,6 +325,7 @@ namespace Obvevan.Client.Controls
                 if (addTag.Text != null && addTag.Text.Length == 0 && SelectedTags != null && SelectedTags.Count > 0)
                 {
                     SelectedTags.RemoveAt(SelectedTags.Count - 1);
+                    if (TagListChanged != null) TagListChanged();
                     e.Handled = true;
                 }
             }

@@ -737,6 +737,10 @@ namespace Obvevan.Client.Properties {
             get { return Get("settings_general_saveonidle"); }
         }
 
+        internal static string settings_interface {
+            get { return Get("settings_interface"); }
+        }
+
         internal static string settings_synchronizer_encrypt {
             get { return Get("settings_synchronizer_encrypt"); }
         }

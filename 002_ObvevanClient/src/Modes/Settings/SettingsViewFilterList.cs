@@ -21,8 +21,7 @@ namespace Obvevan.Client.Modes.Settings
 
 			var sectionGeneral = new TreeViewItem { Header = new ViewCategoryTreeViewItem(Z.Section_General), IsExpanded = true };
 			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.security, Z.securityTooltip, @"Images\ModeImages\lock.png", typeof(SecurityView))) { IsSelected = true, EnableCount = false });
-			// The Interface page uses the hotkey caption as its title.
-			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.globalHotkeyEnable, Z.interfaceTooltip, @"Images\ModeImages\window.png", typeof(InterfaceView))) { EnableCount = false });
+			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.settings_interface, Z.interfaceTooltip, @"Images\ModeImages\window.png", typeof(InterfaceView))) { EnableCount = false });
 			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.files, Z.filesToolTip, @"Images\ModeImages\page.png", typeof(FilesView))) { EnableCount = false });
 			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.settings_updates, Z.settings_updates_tooltip, @"Images\ModeImages\computer_go.png", typeof(UpdateView))) { EnableCount = false });
             this.treeView1.Items.Add(sectionGeneral);
