@@ -283,20 +283,20 @@ namespace Obvevan.Synchronizer.Notes
         }
 
         /// <summary>
-        /// Expects the UTC form yyyyMMddTHHmmssZ and returns it as UTC; a date-only value fails the
-        /// match, so int.Parse throws on empty groups.
+        /// Reads the UTC form yyyyMMddTHHmmssZ as UTC; a time without Z, or a date alone (an all-day
+        /// event, starting at midnight), is read as local time.
         /// </summary>
         static DateTime GetDateTime(string s)
         {
-            Match m = Regex.Match(s, @"(?<year>\d{4})(?<month>\d{2})(?<day>\d{2})T(?<hour>\d{2})(?<minute>\d{2})(?<second>\d{2})Z");
+            Match m = Regex.Match(s, @"(?<year>\d{4})(?<month>\d{2})(?<day>\d{2})(T(?<hour>\d{2})(?<minute>\d{2})(?<second>\d{2}))?(?<utc>Z)?");
             return new DateTime(
                     int.Parse(m.Groups["year"].Value, CultureInfo.InvariantCulture),
                     int.Parse(m.Groups["month"].Value, CultureInfo.InvariantCulture),
                     int.Parse(m.Groups["day"].Value, CultureInfo.InvariantCulture),
-                    int.Parse(m.Groups["hour"].Value, CultureInfo.InvariantCulture),
-                    int.Parse(m.Groups["minute"].Value, CultureInfo.InvariantCulture),
-                    int.Parse(m.Groups["second"].Value, CultureInfo.InvariantCulture),
-                    DateTimeKind.Utc
+                    int.Parse("0" + m.Groups["hour"].Value, CultureInfo.InvariantCulture),
+                    int.Parse("0" + m.Groups["minute"].Value, CultureInfo.InvariantCulture),
+                    int.Parse("0" + m.Groups["second"].Value, CultureInfo.InvariantCulture),
+                    m.Groups["utc"].Success ? DateTimeKind.Utc : DateTimeKind.Local
                     );
         }
 
