@@ -1,4 +1,4 @@
-using System;
+﻿using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
@@ -530,11 +530,14 @@ namespace Obvevan.Client.Modes.Todo
         /// <summary>
         /// Communicator is now unlocked
         /// so we should update all our variables
-        /// to the ones selected in the todo view
+        /// to the ones selected in the todo view,
+        /// and the project and contact group menus, empty while locked
         /// </summary>
         private void CommunicatorUnlocked()
         {
             RefreshSelectedTags();
+            UpdateProjectList();
+            UpdateContactGroupList();
         }
 
         /// <summary>
