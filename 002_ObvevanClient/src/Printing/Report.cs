@@ -136,8 +136,8 @@ namespace Obvevan.Client.Printing
         {
             base.OnPropertyChanged(e);
             // Properties are matched by name; changes to any other property leave Document as it
-            // is.
-            if (e.Property.Name == "ItemsSource" || e.Property.Name == "PageSize")
+            // is. As for MainSection, the rebuild waits until items are present.
+            if ((e.Property.Name == "ItemsSource" || e.Property.Name == "PageSize") && ItemsSource != null)
             {
                 UpdateDocument();
             }
