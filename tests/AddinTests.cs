@@ -79,7 +79,8 @@ namespace Obvevan.Tests
 
         /// <summary>
         /// The file's times are UTC and come in as local times, here those of a machine in Berlin. An
-        /// event without an end lasts no time; an all-day event starts at midnight and lasts the day.
+        /// event without an end lasts no time; an all-day event, also a repeated one, starts at midnight
+        /// and lasts the day.
         /// </summary>
         [Fact]
         public void TheCalendarImportAddsConfirmedEventsAndDeletesThoseGoneFromTheFile()
@@ -97,7 +98,7 @@ namespace Obvevan.Tests
 
             Synchronize(core, import);
             var actions = torlaLin.GetActions().OrderBy(a => a.ScheduledFor).ToList();
-            Assert.Equal(new[] { "Dentist", "Review: budget, Q2", "Team lunch", "Call the plumber", "Holiday" }, actions.Select(a => a.Title));
+            Assert.Equal(new[] { "Dentist", "Review: budget, Q2", "Team lunch", "Call the plumber", "Holiday", "Course", "Course" }, actions.Select(a => a.Title));
             Assert.All(actions, a => Assert.Equal(ActionStateType.Scheduled, a.State));
             Assert.All(actions, a => Assert.Equal("calendar", a.Tags.Single().Title));
             var start = new DateTime(2099, 3, 10, 9, 30, 0, DateTimeKind.Utc).ToLocalTime();
@@ -108,11 +109,12 @@ namespace Obvevan.Tests
             Assert.Equal(new DateTime(2099, 3, 15), actions[4].ScheduledFor);
             Assert.Equal(TimeSpan.Zero, actions[4].StartTime);
             Assert.Equal(24 * 60, actions[4].Duration);
+            Assert.Equal(new DateTime?[] { new DateTime(2099, 3, 17), new DateTime(2099, 3, 24) }, actions.Skip(5).Select(a => a.ScheduledFor + a.StartTime));
 
             File.WriteAllText(file, Regex.Replace(File.ReadAllText(file), @"BEGIN:VEVENT\r\nUID:remote-event-3\r\n(.*\r\n)*?END:VEVENT\r\n", string.Empty));
             Synchronize(core, import);
             actions = torlaLin.GetActions().OrderBy(a => a.ScheduledFor).ToList();
-            Assert.Equal(new[] { false, false, true, false, false }, actions.Select(a => a.IsDeleted));
+            Assert.Equal(new[] { false, false, true, false, false, false, false }, actions.Select(a => a.IsDeleted));
             Assert.Equal("Team lunch", actions[2].Title);
         }
 

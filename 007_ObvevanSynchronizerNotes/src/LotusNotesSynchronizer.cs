@@ -144,7 +144,7 @@ namespace Obvevan.Synchronizer.Notes
                             description = entry.Content;
                             continue;
                         // Repeated dates replace the single start and end; each date takes its day
-                        // from the list and its clock time from the earlier DTSTART/DTEND, e.g.
+                        // from the list and its clock time, UTC or local, from the earlier DTSTART/DTEND, e.g.
                         // 20140310T000000Z/... with DTSTART at 09:30:00 gives 10 March 09:30:00.
                         case "RDATE;VALUE=DATE":
                             {
@@ -175,11 +175,11 @@ namespace Obvevan.Synchronizer.Notes
                                     
                                     if (fromTime.HasValue)
                                     {
-                                        dateFrom = new DateTime(dateFrom.Year, dateFrom.Month, dateFrom.Day, fromTime.Value.Hour, fromTime.Value.Minute, fromTime.Value.Second);
+                                        dateFrom = new DateTime(dateFrom.Year, dateFrom.Month, dateFrom.Day, fromTime.Value.Hour, fromTime.Value.Minute, fromTime.Value.Second, fromTime.Value.Kind);
                                     }
                                     if (untilTime.HasValue)
                                     {
-                                        dateUntil = new DateTime(dateUntil.Year, dateUntil.Month, dateUntil.Day, untilTime.Value.Hour, untilTime.Value.Minute, untilTime.Value.Second);
+                                        dateUntil = new DateTime(dateUntil.Year, dateUntil.Month, dateUntil.Day, untilTime.Value.Hour, untilTime.Value.Minute, untilTime.Value.Second, untilTime.Value.Kind);
                                     }
                                     from.Add(dateFrom);
                                     until.Add(dateUntil);
