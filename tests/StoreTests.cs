@@ -127,6 +127,32 @@ namespace Obvevan.Tests
         }
 
         /// <summary>
+        /// A save that fails, here as the store's path is a folder, keeps the changes for the save
+        /// on lock; removing the last contact then leaves an empty store.
+        /// </summary>
+        [Fact]
+        public void AFailedSaveKeepsTheChangesAndAnEmptiedStoreIsWritten()
+        {
+            var file = UseStore("store.wmdb", false);
+            var communicator = Unlock();
+            communicator.TorlaLin.AddUser("Ann", "Lee", new string[0], new ITag[0], null, null, null, null, null, null, null, ActionPriorityType.Normal, DateTime.Today);
+            File.Delete(file);
+            Directory.CreateDirectory(file);
+            communicator.SaveToFile(false);
+            Assert.NotEmpty(communicator.Errors);
+            Assert.True(communicator.Core.HasChanges);
+            Directory.Delete(file);
+            communicator.Dispose();
+
+            var reopened = Unlock();
+            reopened.TorlaLin.RemoveUser(reopened.TorlaLin.GetUsers().Single());
+            reopened.Dispose();
+            var emptied = Unlock();
+            Assert.Empty(emptied.Core.Items);
+            emptied.Dispose();
+        }
+
+        /// <summary>
         /// Ticking encryption on the security page sets EnableEncryption and asks for the new
         /// password through ChangePassword; the password window is cancelled here.
         /// </summary>

@@ -586,6 +586,7 @@ namespace Obvevan.Core
             progressWindow.ReportProgress(1);
 
             var isManagerSync = configuredSynchronizer == GetDefaultSynchronizer();
+            var isCompleted = false;
             try
             {
                 // Change events stay off for the whole run, so items written by the synchronizer
@@ -673,22 +674,25 @@ namespace Obvevan.Core
 
                 progressWindow.ReportProgressSection("Finish", 2);
                 progressWindow.ReportProgress(1);
-                // The flag is true when nothing differed, in OverwriteLocal mode, or on cancel.
-                // The same value goes to the reference-data stop.
-                managerCoreSync.StopSynchronisation(!hasDifferences || isChecked || isCancel);
-                referenceDataSynchronizer?.StopReferenceDataSynchronisation(!hasDifferences || isChecked || isCancel);
+                // The flag is true when nothing differed (except in OverwriteExternal mode, which
+                // writes even an empty store), in OverwriteLocal mode, or on cancel. The same value
+                // goes to the reference-data stop.
+                managerCoreSync.StopSynchronisation((!hasDifferences && favorDirection != FavorDirectionType.OverwriteExternal) || isChecked || isCancel);
+                referenceDataSynchronizer?.StopReferenceDataSynchronisation((!hasDifferences && favorDirection != FavorDirectionType.OverwriteExternal) || isChecked || isCancel);
 
                 // The baseline is saved from the local items as they are after the merge, and is
                 // used as oldItem on the next Normal run.
                 if (updatedExtData && !isManagerSync)
                     Merge(password, configuredSynchronizer.Id, Items); //save corrected clone data
                 progressWindow.ReportProgress(2);
+                isCompleted = true;
             }
             finally
             {
-                // Only a default-synchronizer run clears HasChanges; other runs leave pending
-                // changes flagged. The history is reset even when the run throws.
-                if (isManagerSync)
+                // Only a default-synchronizer run that completed clears HasChanges; a run that
+                // throws, as a store that cannot be written, and other runs leave pending changes
+                // flagged. The history is reset even when the run throws.
+                if (isManagerSync && isCompleted)
                     HasChanges = false;
                 EnableChangeEvents();
                 ResetHistory();
