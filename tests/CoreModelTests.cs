@@ -42,12 +42,13 @@ namespace Obvevan.Tests
         }
 
         [Fact]
-        public void RemovingATagDropsItFromTheOtherTagsParents()
+        public void RemovingATagDropsItFromTheOtherTagsParentsAndFromTheTemplates()
         {
             torlaLin.AddTag("parent", new List<ITag>(), new RgbColor());
             var parent = torlaLin.GetTag("parent");
             torlaLin.AddTag("child", new List<ITag> { parent }, new RgbColor());
             var child = torlaLin.GetTag("child");
+            var template = torlaLin.AddActionTemplate("reminder", null, new[] { parent }, 0, null, 1, null, 0, TemplatePeriodCreationType.UseCreationPoint, TemplatePeriodType.Day, DateTime.Today, TemplateType.Template, false);
             var deleted = new List<ITag>();
             torlaLin.TagDeleted += deleted.Add;
 
@@ -55,6 +56,7 @@ namespace Obvevan.Tests
 
             Assert.DoesNotContain(parent, core.Items);
             Assert.Empty(child.Tags);
+            Assert.Empty(template.Tags);
             Assert.Equal(new[] { parent }, deleted);
         }
 

@@ -714,7 +714,7 @@ namespace Obvevan.Core
          }
 
          // Tag removal is not guarded by sync state or by subscribers. A deleted tag is always
-         // stripped from every action, project and contact.
+         // stripped from every action, project, contact and template.
          Tag tagItem = item as Tag;
          if (tagItem != null)
          {
@@ -732,6 +732,11 @@ namespace Obvevan.Core
             foreach (IContact user in GetUsers())
             {
                user.Tags.Remove(tagItem);
+            }
+            //remove tag from any template?
+            foreach (ActionTemplate template in GetActionTemplates())
+            {
+               template.Tags.Remove(tagItem);
             }
          }
       }
