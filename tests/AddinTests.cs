@@ -45,6 +45,10 @@ namespace Obvevan.Tests
             TimeZoneInfo.ClearCachedData();
         }
 
+        /// <summary>
+        /// The fresh core takes the FTP synchronizer from the saved settings, which hold its password
+        /// protected, not plain.
+        /// </summary>
         [Fact]
         public void AStoreSyncedToAnFtpServerComesBackIntoAFreshCore()
         {
@@ -60,11 +64,15 @@ namespace Obvevan.Tests
                 torlaLin.AddUser("Ann", "Lee", new[] { "ann@example.org" }, new ITag[0], null, null, null, null, "0170 1", null, null, ActionPriorityType.High, DateTime.Today);
                 var data = new byte[] { 1, 2, 3, 250 };
                 core.SetReferenceData(reference, data);
-                Synchronize(core, AddFtp(core, server.Port));
+                var ftp = AddFtp(core, server.Port);
+                Synchronize(core, ftp);
+                ManagerCore.SaveSettings();
+                Assert.DoesNotContain("secret", File.ReadAllText(PathEx.GetSettingsFile()));
+                ManagerCore.LoadSettings();
 
-                var fresh = NewCore("two.wmdb");
+                var fresh = NewCore("two.wmdb", ManagerCore.Settings.ConfiguredSyncs.Single(s => s.Id == ftp.Id));
                 var freshLin = new TorlaLin(fresh);
-                Synchronize(fresh, AddFtp(fresh, server.Port));
+                Synchronize(fresh, fresh.CustomSynchronizers.Single(), FavorDirectionType.OverwriteLocal);
 
                 Assert.Equal(new[] { "dig", "plant" }, freshLin.GetActions().Select(a => a.Title).OrderBy(t => t));
                 var dig = freshLin.GetActions().Single(a => a.Title == "dig");
@@ -181,9 +189,10 @@ namespace Obvevan.Tests
 
         /// <summary>
         /// A core whose default store is a file in its own folder (with its own References folder) in
-        /// this test's folder, as a saved setting would make it.
+        /// this test's folder, as a saved setting would make it, with the other saved synchronizers
+        /// given.
         /// </summary>
-        private ManagerCore NewCore(string storeName)
+        private ManagerCore NewCore(string storeName, params ConfiguredSyncSave[] others)
         {
             var storeFolder = Directory.CreateDirectory(Path.Combine(folder, Path.GetFileNameWithoutExtension(storeName))).FullName;
             ManagerCore.Settings.ConfiguredSyncs.Clear();
@@ -193,6 +202,7 @@ namespace Obvevan.Tests
                 Id = Guid.NewGuid(),
                 Settings = new List<ConfiguredSyncSaveSetting> { new ConfiguredSyncSaveSetting { Name = "FileName", Value = Path.Combine(storeFolder, storeName) } }
             });
+            ManagerCore.Settings.ConfiguredSyncs.AddRange(others);
             cores.Add(new ManagerCore());
             return cores.Last();
         }

@@ -1,4 +1,7 @@
 using System;
+using System.Security.Cryptography;
+using System.Text;
+using System.Xml.Serialization;
 using Obvevan.Addins.Sdk;
 
 namespace Obvevan.Synchronizer.Ftp
@@ -36,11 +39,26 @@ namespace Obvevan.Synchronizer.Ftp
             set { _userName = value; }
         }
 
+        /// <summary>
+        /// Not saved as it is: StoredFtpPassword saves it. A settings file that still holds it
+        /// plain sets it here when read.
+        /// </summary>
         [SynchronizeSettingsAttribute(3, SynchronizeSettingsAttributeType.Editable, "FtpSynchronizerSettings_FtpPassword", "FtpSynchronizerSettings_FtpPasswordTooltip", "FtpSynchronizerSettings_FtpPasswordHint")]
+        [XmlIgnore]
         public string FtpPassword
         {
             get { return _ftpPassword; }
             set { _ftpPassword = value; }
+        }
+
+        /// <summary>
+        /// FtpPassword protected for the current user, so the settings file does not reveal it.
+        /// </summary>
+        [SynchronizeSettingsAttribute]
+        public string StoredFtpPassword
+        {
+            get { return _ftpPassword == null ? null : Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(_ftpPassword), null, DataProtectionScope.CurrentUser)); }
+            set { _ftpPassword = value == null ? null : Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser)); }
         }
 
 		/// <summary>
