@@ -108,9 +108,17 @@ namespace Obvevan.Client.Controls
 
             foreach (Process process in processes)
             {
-                if (process.Id != currentProcess.Id && Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == process.MainModule.FileName)
+                try
                 {
-                    return true;
+                    if (process.Id != currentProcess.Id && Assembly.GetExecutingAssembly().Location.Replace("/", "\\") == process.MainModule.FileName)
+                    {
+                        return true;
+                    }
+                }
+                catch (System.ComponentModel.Win32Exception)
+                {
+                    // Another user's or an elevated copy can't be read, so it is not taken for
+                    // this one.
                 }
             }
 
