@@ -324,7 +324,9 @@ namespace Obvevan.Client.Controls
             {
                 if (addTag.Text != null && addTag.Text.Length == 0 && SelectedTags != null && SelectedTags.Count > 0)
                 {
-                    SelectedTags.RemoveAt(SelectedTags.Count - 1);
+                    // Removed by value: the last tag shown may be the project's, which the list
+                    // shows but does not hold.
+                    SelectedTags.Remove(SelectedTags[SelectedTags.Count - 1]);
                     if (TagListChanged != null) TagListChanged();
                     e.Handled = true;
                 }
