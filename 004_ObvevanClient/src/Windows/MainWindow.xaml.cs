@@ -464,7 +464,7 @@ namespace Obvevan.Client.Windows
 		private void RemoveProjectCanExecute(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e)
 		{
 			// CanExecute stays false unless the selected filter is a project review filter.
-			var filter = communicator.SelectedActionFilter as ReviewProjectFilter;
+			var filter = communicator?.SelectedActionFilter as ReviewProjectFilter;
 
 			if (filter != null)
 			{

@@ -46,12 +46,17 @@ namespace Obvevan.Client.Modes.Users.Windows
         }
 
         /// <summary>
-        /// Uses the current culture. Empty or non-numeric text throws FormatException, because OK
-        /// checks only the name.
+        /// Uses the current culture. Empty or non-numeric text gives 0, because OK checks only the
+        /// name.
         /// </summary>
         public double DaysPerContact
         {
-            get { return double.Parse(txtDaysPerContact.Text); }
+            get
+            {
+                double days;
+                double.TryParse(txtDaysPerContact.Text, out days);
+                return days;
+            }
         }
 
         private void Init(string tagName, ClientCommunicator communicator)
