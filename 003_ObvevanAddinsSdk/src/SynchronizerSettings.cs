@@ -65,7 +65,7 @@ namespace Obvevan.Addins.Sdk
                 var bytes = Convert.FromBase64String(StoredPassword);
                 try
                 {
-                    return Encoding.UTF8.GetString(ProtectedData.Unprotect(bytes, null, DataProtectionScope.CurrentUser));
+                    return UnprotectPassword(bytes);
                 }
                 catch (CryptographicException)
                 {
@@ -81,10 +81,26 @@ namespace Obvevan.Addins.Sdk
                     return;
                 }
 
-                // Protected for the current user, so the settings file does not reveal it.
-                var bytes = ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser);
+                var bytes = ProtectPassword(value);
                 StoredPassword = Convert.ToBase64String(bytes);
             }
+        }
+
+        /// <summary>
+        /// Protects a password for the current user, so the settings file does not reveal it.
+        /// </summary>
+        protected static byte[] ProtectPassword(string value)
+        {
+            return ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser);
+        }
+
+        /// <summary>
+        /// Reads back a password that ProtectPassword protected; other bytes throw
+        /// CryptographicException.
+        /// </summary>
+        protected static string UnprotectPassword(byte[] bytes)
+        {
+            return Encoding.UTF8.GetString(ProtectedData.Unprotect(bytes, null, DataProtectionScope.CurrentUser));
         }
 
 

@@ -1,6 +1,4 @@
 using System;
-using System.Security.Cryptography;
-using System.Text;
 using System.Xml.Serialization;
 using Obvevan.Addins.Sdk;
 
@@ -57,8 +55,8 @@ namespace Obvevan.Synchronizer.Ftp
         [SynchronizeSettingsAttribute]
         public string StoredFtpPassword
         {
-            get { return _ftpPassword == null ? null : Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(_ftpPassword), null, DataProtectionScope.CurrentUser)); }
-            set { _ftpPassword = value == null ? null : Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(value), null, DataProtectionScope.CurrentUser)); }
+            get { return _ftpPassword == null ? null : Convert.ToBase64String(ProtectPassword(_ftpPassword)); }
+            set { _ftpPassword = value == null ? null : UnprotectPassword(Convert.FromBase64String(value)); }
         }
 
 		/// <summary>
