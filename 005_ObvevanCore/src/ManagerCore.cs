@@ -677,8 +677,9 @@ namespace Obvevan.Core
                 // The flag is true when nothing differed (except in OverwriteExternal mode, which
                 // writes even an empty store), in OverwriteLocal mode, or on cancel. The same value
                 // goes to the reference-data stop.
-                managerCoreSync.StopSynchronisation((!hasDifferences && favorDirection != FavorDirectionType.OverwriteExternal) || isChecked || isCancel);
-                referenceDataSynchronizer?.StopReferenceDataSynchronisation((!hasDifferences && favorDirection != FavorDirectionType.OverwriteExternal) || isChecked || isCancel);
+                var isAbort = (!hasDifferences && favorDirection != FavorDirectionType.OverwriteExternal) || isChecked || isCancel;
+                managerCoreSync.StopSynchronisation(isAbort);
+                referenceDataSynchronizer?.StopReferenceDataSynchronisation(isAbort);
 
                 // The baseline is saved from the local items as they are after the merge, and is
                 // used as oldItem on the next Normal run.

@@ -144,8 +144,9 @@ namespace Obvevan.Synchronizer.Notes
                             description = entry.Content;
                             continue;
                         // Repeated dates replace the single start and end; each date takes its day
-                        // from the list and its clock time, UTC or local, from the earlier DTSTART/DTEND, e.g.
-                        // 20140310T000000Z/... with DTSTART at 09:30:00 gives 10 March 09:30:00.
+                        // from the list and its clock time, UTC or local, from the earlier
+                        // DTSTART/DTEND, e.g. 20140310T000000Z/... with DTSTART at 09:30:00 gives
+                        // 10 March 09:30:00.
                         case "RDATE;VALUE=DATE":
                             {
                                 DateTime? fromTime = null;
