@@ -9,6 +9,6 @@ namespace Obvevan.Addins.Sdk
       string Title { get; set; }
       double DaysPerContact { get; set; }
       double CalculatePeriodLength(IEnumerable<IItemBase> items);
-      double GetContactTimesPerPeriod(ActionPriorityType urgent);
+      double GetContactTimesPerPeriod(ActionPriorityType priority);
    }
 }

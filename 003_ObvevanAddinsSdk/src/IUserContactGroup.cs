@@ -10,6 +10,6 @@ namespace Obvevan.Addins.Sdk {
 		/// </summary>
 		Double DaysPerContact { get; set; }
 		Double CalculatePeriodLength(IEnumerable<IItemBase> items);
-		Double GetContactTimesPerPeriod(ActionPriorityType urgent);
+		Double GetContactTimesPerPeriod(ActionPriorityType priority);
 	}
 }
