@@ -43,11 +43,9 @@ namespace Obvevan.Synchronizer.Notes
             // the same synchronizer id.
             if (_internalList != null && _internalList.Count > 0)
             {
-                IItemBase item = null;
                 foreach (IItemBase i in _internalList)
                 {
-                    item = i;
-                    UpdateParentID(item, knownItems);
+                    UpdateFromKnownTask(i, knownItems);
                 }
                 // A known task carrying this synchronizer's id but absent from the new import is
                 // returned as a deleted clone, so events gone from the file disappear.
@@ -355,7 +353,7 @@ namespace Obvevan.Synchronizer.Notes
         /// Looks up the known task by this synchronizer's id; done and deleted only ever turn on
         /// here, never off.
         /// </summary>
-        private void UpdateParentID(IItemBase i, IEnumerable<IItemBase> taskItems)
+        private void UpdateFromKnownTask(IItemBase i, IEnumerable<IItemBase> taskItems)
         {
             IAction task = i as IAction;
             if (task != null)
