@@ -100,10 +100,10 @@ namespace Obvevan.Synchronizer.Notes
 
                 ITag tag = InstanceCreator.Create<ITag>();
                 tag.Title = s.Tag;
-                string clearContent = null;
-                string content = null;
+                string title = null;
+                string notes = null;
                 string id = null;
-                string description = null;
+                string status = null;
                 List<DateTime> from = new List<DateTime>();
                 List<DateTime> until = new List<DateTime>();
 
@@ -116,30 +116,30 @@ namespace Obvevan.Synchronizer.Notes
                         case "BEGIN":
                             if (entry.Content == "VEVENT")
                             {
-                                clearContent = null;
-                                content = null;
+                                title = null;
+                                notes = null;
                                 id = null;
-                                description = null;
+                                status = null;
                                 from.Clear();
                                 until.Clear();
                             }
                             continue;
                         case "SUMMARY":
-                            clearContent = entry.ClearContentSingleLine;
+                            title = entry.ClearContentSingleLine;
                             continue;
                         case "DESCRIPTION":
-                            content = entry.ClearContent;
+                            notes = entry.ClearContent;
                             continue;
                         case "X-LOTUS-CHILD-UID":
-                            // Appends to the notes; if no DESCRIPTION came first, content is null
+                            // Appends to the notes; if no DESCRIPTION came first, notes is null
                             // and the result starts with a line break.
-                            content += Environment.NewLine + entry.ClearContent;
+                            notes += Environment.NewLine + entry.ClearContent;
                             continue;
                         case "UID":
                             id = entry.Content.Replace("remote-", string.Empty);
                             continue;
                         case "STATUS":
-                            description = entry.Content;
+                            status = entry.Content;
                             continue;
                         // Repeated dates replace the single start and end; each date takes its day
                         // from the list and its clock time, UTC or local, from the earlier
@@ -164,11 +164,11 @@ namespace Obvevan.Synchronizer.Notes
                                 from.Clear();
                                 until.Clear();
 
-                                foreach (string s2 in entry.Content.Split(','))
+                                foreach (string period in entry.Content.Split(','))
                                 {
                                     // Each list item must be "start/end"; an item without "/"
                                     // throws.
-                                    string[] dates = s2.Split('/');
+                                    string[] dates = period.Split('/');
                                     DateTime dateFrom = GetDateTime(dates[0]);
                                     DateTime dateUntil = GetDateTime(dates[1]);
                                     
@@ -187,16 +187,16 @@ namespace Obvevan.Synchronizer.Notes
                             continue;
                         case "END":
                             // Events without a SUMMARY are skipped entirely.
-                            if (entry.Content == "VEVENT" && clearContent != null)
+                            if (entry.Content == "VEVENT" && title != null)
                             {
                                 // Filter is a regular expression matched anywhere in the title; a
                                 // match drops the whole event, all its dates included.
-                                if (!string.IsNullOrEmpty(s.Filter) && Regex.IsMatch(clearContent, s.Filter))
+                                if (!string.IsNullOrEmpty(s.Filter) && Regex.IsMatch(title, s.Filter))
                                 {
                                     continue;
                                 }
 
-                                if (description == "CONFIRMED")
+                                if (status == "CONFIRMED")
                                 {
                                     // from and until are filled in pairs by RDATE; a lone
                                     // DTSTART without DTEND ends where it starts. The UTC times
@@ -209,8 +209,8 @@ namespace Obvevan.Synchronizer.Notes
                                         IAction task = InstanceCreator.Create<IAction>();
                                         task.Id = Guid.NewGuid();
                                         task.State = ActionStateType.Scheduled;
-                                        task.Title = clearContent;
-                                        task.Notes = content ?? string.Empty;
+                                        task.Title = title;
+                                        task.Notes = notes ?? string.Empty;
                                         task.ScheduledFor = startDate.Date;
                                         task.StartTime = startDate.TimeOfDay;
                                         // Whole minutes, truncated; an end before the start gives
@@ -353,7 +353,7 @@ namespace Obvevan.Synchronizer.Notes
         /// Looks up the known task by this synchronizer's id; done and deleted only ever turn on
         /// here, never off.
         /// </summary>
-        private void UpdateFromKnownTask(IItemBase i, IEnumerable<IItemBase> taskItems)
+        private void UpdateFromKnownTask(IItemBase i, IEnumerable<IItemBase> knownItems)
         {
             IAction task = i as IAction;
             if (task != null)
@@ -361,24 +361,24 @@ namespace Obvevan.Synchronizer.Notes
                 string taskID = task.SynchronizerIDs.Get(_settings);
                 if (taskID != null)
                 {
-                    foreach (IItemBase t in taskItems)
+                    foreach (IItemBase t in knownItems)
                     {
-                        IAction task2 = t as IAction;
-                        if (task2 != null && task2.SynchronizerIDs.Get(_settings) == taskID)
+                        IAction knownTask = t as IAction;
+                        if (knownTask != null && knownTask.SynchronizerIDs.Get(_settings) == taskID)
                         {
-                            task.Id = task2.Id;
-                            if (task2.Done)
+                            task.Id = knownTask.Id;
+                            if (knownTask.Done)
                             {
                                 task.Done = true;
                             }
-                            if (task2.IsDeleted)
+                            if (knownTask.IsDeleted)
                             {
                                 task.IsDeleted = true;
                             }
                             // Copy specific Fields
-                            task.DoToday = task2.DoToday;
-                            task.CustomSortId = task2.CustomSortId;
-                            task.AddMissingSynchronizerIDs(task2);
+                            task.DoToday = knownTask.DoToday;
+                            task.CustomSortId = knownTask.CustomSortId;
+                            task.AddMissingSynchronizerIDs(knownTask);
                             break;
                         }
                     }
