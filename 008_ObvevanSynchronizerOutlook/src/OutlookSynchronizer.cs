@@ -60,7 +60,7 @@ namespace Obvevan.Synchronizer.Outlook {
             }
 
             foreach (var item in _Items)
-                FinishDeserialization((IItemBase)item, knownItems);
+                FinishDeserialization(item, knownItems);
 
             return _Items;
         }
@@ -94,14 +94,14 @@ namespace Obvevan.Synchronizer.Outlook {
         public void RemoveItem(IItemBase item) {
             var contact = item as IContact;
             if (contact != null) {
-                var id = ((IItemBase)contact).SynchronizerIDs.Get(_OutlookSynchronizerSettings);
+                var id = contact.SynchronizerIDs.Get(_OutlookSynchronizerSettings);
                 var foundItem = (Outlook.ContactItem)_Application.Session.GetItemFromID(id);
                 foundItem.Delete();
             }
 
             var action = item as IAction;
             if (action != null) {
-                var id = ((IItemBase)action).SynchronizerIDs.Get(_OutlookSynchronizerSettings);
+                var id = action.SynchronizerIDs.Get(_OutlookSynchronizerSettings);
                 var foundItem = _Application.Session.GetItemFromID(id);
                 var foundEvent = foundItem as Outlook.AppointmentItem;
                 var foundTask = foundItem as Outlook.TaskItem;
@@ -185,8 +185,7 @@ namespace Obvevan.Synchronizer.Outlook {
             if (fromContact != null && toContact != null) {
                 var id = toContact.SynchronizerIDs.Get(_OutlookSynchronizerSettings);
                 if (id != null) {
-                    var item = _Application.Session.GetItemFromID(id);
-                    var foundItem = (Outlook._ContactItem)item;
+                    var foundItem = (Outlook._ContactItem)_Application.Session.GetItemFromID(id);
 
                     SaveAt(foundItem, fromContact);
                     foundItem.Close(Outlook.OlInspectorClose.olSave);
@@ -280,7 +279,7 @@ namespace Obvevan.Synchronizer.Outlook {
                     if (matched) {
                         // The known contact keeps the Outlook id also when it was matched by
                         // e-mail or name, so later changes on either side find their pair.
-                        ((IItemBase)otherContact).AddMissingSynchronizerIDs(contact);
+                        otherContact.AddMissingSynchronizerIDs(contact);
                         contact.ContactGroup = otherContact.ContactGroup;
                         contact.Priority = otherContact.Priority;
                         contact.Type = otherContact.Type;
@@ -322,7 +321,7 @@ namespace Obvevan.Synchronizer.Outlook {
                         action.Template = otherAction.Template;
                         action.TemplateCreationId = otherAction.TemplateCreationId;
 
-                        ((IItemBase)action).AddMissingSynchronizerIDs(otherAction);
+                        action.AddMissingSynchronizerIDs(otherAction);
 
                         // Reading back turns Urgent into High, so a known Urgent action that
                         // now reads as High keeps Urgent instead of being lowered.
@@ -377,10 +376,9 @@ namespace Obvevan.Synchronizer.Outlook {
         /// reference data entry under a fresh key, and sets the photo's size and hash.
         /// </summary>
         private void FinishDeserialization(IContact contact) {
-            var id = ((IItemBase)contact).SynchronizerIDs.Get(_OutlookSynchronizerSettings);
+            var id = contact.SynchronizerIDs.Get(_OutlookSynchronizerSettings);
             if (id != null) {
-                var item = _Application.Session.GetItemFromID(id);
-                var foundItem = (Outlook._ContactItem)item;
+                var foundItem = (Outlook._ContactItem)_Application.Session.GetItemFromID(id);
                 if (foundItem.HasPicture) {
                     foreach (Outlook.Attachment attachment in foundItem.Attachments) {
                         var isConferencePicture = (bool)attachment.PropertyAccessor.GetProperty("Attachment.IsContactPhoto");
@@ -401,12 +399,10 @@ namespace Obvevan.Synchronizer.Outlook {
 
                             contact.ImageRaw.DataKey = Guid.NewGuid();
 
-                            var newReferenceData = new ReferenceData {
+                            var referenceData = new ReferenceData {
                                 Key = contact.ImageRaw.DataKey.Value,
                                 Data = data
                             };
-
-                            var referenceData = newReferenceData;
 
                             contact.ImageRaw.Size = data.Length;
                             contact.ImageRaw.Hashkey = referenceData.Hashkey;
