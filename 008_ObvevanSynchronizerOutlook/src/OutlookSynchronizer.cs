@@ -290,7 +290,7 @@ namespace Obvevan.Synchronizer.Outlook {
                         // its date differs from the known one; otherwise the known reference is
                         // reused and no file is written.
                         if (contact.ImageRaw != null && (otherContact.ImageRaw == null || contact.ImageRaw.Date != otherContact.ImageRaw.Date)) {
-                            FinishDeserialization(contact);
+                            LoadContactPhoto(contact);
                         }
                         else {
                             contact.ImageRaw = otherContact.ImageRaw;
@@ -367,7 +367,7 @@ namespace Obvevan.Synchronizer.Outlook {
                 }
 
                 if (contact != null && contact.ImageRaw != null)
-                    FinishDeserialization(contact);
+                    LoadContactPhoto(contact);
             }
         }
 
@@ -375,14 +375,14 @@ namespace Obvevan.Synchronizer.Outlook {
         /// Saves the contact photo attachment to a temporary file, reads its bytes into a new
         /// reference data entry under a fresh key, and sets the photo's size and hash.
         /// </summary>
-        private void FinishDeserialization(IContact contact) {
+        private void LoadContactPhoto(IContact contact) {
             var id = contact.SynchronizerIDs.Get(_OutlookSynchronizerSettings);
             if (id != null) {
                 var foundItem = (Outlook._ContactItem)_Application.Session.GetItemFromID(id);
                 if (foundItem.HasPicture) {
                     foreach (Outlook.Attachment attachment in foundItem.Attachments) {
-                        var isConferencePicture = (bool)attachment.PropertyAccessor.GetProperty("Attachment.IsContactPhoto");
-                        if (isConferencePicture) {
+                        var isContactPhoto = (bool)attachment.PropertyAccessor.GetProperty("Attachment.IsContactPhoto");
+                        if (isContactPhoto) {
                             // The file name is fixed and relative to the current directory, so
                             // every photo reuses the same file and it must be gone before the next
                             // one is written.
