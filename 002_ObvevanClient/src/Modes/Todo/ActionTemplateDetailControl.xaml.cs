@@ -256,7 +256,7 @@ namespace Obvevan.Client.Modes.Todo
                     // The high byte (0xff00) holds the creation mode and the low byte the weekday.
                     // A zero high byte means the mode is None, so the day-number text box is shown
                     // instead of the weekday combo.
-                    bool isDay = (template.PeriodCreationType & (TemplatePeriodCreationType) 0xff00) ==
+                    bool isDay = (template.PeriodCreationType & TemplatePeriodCreationType.WeekMask) ==
                                  0;
                     comboPeriodCreationType.Visibility = createPeriodsInAdvanceVisibility;
                     // In monthly mode exactly one of the weekday combo and the day-number box is

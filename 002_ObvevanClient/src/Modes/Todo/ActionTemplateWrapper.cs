@@ -23,7 +23,7 @@ namespace Obvevan.Client.Modes.Todo
                 // Returns only the mode byte. For example, a packed 0x0203 reads back as 0x0200
                 // here.
                 return template.PeriodCreationType &
-                       (TemplatePeriodCreationType)0x0000ff00;
+                       TemplatePeriodCreationType.WeekMask;
             }
             set
             {
@@ -45,7 +45,7 @@ namespace Obvevan.Client.Modes.Todo
             get
             {
                 return template.PeriodCreationType &
-                       (TemplatePeriodCreationType)0x000000ff;
+                       TemplatePeriodCreationType.WeekdayMask;
             }
             set
             {
