@@ -71,9 +71,9 @@ namespace Obvevan.Client.Modes.Users
              Communicator.UserChanged -= Communicator_ItemChanged;
              Communicator.UserDeleted -= Communicator_ItemRemoved;
 
-             Communicator.UserContactGroupAdded -= Communicator_TagAdded;
-             Communicator.UserContactGroupChanged -= Communicator_TagChanged;
-             Communicator.UserContactGroupDeleted -= Communicator_TagRemoved;
+             Communicator.UserContactGroupAdded -= Communicator_ContactGroupAdded;
+             Communicator.UserContactGroupChanged -= Communicator_ContactGroupChanged;
+             Communicator.UserContactGroupDeleted -= Communicator_ContactGroupRemoved;
          }
 
          protected internal override void OnCommunicatorChanged()
@@ -87,9 +87,9 @@ namespace Obvevan.Client.Modes.Users
              Communicator.UserChanged += Communicator_ItemChanged;
              Communicator.UserDeleted += Communicator_ItemRemoved;
 
-             Communicator.UserContactGroupAdded += Communicator_TagAdded;
-             Communicator.UserContactGroupChanged += Communicator_TagChanged;
-             Communicator.UserContactGroupDeleted += Communicator_TagRemoved;
+             Communicator.UserContactGroupAdded += Communicator_ContactGroupAdded;
+             Communicator.UserContactGroupChanged += Communicator_ContactGroupChanged;
+             Communicator.UserContactGroupDeleted += Communicator_ContactGroupRemoved;
          }
 
         private void Communicator_ItemRemoved(IContact contactRemoved)
@@ -98,7 +98,7 @@ namespace Obvevan.Client.Modes.Users
             UpdateCounts();
         }
 
-         private void Communicator_ItemChanged(IContact contact, string tagIdRemoved)
+         private void Communicator_ItemChanged(IContact contact, string fieldname)
          {
              UpdateCounts();
          }
@@ -108,7 +108,7 @@ namespace Obvevan.Client.Modes.Users
              UpdateCounts();
          }
 
-        private void Communicator_TagRemoved(IContactGroup contactGroup)
+        private void Communicator_ContactGroupRemoved(IContactGroup contactGroup)
         {
             // Group events change which group filters exist, so the tree is rebuilt before
             // counting.
@@ -116,13 +116,13 @@ namespace Obvevan.Client.Modes.Users
             UpdateCounts();
         }
 
-         private void Communicator_TagChanged(IContactGroup contactGroup, string tagIdRemoved)
+         private void Communicator_ContactGroupChanged(IContactGroup contactGroup, string fieldname)
          {
              RebuildDynamicViewFilters();
              UpdateCounts();
          }
 
-         private void Communicator_TagAdded(IContactGroup contactGroup)
+         private void Communicator_ContactGroupAdded(IContactGroup contactGroup)
          {
              RebuildDynamicViewFilters();
              UpdateCounts();
@@ -139,10 +139,10 @@ namespace Obvevan.Client.Modes.Users
 
             foreach (ViewTreeViewItem item in userContactGroupRoot.Items)
             {
-                var actionTagFilter = item.Filter as UserContactGroupFilter;
+                var contactGroupFilter = item.Filter as UserContactGroupFilter;
                 // The null-group entry has no ContactGroup and is never reported as missing.
-                if (actionTagFilter != null)
-                    if (actionTagFilter.UserContactGroup != null && !userContactGroups.Contains(actionTagFilter.UserContactGroup))
+                if (contactGroupFilter != null)
+                    if (contactGroupFilter.UserContactGroup != null && !userContactGroups.Contains(contactGroupFilter.UserContactGroup))
                         return true;
             }
             return false;
