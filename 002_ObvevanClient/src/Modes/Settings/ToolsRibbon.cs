@@ -176,10 +176,10 @@ namespace Obvevan.Client.Modes.Settings
             errors.Add (StringResources.ContactWithoutId);
           }
         }
-        var context = item as IContactGroup;
-        if (context != null)
+        var contactGroup = item as IContactGroup;
+        if (contactGroup != null)
         {
-          if (context.Id == Guid.Empty)
+          if (contactGroup.Id == Guid.Empty)
           {
             errors.Add (StringResources.ContactGroupWithoutId);
           }
