@@ -44,7 +44,7 @@ namespace Obvevan.Client.Modes.Todo.WeeklyReview
             Subtitle = "Collect every \"thing\" that has your attention and empty it out";
         }
 
-        private TreeView _recentlyVisited;
+        private TreeView _entryTree;
 
         /// <summary>
         /// Builds a fresh tree from settings on every call, so removals made in the tree are not
@@ -52,14 +52,14 @@ namespace Obvevan.Client.Modes.Todo.WeeklyReview
         /// </summary>
         protected override UIElement GetAdditionalControl()
         {
-            _recentlyVisited = new TreeView();
-            _recentlyVisited.MaxHeight = 200;
+            _entryTree = new TreeView();
+            _entryTree.MaxHeight = 200;
 
             TreeViewItem ti;
             foreach (Node<string> entry in ManagerCore.Settings.ClearHeadEntries)
             {
                 ti = CreateItem(entry);
-                _recentlyVisited.Items.Add(ti);
+                _entryTree.Items.Add(ti);
                 AddChildren(ti, entry);
             }
 
@@ -67,7 +67,7 @@ namespace Obvevan.Client.Modes.Todo.WeeklyReview
             // children to be expanded.
             SelectFirstUntilLast();
 
-            return _recentlyVisited;
+            return _entryTree;
         }
 
         private TreeViewItem CreateItem(Node<string> entry)
@@ -104,9 +104,9 @@ namespace Obvevan.Client.Modes.Todo.WeeklyReview
         /// </summary>
         private void SelectFirstUntilLast()
         {
-            if (_recentlyVisited.Items.Count > 0)
+            if (_entryTree.Items.Count > 0)
             {
-                var first = (TreeViewItem) _recentlyVisited.Items[0];
+                var first = (TreeViewItem) _entryTree.Items[0];
                 while (first.Items.Count > 0)
                 {
                     first.IsExpanded = true;
