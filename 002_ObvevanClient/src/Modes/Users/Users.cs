@@ -525,9 +525,9 @@ namespace Obvevan.Client.Modes.Users
 				{
 					IEnumerable<IItemBase> filteredItems = this.Communicator.GetFilteredUsers();
 
-					foreach (IItemBase action in filteredItems)
+					foreach (IItemBase contact in filteredItems)
 					{
-						this.listView1.Items.Add(new UserItemControl(this.Communicator, action));
+						this.listView1.Items.Add(new UserItemControl(this.Communicator, contact));
 					}
 				}
 
