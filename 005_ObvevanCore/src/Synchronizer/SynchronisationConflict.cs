@@ -13,7 +13,7 @@ namespace Obvevan.Core.Synchronizer
 	{
 		#region Private fields
 
-		private SynchronisationDirection _directionType;
+		private SynchronisationDirection _direction;
 		private IItemBase _localItem;
 		private IItemBase _externalItem;
 		private ManagerCore _manager;
@@ -70,7 +70,7 @@ namespace Obvevan.Core.Synchronizer
 		{
 			get
 			{
-				switch (_directionType)
+				switch (_direction)
 				{
 					case SynchronisationDirection.Ignore:
 						return StringTable.Lookup(-629293575);
@@ -96,7 +96,7 @@ namespace Obvevan.Core.Synchronizer
 		/// <value>The direction.</value>
 		public SynchronisationDirection Direction
 		{
-			get { return _directionType; }
+			get { return _direction; }
 			set
 			{
 				// A direction the current sync type cannot carry out is silently turned into
@@ -113,7 +113,7 @@ namespace Obvevan.Core.Synchronizer
 					value = SynchronisationDirection.Ignore;
 				}
 
-				_directionType = value;
+				_direction = value;
 			}
 		}
 
@@ -391,13 +391,13 @@ namespace Obvevan.Core.Synchronizer
 				return StringTable.Lookup(-629293774);
 
 			// Joins entries with newlines; an empty difference list yields an empty string.
-			var sb = string.Empty;
+			var text = string.Empty;
 			foreach (var diff in GetDifferenceEntries())
 			{
-				if (sb.Length > 0) sb += Environment.NewLine;
-				sb += diff.GetDescription();
+				if (text.Length > 0) text += Environment.NewLine;
+				text += diff.GetDescription();
 			}
-			return sb;
+			return text;
 		}
 
 		#endregion Public methods
@@ -413,12 +413,12 @@ namespace Obvevan.Core.Synchronizer
 		{
 			// Collects attachments from Action references and, for a User, its image; other item
 			// types give an empty list, never null.
-			Poco.Action temp = item as Poco.Action;
+			Poco.Action action = item as Poco.Action;
 			List<IReference> result = new List<IReference>();
 
-			if (temp != null)
+			if (action != null)
 			{
-				foreach (IReference reference in temp.References)
+				foreach (IReference reference in action.References)
 				{
 					result.Add(reference);
 				}
