@@ -40,7 +40,7 @@ namespace Obvevan.Core.Synchronizer
 		/// <summary>
 		/// The Guid of the item on either side; both sides carry the same one.
 		/// </summary>
-		public Guid Guid { get { return ((Poco.ItemBase)(LocalItem ?? ExternalItem)).Guid; } }
+		public Guid Guid { get { return (LocalItem ?? ExternalItem).Guid; } }
 
 		internal ManagerCore GetManager()
 		{
