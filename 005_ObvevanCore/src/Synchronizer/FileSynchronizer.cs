@@ -50,9 +50,9 @@ namespace Obvevan.Core.Synchronizer
                     backups.ElementAt(i).Delete();
                 }
 
-                string s = string.Format(CultureInfo.InvariantCulture, ".0{0:yyyyMMdd}", DateTime.Today);
+                string dateSuffix = string.Format(CultureInfo.InvariantCulture, ".0{0:yyyyMMdd}", DateTime.Today);
 
-                string fpath = Path.Combine(di.FullName, Path.GetFileNameWithoutExtension(streamName) + s + extension);
+                string fpath = Path.Combine(di.FullName, Path.GetFileNameWithoutExtension(streamName) + dateSuffix + extension);
                 // A second save on the same day replaces that day's backup, because File.Move
                 // fails when the target exists.
                 if (File.Exists(fpath))
@@ -126,15 +126,15 @@ namespace Obvevan.Core.Synchronizer
         public override string GetReferenceStreamName(IReference reference)
         {
             // Example: data key "A1" gives References\A1_description.xml.
-            return Path.Combine(getReferenceDirectoryName(this.Settings).FullName, reference.DataKey + "_description.xml");
+            return Path.Combine(GetReferenceDirectory(this.Settings).FullName, reference.DataKey + "_description.xml");
         }
         /// <summary>
         /// Creates the References folder beside the data file on first use, so reference names
         /// always point into an existing folder.
         /// </summary>
-        private static DirectoryInfo getReferenceDirectoryName(SynchronizerSettings o)
+        private static DirectoryInfo GetReferenceDirectory(SynchronizerSettings synchronizerSettings)
         {
-            FileSynchronizerSettings settings = (FileSynchronizerSettings)o;
+            FileSynchronizerSettings settings = (FileSynchronizerSettings)synchronizerSettings;
             string filename = PathEx.GetFullPath(settings.FileName);
             DirectoryInfo result = new DirectoryInfo(Path.Combine(Path.GetDirectoryName(filename), "References"));
 
