@@ -68,13 +68,13 @@ namespace Obvevan.Core.Poco
         /// Throws InvalidCastException unless the argument is a UserContactGroup. Id is not copied
         /// here; Clone sets it separately.
         /// </summary>
-        internal override void CopyPropertiesFrom(ItemBase clone)
+        internal override void CopyPropertiesFrom(ItemBase itemBase)
         {
-            UserContactGroup tmp = (UserContactGroup)clone;
+            UserContactGroup group = (UserContactGroup)itemBase;
 
-            this.Title = tmp.Title;
-            this.DaysPerContact = tmp.DaysPerContact;
-            this.SynchronizerIDs.CopyFrom(tmp.SynchronizerIDs);
+            this.Title = group.Title;
+            this.DaysPerContact = group.DaysPerContact;
+            this.SynchronizerIDs.CopyFrom(group.SynchronizerIDs);
         }
 
         /// <summary>
@@ -96,8 +96,8 @@ namespace Obvevan.Core.Poco
         /// </summary>
         public double CalculatePeriodLength(System.Collections.Generic.IEnumerable<IItemBase> items)
         {
-            var affectedActions = this.SelectUsers(items);
-            var value = affectedActions.Sum(x => GetContactIntervalInDays(x));
+            var users = this.SelectUsers(items);
+            var value = users.Sum(x => GetContactIntervalInDays(x));
             return (int) value;
         }
 
@@ -108,10 +108,10 @@ namespace Obvevan.Core.Poco
         /// </summary>
         internal System.Collections.Generic.IEnumerable<User> SelectUsers(System.Collections.Generic.IEnumerable<IItemBase> items)
         {
-            var affectedActions = from i in items
+            var users = from i in items
                 where IsAffected(i)
                 select i as User;
-            return affectedActions;
+            return users;
         }
 
         /// <summary>
