@@ -108,10 +108,9 @@ namespace Obvevan.Core.Poco
         /// </summary>
         internal System.Collections.Generic.IEnumerable<User> SelectUsers(System.Collections.Generic.IEnumerable<IItemBase> items)
         {
-            var users = from i in items
+            return from i in items
                 where IsAffected(i)
                 select i as User;
-            return users;
         }
 
         /// <summary>
@@ -135,7 +134,7 @@ namespace Obvevan.Core.Poco
         {
             // Membership is decided by reference equality, so a clone of this group with the same
             // Id does not match.
-            if (obj is User) return ((UserContactGroup)(object)((User) obj).ContactGroup == this);
+            if (obj is User) return (((User) obj).ContactGroup == this);
 
             return false;
         }
