@@ -1657,7 +1657,7 @@ namespace Obvevan.Core
                // flag is cleared.
                if (group.DaysPerContact > 0)
                {
-                  user.UpdateContactProbability(group.ComputeOverdueRatio(user, periodLength));
+                  user.UpdateContactRating(group.ComputeOverdueRatio(user, periodLength));
                   // A rating above 1 means the contact is past the group's interval. The flag is
                   // only ever set on this path, never cleared, while DaysPerContact is positive.
                   if (user.ContactRating > 1)

@@ -335,7 +335,7 @@ namespace Obvevan.Core
                     // its members are cleared instead of rated.
                     if (ug.DaysPerContact > 0.0)
                     {
-                        u.UpdateContactProbability(ug.ComputeOverdueRatio(u, ps));
+                        u.UpdateContactRating(ug.ComputeOverdueRatio(u, ps));
                         
                         // A rating above 1.0 marks the user as overdue; exactly 1.0 does not set
                         // the flag.

@@ -103,7 +103,7 @@ namespace Obvevan.Core.Poco
         /// Takes the overdue ratio of the contact group (days since the last contact divided by the
         /// days allowed between contacts) as the rating.
         /// </summary>
-        public void UpdateContactProbability(double overdueRatio)
+        public void UpdateContactRating(double overdueRatio)
         {
             ContactRating = overdueRatio;
         }
