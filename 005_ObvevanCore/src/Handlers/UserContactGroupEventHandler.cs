@@ -3,5 +3,5 @@ using Obvevan.Addins.Sdk;
 namespace Obvevan.Core.Handlers
 {
     
-    public delegate void UserContactGroupEventHandler(IContactGroup user);
+    public delegate void UserContactGroupEventHandler(IContactGroup group);
 }
