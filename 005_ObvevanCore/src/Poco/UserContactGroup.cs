@@ -68,13 +68,13 @@ namespace Obvevan.Core.Poco
         /// Throws InvalidCastException unless the argument is a UserContactGroup. Id is not copied
         /// here; Clone sets it separately.
         /// </summary>
-        internal override void CopyPropertiesFrom(ItemBase clone)
+        internal override void CopyPropertiesFrom(ItemBase itemBase)
         {
-            UserContactGroup tmp = (UserContactGroup)clone;
+            UserContactGroup group = (UserContactGroup)itemBase;
 
-            this.Title = tmp.Title;
-            this.DaysPerContact = tmp.DaysPerContact;
-            this.SynchronizerIDs.CopyFrom(tmp.SynchronizerIDs);
+            this.Title = group.Title;
+            this.DaysPerContact = group.DaysPerContact;
+            this.SynchronizerIDs.CopyFrom(group.SynchronizerIDs);
         }
 
         /// <summary>
@@ -96,8 +96,8 @@ namespace Obvevan.Core.Poco
         /// </summary>
         public double CalculatePeriodLength(System.Collections.Generic.IEnumerable<IItemBase> items)
         {
-            var affectedActions = this.SelectUsers(items);
-            var value = affectedActions.Sum(x => GetContactIntervalInDays(x));
+            var users = this.SelectUsers(items);
+            var value = users.Sum(x => GetContactIntervalInDays(x));
             return (int) value;
         }
 
@@ -108,10 +108,9 @@ namespace Obvevan.Core.Poco
         /// </summary>
         internal System.Collections.Generic.IEnumerable<User> SelectUsers(System.Collections.Generic.IEnumerable<IItemBase> items)
         {
-            var affectedActions = from i in items
+            return from i in items
                 where IsAffected(i)
                 select i as User;
-            return affectedActions;
         }
 
         /// <summary>
@@ -135,7 +134,7 @@ namespace Obvevan.Core.Poco
         {
             // Membership is decided by reference equality, so a clone of this group with the same
             // Id does not match.
-            if (obj is User) return ((UserContactGroup)(object)((User) obj).ContactGroup == this);
+            if (obj is User) return (((User) obj).ContactGroup == this);
 
             return false;
         }
