@@ -39,7 +39,7 @@ namespace Obvevan.Client.Windows
             ShowCloseButton = false;
 
             InitializeComponent();
-            if (ManagerCore.Settings.DisplayScaling != (ScalingType) 100)
+            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
             {
                 // The setting is a percentage, e.g. 125 scales the content by 1.25.
                 var m = (int) ManagerCore.Settings.DisplayScaling/100.0;
@@ -110,9 +110,9 @@ namespace Obvevan.Client.Windows
             Close();
         }
 
-        public void ShowError(string toString)
+        public void ShowError(string error)
         {
-            System.Windows.Forms.MessageBox.Show(toString);
+            System.Windows.Forms.MessageBox.Show(error);
         }
 
         public void ReportSectionCount(int maxSectionsNewValue)
