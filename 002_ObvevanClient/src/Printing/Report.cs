@@ -39,7 +39,7 @@ namespace Obvevan.Client.Printing
             "Document", 
             typeof(FixedDocument), 
             typeof(Report), 
-            new UIPropertyMetadata((PropertyChangedCallback)null));
+            new UIPropertyMetadata(null));
 
 
         #endregion

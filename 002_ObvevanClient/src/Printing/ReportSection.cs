@@ -240,7 +240,7 @@ namespace Obvevan.Client.Printing
             // down, and currentRow tracks where it ends up.
             grid.RowDefinitions[currentRow].Height = new GridLength(1, GridUnitType.Star);
 
-            if ((object)Style != null)
+            if (Style != null)
             {
                 grid.Style = Style;
             }

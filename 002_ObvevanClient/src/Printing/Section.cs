@@ -30,7 +30,7 @@ namespace Obvevan.Client.Printing
         #region Style
 
         public static readonly DependencyProperty StyleProperty =
-            DependencyProperty.Register("Style", typeof(Style), typeof(Section), new UIPropertyMetadata((PropertyChangedCallback)null));
+            DependencyProperty.Register("Style", typeof(Style), typeof(Section), new UIPropertyMetadata(null));
 
         public Style Style
         {

@@ -19,8 +19,7 @@ namespace Obvevan.Client.Printing
             string savedObject = System.Windows.Markup.XamlWriter.Save(originalElement);
             StringReader stringReader = new StringReader(savedObject);
             XmlReader xmlReader = XmlReader.Create(stringReader);
-            T resultObject = XamlReader.Load(xmlReader) as T;
-            return resultObject;
+            return XamlReader.Load(xmlReader) as T;
         }
     }
 }
