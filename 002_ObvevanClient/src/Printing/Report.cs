@@ -151,7 +151,7 @@ namespace Obvevan.Client.Printing
         private void UpdateDocument()
         {
             var updateDocument = new UpdateDocument(this, Margin, PageSize);
-            Document = updateDocument.CreateFixeDocumentPages();
+            Document = updateDocument.CreateFixedDocumentPages();
         }
 
         /// <summary>

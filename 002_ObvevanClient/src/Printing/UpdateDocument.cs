@@ -172,10 +172,10 @@ namespace Obvevan.Client.Printing
         /// Builds the preview document. Unlike CreatePages, it fills no page list and leaves
         /// PageCount unset.
         /// </summary>
-        internal virtual FixedDocument CreateFixeDocumentPages()
+        internal virtual FixedDocument CreateFixedDocumentPages()
         {
-            var fixeDocument = new FixedDocument();
-            fixeDocument.IsEnabled = false;
+            var fixedDocument = new FixedDocument();
+            fixedDocument.IsEnabled = false;
 
             int reportPageNumber = 0;
 
@@ -210,12 +210,12 @@ namespace Obvevan.Client.Printing
                 // aber auch der Anfangs Position der Page
                 // mit Rect(usw.. ) angezeigt bzw. als Page gefüllt
 
-                fixeDocument.Pages.Add(pageContent);
+                fixedDocument.Pages.Add(pageContent);
 
                 reportPageNumber++;
             }
 
-            return fixeDocument;
+            return fixedDocument;
         }
 
         /// <summary>
