@@ -7,4 +7,3 @@ global using StringResources = Obvevan.Client.Properties.Resources;
 global using Strings = Obvevan.Client.Properties.Resources;
 global using Tools = Obvevan.Client.Properties.Resources;
 global using WindowTitles = Obvevan.Client.Properties.Resources;
-global using Z = Obvevan.Client.Properties.Resources;

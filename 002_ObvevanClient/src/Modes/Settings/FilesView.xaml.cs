@@ -12,9 +12,9 @@ namespace Obvevan.Client.Modes.Settings
 		public FilesView()
 		{
 			InitializeComponent();
-			this.lblDestination.Text = Z.folder_info;
-			this.chkEnableBackup.Content = Z.config_FileBackup;
-			this.chkSaveOnIdle.Content = Z.settings_general_saveonidle;
+			this.lblDestination.Text = Strings.folder_info;
+			this.chkEnableBackup.Content = Strings.config_FileBackup;
+			this.chkSaveOnIdle.Content = Strings.settings_general_saveonidle;
 		}
 
 		protected internal override void OnCommunicatorChanged()

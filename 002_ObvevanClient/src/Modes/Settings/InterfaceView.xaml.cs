@@ -16,17 +16,17 @@ namespace Obvevan.Client.Modes.Settings
 		public InterfaceView()
 		{
 			InitializeComponent();
-			this.txtLanguage.Text = Z.language;
-			this.chkHideObvevanWhenLocked.Content = Z.test2;
-			this.chkShowQuickWindowOnSingleClick.Content = Z.config_TrayIconWithMainWindow;
-			this.chkShowObvevanOnStartup.Content = Z.config_StartObvevanOnStartup;
-			this.chkSelectDoTodayOnUnlock.Content = Z.select_Do_Today_on_Unlock;
-			this.txtTheme.Text = Z.Theme;
-			this.chkMinimizeOnClose.Content = Z.minimizeOnClose;
-			this.chkHotkey.Content = Z.globalHotkeyEnable;
-			this.txtScaling.Text = Z.scaling;
-			this.chkHotkey.Content = Z.globalHotkeyText;
-			this.txtTrayIcon.Text = Z.TrayIcon;
+			this.txtLanguage.Text = Strings.language;
+			this.chkHideObvevanWhenLocked.Content = Strings.test2;
+			this.chkShowQuickWindowOnSingleClick.Content = Strings.config_TrayIconWithMainWindow;
+			this.chkShowObvevanOnStartup.Content = Strings.config_StartObvevanOnStartup;
+			this.chkSelectDoTodayOnUnlock.Content = Strings.select_Do_Today_on_Unlock;
+			this.txtTheme.Text = Strings.Theme;
+			this.chkMinimizeOnClose.Content = Strings.minimizeOnClose;
+			this.chkHotkey.Content = Strings.globalHotkeyEnable;
+			this.txtScaling.Text = Strings.scaling;
+			this.chkHotkey.Content = Strings.globalHotkeyText;
+			this.txtTrayIcon.Text = Strings.TrayIcon;
 
 
 			// Scaling and theme use the default EnumConverter fill, while the hotkey lists pass

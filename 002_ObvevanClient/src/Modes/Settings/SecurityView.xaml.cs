@@ -13,10 +13,10 @@ namespace Obvevan.Client.Modes.Settings
 		public SecurityView()
 		{
 			this.InitializeComponent();
-			this.chkLockObvevanWhenSystemLock.Content = Z.config_LockObvevanWhenSystemLock;
-			this.chkUnlockObvevanOnStartup.Content = Z.config_UnlockObvevanOnStartup;
-			this.chkEnableEncryption.Content = Z.settings_synchronizer_encrypt;
-			this.chkLockOnIdle.Content = Z.settings_general_lockonidle;
+			this.chkLockObvevanWhenSystemLock.Content = Strings.config_LockObvevanWhenSystemLock;
+			this.chkUnlockObvevanOnStartup.Content = Strings.config_UnlockObvevanOnStartup;
+			this.chkEnableEncryption.Content = Strings.settings_synchronizer_encrypt;
+			this.chkLockOnIdle.Content = Strings.settings_general_lockonidle;
 			this.CommandBindings.Add(new CommandBinding(CoreCommands.ResetPassword, this.ResetPasswordExecuted));
 			// The idle controls are set here from the global settings, which are shown without
 			// needing a communicator.

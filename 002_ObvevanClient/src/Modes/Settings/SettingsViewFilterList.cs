@@ -19,17 +19,17 @@ namespace Obvevan.Client.Modes.Settings
 			if (this.Communicator == null || this.Communicator.IsLocked)
 				return;
 
-			var sectionGeneral = new TreeViewItem { Header = new ViewCategoryTreeViewItem(Z.Section_General), IsExpanded = true };
-			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.security, Z.securityTooltip, @"Images\ModeImages\lock.png", typeof(SecurityView))) { IsSelected = true, EnableCount = false });
-			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.settings_interface, Z.interfaceTooltip, @"Images\ModeImages\window.png", typeof(InterfaceView))) { EnableCount = false });
-			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.files, Z.filesToolTip, @"Images\ModeImages\page.png", typeof(FilesView))) { EnableCount = false });
-			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.settings_updates, Z.settings_updates_tooltip, @"Images\ModeImages\computer_go.png", typeof(UpdateView))) { EnableCount = false });
+			var sectionGeneral = new TreeViewItem { Header = new ViewCategoryTreeViewItem(Strings.Section_General), IsExpanded = true };
+			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Strings.security, Strings.securityTooltip, @"Images\ModeImages\lock.png", typeof(SecurityView))) { IsSelected = true, EnableCount = false });
+			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Strings.settings_interface, Strings.interfaceTooltip, @"Images\ModeImages\window.png", typeof(InterfaceView))) { EnableCount = false });
+			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Strings.files, Strings.filesToolTip, @"Images\ModeImages\page.png", typeof(FilesView))) { EnableCount = false });
+			sectionGeneral.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Strings.settings_updates, Strings.settings_updates_tooltip, @"Images\ModeImages\computer_go.png", typeof(UpdateView))) { EnableCount = false });
             this.treeView1.Items.Add(sectionGeneral);
 
 
-            var sectionDebug = new TreeViewItem { Header = new ViewCategoryTreeViewItem(Z.Section_Debugging) };
-            sectionDebug.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.synchronize, Z.settings_synchronizer_tooltip, @"Images\ModeImages\wand.png", typeof(SynchronizerView))) { EnableCount = false });
-            sectionDebug.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Z.information_log, Z.optionsShowLogDetailsTooltip, @"Images\ModeImages\ZoomToFit.png", typeof(LogView))) { EnableCount = false });
+            var sectionDebug = new TreeViewItem { Header = new ViewCategoryTreeViewItem(Strings.Section_Debugging) };
+            sectionDebug.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Strings.synchronize, Strings.settings_synchronizer_tooltip, @"Images\ModeImages\wand.png", typeof(SynchronizerView))) { EnableCount = false });
+            sectionDebug.Items.Add(new ViewTreeViewItem(new SettingsViewFilter(Strings.information_log, Strings.optionsShowLogDetailsTooltip, @"Images\ModeImages\ZoomToFit.png", typeof(LogView))) { EnableCount = false });
             this.treeView1.Items.Add(sectionDebug);
 		}
 
