@@ -200,7 +200,7 @@ namespace Obvevan.Client.Controls
                             fs.Close();
                             fi.Delete();
 
-                            // The embedded copy of a mail is marked Image, which is the same type
+                            // The embedded copy of a mail is marked Copy, which is the same type
                             // used for any stored file bytes. Location keeps the EntryID so that
                             // it can later be reopened in Outlook.
                             var newReference = new Core.Poco.Reference
@@ -334,7 +334,7 @@ namespace Obvevan.Client.Controls
         }
 
         /// <summary>
-        /// Switches only File references between Link and embedded Image. Website and Outlook
+        /// Switches only File references between Link and embedded Copy. Website and Outlook
         /// references are left unchanged. If the file is unreadable, the reference stays a Link.
         /// </summary>
         private void ToggleReferenceType(IReference reference)
