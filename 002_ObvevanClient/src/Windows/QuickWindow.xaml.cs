@@ -149,12 +149,12 @@ namespace Obvevan.Client.Windows
         {
             // The filter object itself is the Header; MenuFilterSwitchClick casts it back to
             // ActionFilter.
-            var menuFilter1 = new MenuItem { Header = filter };
-            var imageSrcInbox = ExtensionHelper.LoadBitmap(filter.GetImageUrl());
-            var imageInbox = new Image { Source = imageSrcInbox, Width = 16, Height = 16 };
-            menuFilter1.Icon = imageInbox;
-            menuFilter1.Click += MenuFilterSwitchClick;
-            menu.Items.Add(menuFilter1);
+            var menuFilter = new MenuItem { Header = filter };
+            var imageSource = ExtensionHelper.LoadBitmap(filter.GetImageUrl());
+            var image = new Image { Source = imageSource, Width = 16, Height = 16 };
+            menuFilter.Icon = image;
+            menuFilter.Click += MenuFilterSwitchClick;
+            menu.Items.Add(menuFilter);
         }
 
         private void MenuFilterSwitchClick(object sender, RoutedEventArgs e)
