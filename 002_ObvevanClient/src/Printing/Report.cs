@@ -39,7 +39,7 @@ namespace Obvevan.Client.Printing
             "Document", 
             typeof(FixedDocument), 
             typeof(Report), 
-            new UIPropertyMetadata((PropertyChangedCallback)null));
+            new UIPropertyMetadata(null));
 
 
         #endregion
@@ -151,7 +151,7 @@ namespace Obvevan.Client.Printing
         private void UpdateDocument()
         {
             var updateDocument = new UpdateDocument(this, Margin, PageSize);
-            Document = updateDocument.CreateFixeDocumentPages();
+            Document = updateDocument.CreateFixedDocumentPages();
         }
 
         /// <summary>
