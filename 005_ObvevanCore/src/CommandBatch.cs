@@ -36,7 +36,7 @@ internal sealed class CommandBatch {
     /// </summary>
     internal void Undo() {
         for (int i = commands.Count - 1; i >= 0; i--)
-            commands[i].__n710cdcce3fecfb307a7fe52a();
+            commands[i].Undo();
     }
 
     internal void Redo() {

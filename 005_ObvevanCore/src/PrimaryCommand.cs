@@ -1,6 +1,6 @@
 /// <summary>
-/// Calls a method looked up by name on the target, passing the single argument. Execute and the
-/// second override call the two names in swapped order relative to SecondaryCommand.
+/// Calls a method looked up by name on the target, passing the single argument. Execute and
+/// Undo call the two names in swapped order relative to SecondaryCommand.
 /// </summary>
 internal sealed class PrimaryCommand : ItemProcessor {
     private readonly object target;
@@ -28,7 +28,7 @@ internal sealed class PrimaryCommand : ItemProcessor {
         });
     }
 
-    internal override void __n710cdcce3fecfb307a7fe52a() {
+    internal override void Undo() {
         // Calls the name that Execute does not, so this runs the step in the opposite direction.
         target.GetType().GetMethod(StringTable.Lookup(-629293953)).Invoke(target, new object[] {
             argument

@@ -26,7 +26,7 @@ namespace Obvevan.Core
             value = currentValue;
         }
 
-        internal override void __n710cdcce3fecfb307a7fe52a()
+        internal override void Undo()
         {
             Execute();
         }

@@ -26,7 +26,7 @@ internal sealed class SecondaryCommand : ItemProcessor {
         });
     }
 
-    internal override void __n710cdcce3fecfb307a7fe52a() {
+    internal override void Undo() {
         // Reverses Execute by calling the name that PrimaryCommand.Execute uses.
         target.GetType().GetMethod(StringTable.Lookup(-629293984)).Invoke(target, new object[] {
             argument
