@@ -1,20 +1,20 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Holds an ordered list of commands together with a position and an executed state for running
-/// them as a batch.
+/// Holds an ordered list of commands together with its open levels and a completed state for
+/// running them as a batch.
 /// </summary>
 internal sealed class CommandBatch {
-    private int position;
-    private bool executed;
+    private int openLevels;
+    private bool completed;
     private readonly List<ItemProcessor> commands = new List<ItemProcessor>();
 
     /// <summary>
     /// Opens one more level of the batch; the batch is completed when every level is closed.
     /// </summary>
     internal void Begin() {
-        position++;
-        executed = false;
+        openLevels++;
+        completed = false;
     }
 
     internal void Add(ItemProcessor command) {
@@ -22,13 +22,13 @@ internal sealed class CommandBatch {
     }
 
     internal void Complete() {
-        if (position > 0)
-            position--;
-        executed = position == 0;
+        if (openLevels > 0)
+            openLevels--;
+        completed = openLevels == 0;
     }
 
     internal bool IsCompleted() {
-        return executed;
+        return completed;
     }
 
     /// <summary>
