@@ -18,8 +18,8 @@ namespace Obvevan.Core
             managerCore = core;
             // The handlers are virtual and subscribed here, so a derived override can be called
             // before the derived constructor has finished.
-            core.AddValidatedHandler(ItemAdded);
-            core.AddTagRemovedHandler(ItemDeleted);
+            core.AddItemAddedHandler(ItemAdded);
+            core.AddItemRemovedHandler(ItemDeleted);
             core.AddItemBaseChangeHandler(ItemChanged);
             core.BeforeSync += BeforeSync;
             core.AfterSync += AfterSync;

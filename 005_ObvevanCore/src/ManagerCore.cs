@@ -159,7 +159,7 @@ namespace Obvevan.Core
         /// CompareExchange, the loop retries with the newer value. This method attaches to
         /// _OnAddedItem, raised by OnAddedItem. The other accessors follow the same pattern.
         /// </summary>
-        internal void AddValidatedHandler(ItemAction handler)
+        internal void AddItemAddedHandler(ItemAction handler)
         {
             ItemAction initialHandler, currentHandler = _OnAddedItem;
             do
@@ -170,7 +170,7 @@ namespace Obvevan.Core
             } while (currentHandler != initialHandler);
         }
 
-        internal void RemoveValidatedHandler(ItemAction handler)
+        internal void RemoveItemAddedHandler(ItemAction handler)
         {
             ItemAction initialHandler, currentHandler = _OnAddedItem;
             do
@@ -184,7 +184,7 @@ namespace Obvevan.Core
         /// <summary>
         /// Attaches to _OnRemovedItem, which OnRemovedItem raises for every removed item.
         /// </summary>
-        internal void AddTagRemovedHandler(ItemAction handler)
+        internal void AddItemRemovedHandler(ItemAction handler)
         {
             ItemAction initialHandler, currentHandler = _OnRemovedItem;
             do
@@ -195,7 +195,7 @@ namespace Obvevan.Core
             } while (currentHandler != initialHandler);
         }
 
-        internal void RemoveTagRemovedHandler(ItemAction handler)
+        internal void RemoveItemRemovedHandler(ItemAction handler)
         {
             ItemAction initialHandler, currentHandler = _OnRemovedItem;
             do

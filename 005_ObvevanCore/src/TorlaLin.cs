@@ -37,8 +37,8 @@ namespace Obvevan.Core
          // ItemAdding runs before insertion and can assign ids and resolve references. The
          // predicate's result decides whether the add goes ahead.
          core.AddItemAddingHandler(new ItemPredicate(ItemAdding));
-         core.AddValidatedHandler(new ItemAction(ItemAdded));
-         core.AddTagRemovedHandler(new ItemAction(ItemDeleted));
+         core.AddItemAddedHandler(new ItemAction(ItemAdded));
+         core.AddItemRemovedHandler(new ItemAction(ItemDeleted));
          core.AddItemBaseChangeHandler(new ItemBaseChangeEventHandler<IItemBase>(ItemChanged));
          core.BeforeSync += new NotifyEventHandler(BeforeSync);
          core.AfterSync += new NotifyEventHandler(AfterSync);
