@@ -26,11 +26,11 @@ namespace Obvevan.Core
         public ManagerCore()
         {
             References = new List<ReferenceData>();
-            ((ObservableList<IItemBase>)_Items).ItemAdded += OnAddedItem;
-            ((ObservableList<IItemBase>)_Items).ItemRemoved += OnRemovedItem;
-            ((ObservableList<IItemBase>)_Items).ItemChanging += OnChangingItem;
-            ((ObservableList<IItemBase>)_Items).ItemChanged += OnChangedItem;
-            ((ObservableList<IItemBase>)_Items).ItemAdding += OnAddingItem;              
+            _Items.ItemAdded += OnAddedItem;
+            _Items.ItemRemoved += OnRemovedItem;
+            _Items.ItemChanging += OnChangingItem;
+            _Items.ItemChanged += OnChangedItem;
+            _Items.ItemAdding += OnAddingItem;              
             Init();
         }
 
@@ -467,8 +467,7 @@ namespace Obvevan.Core
         /// <summary>
         /// Runs before an item enters the list. Every tag on a tagged item that is not yet
         /// ValidEntry is replaced by the existing tag with the same title, or by a newly added one.
-        /// AddTag re-enters this handler for the new tag, with that tag's own parent tags. Each
-        /// such tag must also implement ITaggedItem, or the cast throws.
+        /// AddTag re-enters this handler for the new tag, with that tag's own parent tags.
         /// </summary>
         private bool OnAddingItem(IItemBase item)
         {
@@ -480,7 +479,7 @@ namespace Obvevan.Core
                     var tag = tItem.Tags[i];
                     if (!tag.ValidEntry)
                     {
-                        var newTag = GetTag(tag.Title) ?? AddTag(tag.Title, ((ITaggedItem)tag).Tags, tag.Color);
+                        var newTag = GetTag(tag.Title) ?? AddTag(tag.Title, tag.Tags, tag.Color);
                         tItem.Tags[i] = newTag;
                     }
                 }
@@ -510,7 +509,7 @@ namespace Obvevan.Core
                 // lists of all remaining tags, so handlers see the cleaned hierarchy.
                 if (tItem!=null)                
                     foreach(var parent in GetTags())
-                        ((ITaggedItem)parent).Tags.Remove(tItem);                
+                        parent.Tags.Remove(tItem);                
                 _OnRemovedItem?.Invoke(item);
             }
             if (undoChange!=null)
@@ -949,7 +948,7 @@ namespace Obvevan.Core
             {
                 var local = Items[i];
                 var n = newItems.Where(x => x.Guid.Equals(local.Guid));
-                var remote = (ItemBase)n.FirstOrDefault();
+                var remote = n.FirstOrDefault();
                 if (remote != null)     // equal
                 {
                     var changes = ((ItemBase)local).GetDifferences(remote);
@@ -957,7 +956,7 @@ namespace Obvevan.Core
                         newItems.Remove(remote);              //to reach speed, don't report equal items anymore
                     else
                     {
-                        conflicts.Add(new SynchronisationConflict(this, local, (ItemBase)remote, supportedDirection, changes));
+                        conflicts.Add(new SynchronisationConflict(this, local, remote, supportedDirection, changes));
                         newItems.Remove(remote);
                     }
                 }
@@ -1339,7 +1338,7 @@ namespace Obvevan.Core
             foreach (var tag in GetTags())
             {
                 if (tag.Title == title)
-                    return isInverted ? (ITag)new InvertedTag(tag) : tag;
+                    return isInverted ? new InvertedTag(tag) : tag;
             }
             return null;
         }
