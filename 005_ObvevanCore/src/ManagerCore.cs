@@ -637,15 +637,15 @@ namespace Obvevan.Core
                 {
                     updatedExtData = false;
                     //automatic resolve differences
-                    IEnumerable<IItemBase> mrgd = null;
+                    IEnumerable<IItemBase> localOld = null;
                     // The baseline from the last run is read only for Normal mode with a
                     // non-default synchronizer. It is the common ancestor the automatic resolution
                     // compares against.
                     if (favorDirection == FavorDirectionType.Normal && !isManagerSync)
-                        mrgd = Merge(password, configuredSynchronizer.Id);
+                        localOld = LoadManagerClones(password, configuredSynchronizer.Id);
                     // This removes conflicts that end up Disabled, so differences can be empty
                     // afterwards.
-                    AutomaticCompareConflict(differences, favorDirection, mrgd, supportedDirection, managerCoreSync);
+                    AutomaticCompareConflict(differences, favorDirection, localOld, supportedDirection, managerCoreSync);
 
                     if (differences.Count > 0)
                     {
@@ -683,7 +683,7 @@ namespace Obvevan.Core
                 // The baseline is saved from the local items as they are after the merge, and is
                 // used as oldItem on the next Normal run.
                 if (updatedExtData && !isManagerSync)
-                    Merge(password, configuredSynchronizer.Id, Items); //save corrected clone data
+                    SaveManagerClones(password, configuredSynchronizer.Id, Items); //save corrected clone data
                 progressWindow.ReportProgress(2);
                 isCompleted = true;
             }
@@ -711,7 +711,7 @@ namespace Obvevan.Core
         }
 
         //check for existing clon data
-        private IEnumerable<IItemBase> Merge(SecureString password, Guid id)
+        private IEnumerable<IItemBase> LoadManagerClones(SecureString password, Guid id)
         {
             Synchronizer.FileSynchronizer synch;
             FileSynchronizerSettings setting;
@@ -749,7 +749,7 @@ namespace Obvevan.Core
         /// Writes all given items as the new baseline. On failure the file is deleted, so a partly
         /// written baseline is never read back.
         /// </summary>
-        private void Merge(SecureString password, Guid id, IEnumerable<IItemBase> items)
+        private void SaveManagerClones(SecureString password, Guid id, IEnumerable<IItemBase> items)
         {
             try
             {
