@@ -858,10 +858,10 @@ namespace Obvevan.Core
                 switch (favorDirection)
                 {
                     case FavorDirectionType.OverwriteExternal:
-                        PrefernceLocalSetImport(conflict, supportedDirection);
+                        PreferLocal(conflict, supportedDirection);
                         break;
                     case FavorDirectionType.OverwriteLocal:
-                        PrefernceLocalSetExport(conflict, supportedDirection);
+                        PreferExternal(conflict, supportedDirection);
                         break;
                     case FavorDirectionType.Normal:
                         // For a one-sided item, a deletion flag or a baseline entry for the Guid
@@ -869,22 +869,22 @@ namespace Obvevan.Core
                         // the item is copied to the side where it is missing.
                         if (conflict.LocalMissing)
                             if (conflict.IsExternalDeleted())
-                                PrefernceLocalSetImport(conflict, supportedDirection);
+                                PreferLocal(conflict, supportedDirection);
                             else if (conflict.LocalItem == null && conflict.ExternalItem != null && oldItem != null)
-                                PrefernceLocalSetImport(conflict, supportedDirection);
+                                PreferLocal(conflict, supportedDirection);
                             else
-                                PrefernceLocalSetExport(conflict, supportedDirection);
+                                PreferExternal(conflict, supportedDirection);
                         else if (conflict.ExternalMissing)
                             if (conflict.IsLocalDeleted())
-                                PrefernceLocalSetExport(conflict, supportedDirection);
+                                PreferExternal(conflict, supportedDirection);
                             else if (conflict.ExternalItem == null && conflict.LocalItem != null && oldItem != null)
-                                PrefernceLocalSetExport(conflict, supportedDirection);
+                                PreferExternal(conflict, supportedDirection);
                             else
-                                PrefernceLocalSetImport(conflict, supportedDirection);
+                                PreferLocal(conflict, supportedDirection);
                         else if (changedL && !changedE)
-                            PrefernceLocalSetImport(conflict, supportedDirection);
+                            PreferLocal(conflict, supportedDirection);
                         else if (!changedL && changedE)
-                            PrefernceLocalSetExport(conflict, supportedDirection);
+                            PreferExternal(conflict, supportedDirection);
                         else if (supportedDirection == SynchronizerDirectionType.Export)
                             conflict.Direction = SynchronisationDirection.UpdateExternal;
                         else if (supportedDirection == SynchronizerDirectionType.Import)
@@ -923,14 +923,14 @@ namespace Obvevan.Core
             }
         }
 
-        private static void PrefernceLocalSetExport(SynchronisationConflict res, SynchronizerDirectionType supportedDirection)
+        private static void PreferExternal(SynchronisationConflict res, SynchronizerDirectionType supportedDirection)
         {
             // UpdateLocal cannot run on an export-only synchronizer, so it turns into Disabled and
             // is later dropped.
             res.Direction = supportedDirection == SynchronizerDirectionType.Export ? SynchronisationDirection.Disabled : SynchronisationDirection.UpdateLocal;
         }
 
-        private static void PrefernceLocalSetImport(SynchronisationConflict res, SynchronizerDirectionType supportedDirection)
+        private static void PreferLocal(SynchronisationConflict res, SynchronizerDirectionType supportedDirection)
         {
             // UpdateExternal cannot run on an import-only synchronizer, so it turns into Disabled.
             res.Direction = supportedDirection == SynchronizerDirectionType.Import ? SynchronisationDirection.Disabled : SynchronisationDirection.UpdateExternal;
