@@ -664,7 +664,7 @@ namespace Obvevan.Core
                             ApplyConflicts(managerCoreSync, differences, supportedDirection, isManagerSync, progressWindow);
                         }
                         // In Normal mode the baseline is rewritten only if every remaining
-                        // conflict got a direction other than the enum's zero value and Ignore.
+                        // conflict got a direction other than Unknown and Ignore.
                         // When there were no differences, updatedExtData stays true.
                         if (favorDirection == FavorDirectionType.Normal && !isCancel)
                             updatedExtData = differences.All(HasConflictType);
@@ -1113,10 +1113,10 @@ namespace Obvevan.Core
             if (string.IsNullOrEmpty(_Settings.ObvevanId))
                 _Settings.ObvevanId = Guid.NewGuid().ToString();
             // Bit 1 of ShowWarning is cleared when no stored sync is named "obvevan".
-            if ((_Settings.ShowWarning & 1U) > 0)
+            if ((_Settings.ShowWarning & (uint)ObvevanWarnings.ShowOutlookMigrateWarning) > 0)
             {
                 if (!_Settings.ConfiguredSyncs.Any(s => s.Name == "obvevan"))
-                    _Settings.ShowWarning &= (~1U);
+                    _Settings.ShowWarning &= ~(uint)ObvevanWarnings.ShowOutlookMigrateWarning;
             }
         }
 
@@ -1371,8 +1371,8 @@ namespace Obvevan.Core
 
         private static bool HasConflictType(SynchronisationConflict x)
         {
-            // True for any direction other than the enum's zero value and Ignore.
-            return (int)x.Direction != 0 && x.Direction != SynchronisationDirection.Ignore;
+            // True for any direction other than Unknown and Ignore.
+            return x.Direction != SynchronisationDirection.Unknown && x.Direction != SynchronisationDirection.Ignore;
         }
     }
 }
