@@ -419,8 +419,8 @@ namespace Obvevan.Core
                         undoChange.Add(new SecondaryCommand(oldValue, e.Item));
                         break;
                     case ChangeEventType.ChildChanged:
-                        var id = e.Item.GetType().GetProperty(e.Fieldname).GetValue(e.Item, null);
-                        undoChange.Add(new PropertyChange(e.Item, e.Fieldname, id));
+                        var childValue = e.Item.GetType().GetProperty(e.Fieldname).GetValue(e.Item, null);
+                        undoChange.Add(new PropertyChange(e.Item, e.Fieldname, childValue));
                         break;
                     default:
                         //ItemBase or ObservableList where not the parent set but another child
@@ -630,7 +630,7 @@ namespace Obvevan.Core
                 differences.AddRange(GetConflicts(extItemsB, supportedDirection, isManagerSync, progressWindow, managerCoreSync.IgnoreMissingDeleted));
                 var hasDifferences = differences.Count > 0;
 
-                bool isChecked = favorDirection == FavorDirectionType.OverwriteLocal;
+                bool isOverwriteLocal = favorDirection == FavorDirectionType.OverwriteLocal;
                 var isCancel = false;
                 var updatedExtData = true;
                 if (hasDifferences)
@@ -676,7 +676,7 @@ namespace Obvevan.Core
                 // The flag is true when nothing differed (except in OverwriteExternal mode, which
                 // writes even an empty store), in OverwriteLocal mode, or on cancel. The same value
                 // goes to the reference-data stop.
-                var isAbort = (!hasDifferences && favorDirection != FavorDirectionType.OverwriteExternal) || isChecked || isCancel;
+                var isAbort = (!hasDifferences && favorDirection != FavorDirectionType.OverwriteExternal) || isOverwriteLocal || isCancel;
                 managerCoreSync.StopSynchronisation(isAbort);
                 referenceDataSynchronizer?.StopReferenceDataSynchronisation(isAbort);
 
@@ -909,15 +909,15 @@ namespace Obvevan.Core
             }
         }
 
-        private static void AllowOnly(IList<PropertyBinding> changedremote, IEnumerable<PropertyBinding> @enum)
+        private static void AllowOnly(IList<PropertyBinding> changes, IEnumerable<PropertyBinding> allowed)
         {
-            for (int i = 0; i < changedremote.Count; i++)
+            for (int i = 0; i < changes.Count; i++)
             {
-                var prop = changedremote[i];
-                bool any = @enum.Any(n => n.Fieldname == prop.Fieldname);
+                var prop = changes[i];
+                bool any = allowed.Any(n => n.Fieldname == prop.Fieldname);
                 if (!any)
                 {
-                    changedremote.RemoveAt(i);
+                    changes.RemoveAt(i);
                     i--;
                 }
             }
@@ -1171,18 +1171,18 @@ namespace Obvevan.Core
             // reflection calls throw; the store file lies in the working directory.
             if (_Synchronizers.Count == 0)
             {
-                var defaultschm = AddSynchronizer(AddinManager.FindAddin("File Synchronizer"));
-                defaultschm.Settings.Name = "Wieldyd";
-                var prop = defaultschm.Settings.GetType().GetProperty("CreateFileBackup");
-                prop.SetValue(defaultschm.Settings, true, null);
-                var fileProp = defaultschm.Settings.GetType().GetProperty("FileName");
-                fileProp.SetValue(defaultschm.Settings, "Obvevan.wmdb", null);
+                var defaultSync = AddSynchronizer(AddinManager.FindAddin("File Synchronizer"));
+                defaultSync.Settings.Name = "Wieldyd";
+                var prop = defaultSync.Settings.GetType().GetProperty("CreateFileBackup");
+                prop.SetValue(defaultSync.Settings, true, null);
+                var fileProp = defaultSync.Settings.GetType().GetProperty("FileName");
+                fileProp.SetValue(defaultSync.Settings, "Obvevan.wmdb", null);
             }
             // Reflection requires a Password property on the default synchronizer's settings type.
-            var prop1 = _Synchronizers[0].Settings.GetType().GetProperty("Password");
-            var val = prop1.GetValue(_Synchronizers[0].Settings, null) as string;
+            var passwordProp = _Synchronizers[0].Settings.GetType().GetProperty("Password");
+            var val = passwordProp.GetValue(_Synchronizers[0].Settings, null) as string;
             if (string.IsNullOrEmpty(val))
-                prop1.SetValue(_Synchronizers[0].Settings, "NULL", null);
+                passwordProp.SetValue(_Synchronizers[0].Settings, "NULL", null);
         }
 
         /// <summary>
@@ -1217,15 +1217,15 @@ namespace Obvevan.Core
                     var props = configSync.ActiveSettings.GetType().GetProperties();
                     foreach (PropertyInfo prop in props)
                     {
-                        var op = false;
+                        var isIgnored = false;
                         var attributes = prop.GetCustomAttributes(true);
                         foreach (var attribute in attributes)
                         {
                             var castToXmlIgnoreAttribute = attribute as XmlIgnoreAttribute;
                             if (castToXmlIgnoreAttribute != null)
-                                op = true;
+                                isIgnored = true;
                         }
-                        if (!op)
+                        if (!isIgnored)
                         {
                             var oVal = prop.GetValue(configSync.ActiveSettings, null);
                             if (oVal != null)
