@@ -397,7 +397,7 @@ namespace Obvevan.Core
                         {
                             // Bit 1 of AutoSync means syncing on unlock; for example AutoSync 3
                             // syncs here and again on lock.
-                            if (((int)synchronizer.Settings.AutoSync & 1) > 0)
+                            if ((synchronizer.Settings.AutoSync & SynchronizerAutoSyncType.OnUnlock) > 0)
                                 Sync(synchronizer);
                         }
                     }
@@ -424,7 +424,7 @@ namespace Obvevan.Core
                     {
                         // Bit 2 of AutoSync means syncing on lock; these runs come before the save
                         // so the default store gets what they changed.
-                        if (((int)synchronizer.Settings.AutoSync & 2) > 0)
+                        if ((synchronizer.Settings.AutoSync & SynchronizerAutoSyncType.OnLock) > 0)
                             Sync(synchronizer);
                     }
 
@@ -581,7 +581,7 @@ namespace Obvevan.Core
                 synchronizer.Password = newPassword;
             }
 
-            core.Synchronize(synchronizer.Password as SecureString, synchronizer, externalFavourDirection, isConflicting, changePasswordFunction, progressWindow);
+            core.Synchronize(synchronizer.Password, synchronizer, externalFavourDirection, isConflicting, changePasswordFunction, progressWindow);
 
             return (true);
 
