@@ -864,12 +864,12 @@ namespace Obvevan.Core
         /// Handles the ActionChanged event of the torlaLin control.
         /// </summary>
         /// <param name="action">The action.</param>
-        /// <param name="oldTranslationKey">The old translation key.</param>
-        private void OnActionChanged(IAction action, string oldTranslationKey)
+        /// <param name="fieldname">The changed field.</param>
+        private void OnActionChanged(IAction action, string fieldname)
         {
             if (ActionChanged != null)
             {
-                Invoke(ActionChanged, new object[] { action, oldTranslationKey });
+                Invoke(ActionChanged, new object[] { action, fieldname });
             }
         }
 
@@ -888,192 +888,192 @@ namespace Obvevan.Core
         /// <summary>
         /// Handles the ActionTemplateAdded event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action.</param>
-        private void OnActionTemplateAdded(IActionTemplate action)
+        /// <param name="template">The action template.</param>
+        private void OnActionTemplateAdded(IActionTemplate template)
         {
             if (ActionTemplateAdded != null)
             {
-                Invoke(ActionTemplateAdded, new object[] { action });
+                Invoke(ActionTemplateAdded, new object[] { template });
             }
         }
 
         /// <summary>
         /// Handles the ActionTemplateChanged event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action template.</param>
-        /// <param name="oldTranslationKey">The old translation key.</param>
-        private void OnActionTemplateChanged(IActionTemplate action, string oldTranslationKey)
+        /// <param name="template">The action template.</param>
+        /// <param name="fieldname">The changed field.</param>
+        private void OnActionTemplateChanged(IActionTemplate template, string fieldname)
         {
             if (actionTemplateChanged != null)
             {
-                Invoke(actionTemplateChanged, new object[] { action, oldTranslationKey });
+                Invoke(actionTemplateChanged, new object[] { template, fieldname });
             }
         }
 
         /// <summary>
         /// Handles the ActionTemplateDeleted event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action template.</param>
-        private void OnActionTemplateDeleted(IActionTemplate action)
+        /// <param name="template">The action template.</param>
+        private void OnActionTemplateDeleted(IActionTemplate template)
         {
             if (ActionTemplateDeleted != null)
             {
-                Invoke(ActionTemplateDeleted, new object[] { action });
+                Invoke(ActionTemplateDeleted, new object[] { template });
             }
         }
 
         /// <summary>
         /// Handles the UserAdded event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action.</param>
-        private void OnUserAdded(IContact action)
+        /// <param name="user">The user.</param>
+        private void OnUserAdded(IContact user)
         {
             if (UserAdded != null)
             {
-                Invoke(UserAdded, new object[] { action });
+                Invoke(UserAdded, new object[] { user });
             }
         }
 
         /// <summary>
         /// Handles the UserChanged event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action.</param>
-        /// <param name="oldTranslationKey">The old translation key.</param>
-        private void OnUserChanged(IContact action, string oldTranslationKey)
+        /// <param name="user">The user.</param>
+        /// <param name="fieldname">The changed field.</param>
+        private void OnUserChanged(IContact user, string fieldname)
         {
             if (UserChanged != null)
             {
-                Invoke(UserChanged, new object[] { action, oldTranslationKey });
+                Invoke(UserChanged, new object[] { user, fieldname });
             }
         }
 
         /// <summary>
         /// Handles the UserDeleted event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action.</param>
-        private void OnUserDeleted(IContact action)
+        /// <param name="user">The user.</param>
+        private void OnUserDeleted(IContact user)
         {
             if (UserDeleted != null)
             {
-                Invoke(UserDeleted, new object[] { action });
+                Invoke(UserDeleted, new object[] { user });
             }
         }
 
         /// <summary>
         /// Handles the UserContactGroupAdded event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action.</param>
-        private void OnUserContactGroupAdded(IContactGroup action)
+        /// <param name="contactGroup">The contact group.</param>
+        private void OnUserContactGroupAdded(IContactGroup contactGroup)
         {
             if (UserContactGroupAdded != null)
             {
-                Invoke(UserContactGroupAdded, new object[] { action });
+                Invoke(UserContactGroupAdded, new object[] { contactGroup });
             }
         }
 
         /// <summary>
         /// Handles the UserContactGroupChanged event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action.</param>
-        /// <param name="oldTranslationKey">The old translation key.</param>
-        private void OnUserContactGroupChanged(IContactGroup action, string oldTranslationKey)
+        /// <param name="contactGroup">The contact group.</param>
+        /// <param name="fieldname">The changed field.</param>
+        private void OnUserContactGroupChanged(IContactGroup contactGroup, string fieldname)
         {
             if (UserContactGroupChanged != null)
             {
-                Invoke(UserContactGroupChanged, new object[] { action, oldTranslationKey });
+                Invoke(UserContactGroupChanged, new object[] { contactGroup, fieldname });
             }
         }
 
         /// <summary>
         /// Handles the UserContactGroupDeleted event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action.</param>
-        private void OnUserContactGroupDeleted(IContactGroup action)
+        /// <param name="contactGroup">The contact group.</param>
+        private void OnUserContactGroupDeleted(IContactGroup contactGroup)
         {
             if (UserContactGroupDeleted != null)
             {
-                Invoke(UserContactGroupDeleted, new object[] { action });
+                Invoke(UserContactGroupDeleted, new object[] { contactGroup });
             }
         }
 
         /// <summary>
         /// Handles the ProjectAdded event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action.</param>
-        private void OnProjectAdded(IProject action)
+        /// <param name="project">The project.</param>
+        private void OnProjectAdded(IProject project)
         {
             if (ProjectAdded != null)
             {
-                Invoke(ProjectAdded, new object[] { action });
+                Invoke(ProjectAdded, new object[] { project });
             }
         }
 
         /// <summary>
         /// Handles the ProjectChanged event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action.</param>
-        private void OnProjectChanged(IProject action, string oldTranslationKey)
+        /// <param name="project">The project.</param>
+        private void OnProjectChanged(IProject project, string fieldname)
         {
             if (ProjectChanged != null)
             {
-                Invoke(ProjectChanged, new object[] { action, oldTranslationKey });
+                Invoke(ProjectChanged, new object[] { project, fieldname });
             }
         }
 
         /// <summary>
         /// Handles the ProjectDeleted event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action.</param>
-        private void OnProjectDeleted(IProject action)
+        /// <param name="project">The project.</param>
+        private void OnProjectDeleted(IProject project)
         {
             if (ProjectDeleted != null)
             {
-                Invoke(ProjectDeleted, new object[] { action });
+                Invoke(ProjectDeleted, new object[] { project });
             }
         }
 
         /// <summary>
         /// Handles the Tag Added event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action.</param>
-        private void OnTagAdded(ITag action)
+        /// <param name="tag">The tag.</param>
+        private void OnTagAdded(ITag tag)
         {
             if (ActionTagAdded != null)
             {
-                Invoke(ActionTagAdded, new object[] { action });
+                Invoke(ActionTagAdded, new object[] { tag });
             }
 
             // During a sync the list is left alone; AfterSync rebuilds it through DoRefreshTags.
             if(IsSyncActive == false)
-                tagList.Add(action);
+                tagList.Add(tag);
         }
 
         /// <summary>
         /// Handles the TagChanged event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action.</param>
-        private void OnTagChanged(ITag action, string oldTranslationKey)
+        /// <param name="tag">The tag.</param>
+        private void OnTagChanged(ITag tag, string fieldname)
         {
             if (actionTagChanged != null)
             {
-                Invoke(actionTagChanged, new object[] { action, oldTranslationKey });
+                Invoke(actionTagChanged, new object[] { tag, fieldname });
             }
         }
 
         /// <summary>
         /// Handles the Tag Deleted event of the torlaLin control.
         /// </summary>
-        /// <param name="action">The action.</param>
-        private void OnTagDeleted(ITag action)
+        /// <param name="tag">The tag.</param>
+        private void OnTagDeleted(ITag tag)
         {
             if (ActionTagDeleted != null)
             {
-                Invoke(ActionTagDeleted, new object[] { action });
+                Invoke(ActionTagDeleted, new object[] { tag });
             }
 
             // Same rule as for added tags: no change to the list while a sync is active.
             if(IsSyncActive == false)
-                tagList.Remove(action);
+                tagList.Remove(tag);
         }
 
         /// <summary>
