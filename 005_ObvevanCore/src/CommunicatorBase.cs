@@ -282,7 +282,7 @@ namespace Obvevan.Core
         /// <summary>
         /// Executes a synchronisation in the background while the progress window is shown.
         /// </summary>
-        public bool ExecuteSynchronisation(bool changePassword, ConfiguredSynchronizer synchronizer, FavorDirectionType external, Func<ISynchronizer, IEnumerable<SynchronisationConflict>, bool> isConflicting, Func<string, bool> changePasswordFunction)
+        public bool ExecuteSynchronisation(bool changePassword, ConfiguredSynchronizer synchronizer, FavorDirectionType favorDirection, Func<ISynchronizer, IEnumerable<SynchronisationConflict>, bool> configureSynchronisation, Func<string, bool> changePasswordFunction)
         {
             try
             {
@@ -291,7 +291,7 @@ namespace Obvevan.Core
                 SynchronisationDelegate synchronisation = new SynchronisationDelegate(DoSync);
                 // DoSync runs on a thread-pool thread; progressWindow is assigned first because
                 // both DoSync and SyncFinished read that field rather than receiving it.
-                synchronisation.BeginInvoke(changePassword, synchronizer, external, isConflicting, changePasswordFunction, new AsyncCallback(SyncFinished), null);
+                synchronisation.BeginInvoke(changePassword, synchronizer, favorDirection, configureSynchronisation, changePasswordFunction, new AsyncCallback(SyncFinished), null);
 
                 // The default synchronizer gets a null title and any other synchronizer shows its
                 // settings name. The return value below reflects the background run only once
@@ -488,8 +488,8 @@ namespace Obvevan.Core
         /// <param name="changePassword">if set to <c>true</c>, the store is written under a new password.</param>
         /// <param name="synchronizer">The synchronizer.</param>
         /// <param name="externalFavourDirection">The external favour direction.</param>
-        /// <param name="isConflicting">The is conflicting.</param>
-        private void DoSync(bool changePassword, ConfiguredSynchronizer synchronizer, FavorDirectionType externalFavourDirection, Func<ISynchronizer, IEnumerable<SynchronisationConflict>, bool> isConflicting, Func<string, bool> changePasswordFunction)
+        /// <param name="configureSynchronisation">Lets the user configure the conflicts; returns false to cancel.</param>
+        private void DoSync(bool changePassword, ConfiguredSynchronizer synchronizer, FavorDirectionType externalFavourDirection, Func<ISynchronizer, IEnumerable<SynchronisationConflict>, bool> configureSynchronisation, Func<string, bool> changePasswordFunction)
         {
             // Reset for every run; ExecuteSynchronisation reads this shared flag as the run's
             // result.
@@ -525,7 +525,7 @@ namespace Obvevan.Core
                     bool success;
                     try
                     {
-                        success = DoSync(changePassword, synchronizer, externalFavourDirection, isConflicting, hasSecurityFailed, changePasswordFunction);
+                        success = DoSync(changePassword, synchronizer, externalFavourDirection, configureSynchronisation, hasSecurityFailed, changePasswordFunction);
                         if (!success)
                         {
                             syncHasFatalError = true;
@@ -550,7 +550,7 @@ namespace Obvevan.Core
 
         }
 
-        private bool DoSync(bool changePassword, ConfiguredSynchronizer synchronizer, FavorDirectionType externalFavourDirection, Func<ISynchronizer, IEnumerable<SynchronisationConflict>, bool> isConflicting, bool hasSecurityFailed, Func<string, bool> changePasswordFunction)
+        private bool DoSync(bool changePassword, ConfiguredSynchronizer synchronizer, FavorDirectionType externalFavourDirection, Func<ISynchronizer, IEnumerable<SynchronisationConflict>, bool> configureSynchronisation, bool hasSecurityFailed, Func<string, bool> changePasswordFunction)
         {
             if (hasSecurityFailed)
             {
@@ -581,7 +581,7 @@ namespace Obvevan.Core
                 synchronizer.Password = newPassword;
             }
 
-            core.Synchronize(synchronizer.Password, synchronizer, externalFavourDirection, isConflicting, changePasswordFunction, progressWindow);
+            core.Synchronize(synchronizer.Password, synchronizer, externalFavourDirection, configureSynchronisation, changePasswordFunction, progressWindow);
 
             return (true);
 
@@ -1285,7 +1285,7 @@ namespace Obvevan.Core
                 CheckForUpdates(false);
         }
 
-        private delegate void SynchronisationDelegate(bool changePassword, ConfiguredSynchronizer synchronizer, FavorDirectionType externalFavourDirection, Func<ISynchronizer, IEnumerable<SynchronisationConflict>, bool> isConflicting, Func<string, bool> changePasswordFunction);
+        private delegate void SynchronisationDelegate(bool changePassword, ConfiguredSynchronizer synchronizer, FavorDirectionType externalFavourDirection, Func<ISynchronizer, IEnumerable<SynchronisationConflict>, bool> configureSynchronisation, Func<string, bool> changePasswordFunction);
 
         private delegate void UpdateCheckDelegate(bool reportIfUpToDate);
 
