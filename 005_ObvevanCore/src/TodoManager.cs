@@ -266,13 +266,13 @@ namespace Obvevan.Core
                 if (ProjectAdded != null)
                 {
                     Poco.Project o = item as Poco.Project;
-                    if (o != null) ProjectAdded((Poco.Project)o as Poco.Project);
+                    if (o != null) ProjectAdded(o);
                 }
 
                 if (ActionTemplateAdded != null)
                 {
                     ActionTemplate o = item as ActionTemplate;
-                    if (o != null) ActionTemplateAdded((ActionTemplate)o);
+                    if (o != null) ActionTemplateAdded(o);
                 }
             }
         }
@@ -313,7 +313,7 @@ namespace Obvevan.Core
             {
                 ActionTemplate o = item as ActionTemplate;
                 if (o != null && !Core.IsSyncActive)
-                    ActionTemplateDeleted((ActionTemplate)o);
+                    ActionTemplateDeleted(o);
             }
             if (ProjectDeleted != null)
             {

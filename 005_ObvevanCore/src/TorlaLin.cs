@@ -1393,7 +1393,7 @@ namespace Obvevan.Core
          // The clone is given a new id so it does not collide with the source. Clearing Template
          // unlinks it from the recurring template, so the template does not treat the copy as one
          // of its own actions.
-         Action newAction = (Action) ((IItemBase) action).Clone();
+         Action newAction = (Action) action.Clone();
          newAction.Id = Guid.NewGuid();
          newAction.Template = null;
          AddActionItem(newAction);
@@ -1405,7 +1405,7 @@ namespace Obvevan.Core
       /// <param name="actionTemplate">The action template.</param>
       public void DuplicateActionTemplate(IActionTemplate actionTemplate)
       {
-         ActionTemplate newActionTemplate = (ActionTemplate) ((IItemBase) actionTemplate).Clone();
+         ActionTemplate newActionTemplate = (ActionTemplate) actionTemplate.Clone();
          // A cloned template keeps its settings but needs its own id to be stored as a separate
          // item.
          newActionTemplate.Id = Guid.NewGuid();
