@@ -836,11 +836,11 @@ namespace Obvevan.Core
       {
          // The list is detached and the field nulled before the loop. Otherwise each
          // ValidateSubEntries call below would queue the item again instead of resolving it.
-         List<IItemBase> validedItems = pendingValidationItems;
+         List<IItemBase> pendingItems = pendingValidationItems;
          pendingValidationItems = null;
-         foreach (IItemBase valided in validedItems)
+         foreach (IItemBase pendingItem in pendingItems)
          {
-            ValidateSubEntries(valided);
+            ValidateSubEntries(pendingItem);
          }
 
          //Calculate the action state of waiting and scheduled actions.
@@ -1273,21 +1273,21 @@ namespace Obvevan.Core
                project.Parent = null;
          }
 
-         ActionTemplate template1 = item as ActionTemplate;
-         if (template1 != null && template1.Project != null && !template1.Project.ValidEntry)
+         ActionTemplate actionTemplate = item as ActionTemplate;
+         if (actionTemplate != null && actionTemplate.Project != null && !actionTemplate.Project.ValidEntry)
          {
             bool found = false;
             foreach (IItemBase potentialProject in Core.Items)
             {
-               if (template1.Project.SameId(potentialProject))
+               if (actionTemplate.Project.SameId(potentialProject))
                {
-                  template1.Project = (Project) potentialProject;
+                  actionTemplate.Project = (Project) potentialProject;
                   found = true;
                   break;
                }
             }
             if (!found)
-               template1.Project = null;
+               actionTemplate.Project = null;
          }
 
          User user = item as User;
