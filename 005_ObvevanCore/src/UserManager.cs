@@ -170,25 +170,25 @@ namespace Obvevan.Core
             // are raised.
             base.ItemAdded(item);
 
-            User cast = item as User;
-            if (cast != null)
+            User user = item as User;
+            if (user != null)
             {
                 // A user gets a fresh id when it has none or an empty one, so loaded users keep
                 // their stored id.
-                if (!cast.Id.HasValue || cast.Id == Guid.Empty)
+                if (!user.Id.HasValue || user.Id == Guid.Empty)
                 {
-                    cast.Id = Guid.NewGuid();
+                    user.Id = Guid.NewGuid();
                 }
 
                 // A group reference that is not a valid entry was just loaded and is swapped for
                 // the live group with the same id; if none matches, the loaded reference is kept.
-                if (cast.ContactGroup != null && !cast.ContactGroup.ValidEntry) // uninitialized (just loaded)
+                if (user.ContactGroup != null && !user.ContactGroup.ValidEntry) // uninitialized (just loaded)
                 {
                     foreach (IContactGroup ucg in this.GetUserContactGroups())
                     {
-                        if (cast.ContactGroup.SameId(ucg))
+                        if (user.ContactGroup.SameId(ucg))
                         {
-                            cast.ContactGroup = ucg;
+                            user.ContactGroup = ucg;
                             break;
                         }
                     }
@@ -196,15 +196,15 @@ namespace Obvevan.Core
                 
                 // Tags are replaced by index rather than through foreach, since assigning into the
                 // list while enumerating it would fail.
-                for (int i = 0; i < cast.Tags.Count; i++)
+                for (int i = 0; i < user.Tags.Count; i++)
                 {
-                    ITag t = cast.Tags[i];
+                    ITag t = user.Tags[i];
                     // Tags that are not valid entries yet (just loaded) are replaced with the shared
                     // instance from the core, looked up by title, so users share one tag object per
                     // title.
                     if (!t.ValidEntry)
                     {
-                        cast.Tags[i] = this.Core.GetTag(t.Title);
+                        user.Tags[i] = this.Core.GetTag(t.Title);
                     }
                 }
 
@@ -214,26 +214,26 @@ namespace Obvevan.Core
                 {
                     if (!this.Core.IsSyncActive)
                     {
-                        this._userAdded(cast);
+                        this._userAdded(user);
                     }
                 }
             }
 
-            UserContactGroup castUCG = item as UserContactGroup;
-            if (castUCG != null)
+            UserContactGroup contactGroup = item as UserContactGroup;
+            if (contactGroup != null)
             {
                 // A group with an empty id gets a new one; a group that already has an id keeps
                 // it.
-                if (castUCG.Id == Guid.Empty)
+                if (contactGroup.Id == Guid.Empty)
                 {
-                    castUCG.Id = Guid.NewGuid();
+                    contactGroup.Id = Guid.NewGuid();
                 }
 
                 if (this._userContactGroupAdded != null)
                 {
                     if (!this.Core.IsSyncActive)
                     {
-                        this._userContactGroupAdded(castUCG);
+                        this._userContactGroupAdded(contactGroup);
                     }
                 }
             }
@@ -245,12 +245,12 @@ namespace Obvevan.Core
 
             if (this._userChanged != null)
             {
-                User cast = item as User;
-                if (cast != null)
+                User user = item as User;
+                if (user != null)
                 {
                     if (!this.Core.IsSyncActive)
                     {
-                        this._userChanged(cast, fieldname);
+                        this._userChanged(user, fieldname);
                     }
                 }
             }
@@ -262,12 +262,12 @@ namespace Obvevan.Core
             
             if (this._userDeleted != null)
             {
-                User cast = item as User;
-                if (cast != null)
+                User user = item as User;
+                if (user != null)
                 {
                     if (!this.Core.IsSyncActive)
                     {
-                        this._userDeleted(cast);
+                        this._userDeleted(user);
                     }
                 }
             }
@@ -325,7 +325,7 @@ namespace Obvevan.Core
             {
                 // The period length is worked out once per group and shared by every member's
                 // rating.
-                double ps = ug.CalculatePeriodLength(items);
+                double periodLength = ug.CalculatePeriodLength(items);
                 // Only users are set here: ContactRequired becomes true once the rating passes 1.0
                 // and is never cleared in this branch, so a user stays flagged until some other
                 // code resets it.
@@ -335,7 +335,7 @@ namespace Obvevan.Core
                     // its members are cleared instead of rated.
                     if (ug.DaysPerContact > 0.0)
                     {
-                        u.UpdateContactProbability(ug.ComputeOverdueRatio(u, ps));
+                        u.UpdateContactProbability(ug.ComputeOverdueRatio(u, periodLength));
                         
                         // A rating above 1.0 marks the user as overdue; exactly 1.0 does not set
                         // the flag.
