@@ -346,7 +346,7 @@ namespace Obvevan.Core
         protected internal override void BeforeSync()
         {
             base.BeforeSync();
-            UpdateDelayedStatues();
+            UpdateDelayedStatuses();
             ActivateTodayActions();
             ActionTemplateHandler();
         }
@@ -354,12 +354,12 @@ namespace Obvevan.Core
         protected internal override void AfterSync()
         {
             base.AfterSync();
-            UpdateDelayedStatues();
+            UpdateDelayedStatuses();
             ActivateTodayActions();
             ActionTemplateHandler();
         }
 
-        void UpdateDelayedStatues()
+        void UpdateDelayedStatuses()
         {
             // Any open actions with the Scheduled state which are past their
             // "scheduled for" date are moved to DoAsap to remind the user to
