@@ -1258,15 +1258,15 @@ namespace Obvevan.Core
         private void SaveConfiguredSync()
         {
             var data = new List<ConfiguredSyncSave>();
-            foreach (var val in _Synchronizers)
+            foreach (var synchronizer in _Synchronizers)
             {
-                var val2 = new ConfiguredSyncSave
+                var save = new ConfiguredSyncSave
                 {
-                    Id = val.Id,
-                    Name = val.Name,
-                    ActiveSettings = val.Settings
+                    Id = synchronizer.Id,
+                    Name = synchronizer.Name,
+                    ActiveSettings = synchronizer.Settings
                 };
-                data.Add(val2);
+                data.Add(save);
             }
             Settings.ConfiguredSyncs.Clear();
             Settings.ConfiguredSyncs.AddRange(data);
