@@ -26,11 +26,11 @@ namespace Obvevan.Core
         public ManagerCore()
         {
             References = new List<ReferenceData>();
-            ((ObservableList<IItemBase>)_Items).ItemAdded += OnAddedItem;
-            ((ObservableList<IItemBase>)_Items).ItemRemoved += OnRemovedItem;
-            ((ObservableList<IItemBase>)_Items).ItemChanging += OnChangingItem;
-            ((ObservableList<IItemBase>)_Items).ItemChanged += OnChangedItem;
-            ((ObservableList<IItemBase>)_Items).ItemAdding += OnAddingItem;              
+            _Items.ItemAdded += OnAddedItem;
+            _Items.ItemRemoved += OnRemovedItem;
+            _Items.ItemChanging += OnChangingItem;
+            _Items.ItemChanged += OnChangedItem;
+            _Items.ItemAdding += OnAddingItem;              
             Init();
         }
 
@@ -159,7 +159,7 @@ namespace Obvevan.Core
         /// CompareExchange, the loop retries with the newer value. This method attaches to
         /// _OnAddedItem, raised by OnAddedItem. The other accessors follow the same pattern.
         /// </summary>
-        internal void AddValidatedHandler(ItemAction handler)
+        internal void AddItemAddedHandler(ItemAction handler)
         {
             ItemAction initialHandler, currentHandler = _OnAddedItem;
             do
@@ -170,7 +170,7 @@ namespace Obvevan.Core
             } while (currentHandler != initialHandler);
         }
 
-        internal void RemoveValidatedHandler(ItemAction handler)
+        internal void RemoveItemAddedHandler(ItemAction handler)
         {
             ItemAction initialHandler, currentHandler = _OnAddedItem;
             do
@@ -184,7 +184,7 @@ namespace Obvevan.Core
         /// <summary>
         /// Attaches to _OnRemovedItem, which OnRemovedItem raises for every removed item.
         /// </summary>
-        internal void AddTagRemovedHandler(ItemAction handler)
+        internal void AddItemRemovedHandler(ItemAction handler)
         {
             ItemAction initialHandler, currentHandler = _OnRemovedItem;
             do
@@ -195,7 +195,7 @@ namespace Obvevan.Core
             } while (currentHandler != initialHandler);
         }
 
-        internal void RemoveTagRemovedHandler(ItemAction handler)
+        internal void RemoveItemRemovedHandler(ItemAction handler)
         {
             ItemAction initialHandler, currentHandler = _OnRemovedItem;
             do
@@ -419,8 +419,8 @@ namespace Obvevan.Core
                         undoChange.Add(new SecondaryCommand(oldValue, e.Item));
                         break;
                     case ChangeEventType.ChildChanged:
-                        var id = e.Item.GetType().GetProperty(e.Fieldname).GetValue(e.Item, null);
-                        undoChange.Add(new PropertyChange(e.Item, e.Fieldname, id));
+                        var childValue = e.Item.GetType().GetProperty(e.Fieldname).GetValue(e.Item, null);
+                        undoChange.Add(new PropertyChange(e.Item, e.Fieldname, childValue));
                         break;
                     default:
                         //ItemBase or ObservableList where not the parent set but another child
@@ -467,8 +467,7 @@ namespace Obvevan.Core
         /// <summary>
         /// Runs before an item enters the list. Every tag on a tagged item that is not yet
         /// ValidEntry is replaced by the existing tag with the same title, or by a newly added one.
-        /// AddTag re-enters this handler for the new tag, with that tag's own parent tags. Each
-        /// such tag must also implement ITaggedItem, or the cast throws.
+        /// AddTag re-enters this handler for the new tag, with that tag's own parent tags.
         /// </summary>
         private bool OnAddingItem(IItemBase item)
         {
@@ -480,7 +479,7 @@ namespace Obvevan.Core
                     var tag = tItem.Tags[i];
                     if (!tag.ValidEntry)
                     {
-                        var newTag = GetTag(tag.Title) ?? AddTag(tag.Title, ((ITaggedItem)tag).Tags, tag.Color);
+                        var newTag = GetTag(tag.Title) ?? AddTag(tag.Title, tag.Tags, tag.Color);
                         tItem.Tags[i] = newTag;
                     }
                 }
@@ -510,7 +509,7 @@ namespace Obvevan.Core
                 // lists of all remaining tags, so handlers see the cleaned hierarchy.
                 if (tItem!=null)                
                     foreach(var parent in GetTags())
-                        ((ITaggedItem)parent).Tags.Remove(tItem);                
+                        parent.Tags.Remove(tItem);                
                 _OnRemovedItem?.Invoke(item);
             }
             if (undoChange!=null)
@@ -631,22 +630,22 @@ namespace Obvevan.Core
                 differences.AddRange(GetConflicts(extItemsB, supportedDirection, isManagerSync, progressWindow, managerCoreSync.IgnoreMissingDeleted));
                 var hasDifferences = differences.Count > 0;
 
-                bool isChecked = favorDirection == FavorDirectionType.OverwriteLocal;
+                bool isOverwriteLocal = favorDirection == FavorDirectionType.OverwriteLocal;
                 var isCancel = false;
                 var updatedExtData = true;
                 if (hasDifferences)
                 {
                     updatedExtData = false;
                     //automatic resolve differences
-                    IEnumerable<IItemBase> mrgd = null;
+                    IEnumerable<IItemBase> localOld = null;
                     // The baseline from the last run is read only for Normal mode with a
                     // non-default synchronizer. It is the common ancestor the automatic resolution
                     // compares against.
                     if (favorDirection == FavorDirectionType.Normal && !isManagerSync)
-                        mrgd = Merge(password, configuredSynchronizer.Id);
+                        localOld = LoadManagerClones(password, configuredSynchronizer.Id);
                     // This removes conflicts that end up Disabled, so differences can be empty
                     // afterwards.
-                    AutomaticCompareConflict(differences, favorDirection, mrgd, supportedDirection, managerCoreSync);
+                    AutomaticCompareConflict(differences, favorDirection, localOld, supportedDirection, managerCoreSync);
 
                     if (differences.Count > 0)
                     {
@@ -665,7 +664,7 @@ namespace Obvevan.Core
                             ApplyConflicts(managerCoreSync, differences, supportedDirection, isManagerSync, progressWindow);
                         }
                         // In Normal mode the baseline is rewritten only if every remaining
-                        // conflict got a direction other than the enum's zero value and Ignore.
+                        // conflict got a direction other than Unknown and Ignore.
                         // When there were no differences, updatedExtData stays true.
                         if (favorDirection == FavorDirectionType.Normal && !isCancel)
                             updatedExtData = differences.All(HasConflictType);
@@ -677,14 +676,14 @@ namespace Obvevan.Core
                 // The flag is true when nothing differed (except in OverwriteExternal mode, which
                 // writes even an empty store), in OverwriteLocal mode, or on cancel. The same value
                 // goes to the reference-data stop.
-                var isAbort = (!hasDifferences && favorDirection != FavorDirectionType.OverwriteExternal) || isChecked || isCancel;
+                var isAbort = (!hasDifferences && favorDirection != FavorDirectionType.OverwriteExternal) || isOverwriteLocal || isCancel;
                 managerCoreSync.StopSynchronisation(isAbort);
                 referenceDataSynchronizer?.StopReferenceDataSynchronisation(isAbort);
 
                 // The baseline is saved from the local items as they are after the merge, and is
                 // used as oldItem on the next Normal run.
                 if (updatedExtData && !isManagerSync)
-                    Merge(password, configuredSynchronizer.Id, Items); //save corrected clone data
+                    SaveManagerClones(password, configuredSynchronizer.Id, Items); //save corrected clone data
                 progressWindow.ReportProgress(2);
                 isCompleted = true;
             }
@@ -712,7 +711,7 @@ namespace Obvevan.Core
         }
 
         //check for existing clon data
-        private IEnumerable<IItemBase> Merge(SecureString password, Guid id)
+        private IEnumerable<IItemBase> LoadManagerClones(SecureString password, Guid id)
         {
             Synchronizer.FileSynchronizer synch;
             FileSynchronizerSettings setting;
@@ -750,7 +749,7 @@ namespace Obvevan.Core
         /// Writes all given items as the new baseline. On failure the file is deleted, so a partly
         /// written baseline is never read back.
         /// </summary>
-        private void Merge(SecureString password, Guid id, IEnumerable<IItemBase> items)
+        private void SaveManagerClones(SecureString password, Guid id, IEnumerable<IItemBase> items)
         {
             try
             {
@@ -859,10 +858,10 @@ namespace Obvevan.Core
                 switch (favorDirection)
                 {
                     case FavorDirectionType.OverwriteExternal:
-                        PrefernceLocalSetImport(conflict, supportedDirection);
+                        PreferLocal(conflict, supportedDirection);
                         break;
                     case FavorDirectionType.OverwriteLocal:
-                        PrefernceLocalSetExport(conflict, supportedDirection);
+                        PreferExternal(conflict, supportedDirection);
                         break;
                     case FavorDirectionType.Normal:
                         // For a one-sided item, a deletion flag or a baseline entry for the Guid
@@ -870,22 +869,22 @@ namespace Obvevan.Core
                         // the item is copied to the side where it is missing.
                         if (conflict.LocalMissing)
                             if (conflict.IsExternalDeleted())
-                                PrefernceLocalSetImport(conflict, supportedDirection);
+                                PreferLocal(conflict, supportedDirection);
                             else if (conflict.LocalItem == null && conflict.ExternalItem != null && oldItem != null)
-                                PrefernceLocalSetImport(conflict, supportedDirection);
+                                PreferLocal(conflict, supportedDirection);
                             else
-                                PrefernceLocalSetExport(conflict, supportedDirection);
+                                PreferExternal(conflict, supportedDirection);
                         else if (conflict.ExternalMissing)
                             if (conflict.IsLocalDeleted())
-                                PrefernceLocalSetExport(conflict, supportedDirection);
+                                PreferExternal(conflict, supportedDirection);
                             else if (conflict.ExternalItem == null && conflict.LocalItem != null && oldItem != null)
-                                PrefernceLocalSetExport(conflict, supportedDirection);
+                                PreferExternal(conflict, supportedDirection);
                             else
-                                PrefernceLocalSetImport(conflict, supportedDirection);
+                                PreferLocal(conflict, supportedDirection);
                         else if (changedL && !changedE)
-                            PrefernceLocalSetImport(conflict, supportedDirection);
+                            PreferLocal(conflict, supportedDirection);
                         else if (!changedL && changedE)
-                            PrefernceLocalSetExport(conflict, supportedDirection);
+                            PreferExternal(conflict, supportedDirection);
                         else if (supportedDirection == SynchronizerDirectionType.Export)
                             conflict.Direction = SynchronisationDirection.UpdateExternal;
                         else if (supportedDirection == SynchronizerDirectionType.Import)
@@ -910,28 +909,28 @@ namespace Obvevan.Core
             }
         }
 
-        private static void AllowOnly(IList<PropertyBinding> changedremote, IEnumerable<PropertyBinding> @enum)
+        private static void AllowOnly(IList<PropertyBinding> changes, IEnumerable<PropertyBinding> allowed)
         {
-            for (int i = 0; i < changedremote.Count; i++)
+            for (int i = 0; i < changes.Count; i++)
             {
-                var prop = changedremote[i];
-                bool any = @enum.Any(n => n.Fieldname == prop.Fieldname);
+                var prop = changes[i];
+                bool any = allowed.Any(n => n.Fieldname == prop.Fieldname);
                 if (!any)
                 {
-                    changedremote.RemoveAt(i);
+                    changes.RemoveAt(i);
                     i--;
                 }
             }
         }
 
-        private static void PrefernceLocalSetExport(SynchronisationConflict res, SynchronizerDirectionType supportedDirection)
+        private static void PreferExternal(SynchronisationConflict res, SynchronizerDirectionType supportedDirection)
         {
             // UpdateLocal cannot run on an export-only synchronizer, so it turns into Disabled and
             // is later dropped.
             res.Direction = supportedDirection == SynchronizerDirectionType.Export ? SynchronisationDirection.Disabled : SynchronisationDirection.UpdateLocal;
         }
 
-        private static void PrefernceLocalSetImport(SynchronisationConflict res, SynchronizerDirectionType supportedDirection)
+        private static void PreferLocal(SynchronisationConflict res, SynchronizerDirectionType supportedDirection)
         {
             // UpdateExternal cannot run on an import-only synchronizer, so it turns into Disabled.
             res.Direction = supportedDirection == SynchronizerDirectionType.Import ? SynchronisationDirection.Disabled : SynchronisationDirection.UpdateExternal;
@@ -949,7 +948,7 @@ namespace Obvevan.Core
             {
                 var local = Items[i];
                 var n = newItems.Where(x => x.Guid.Equals(local.Guid));
-                var remote = (ItemBase)n.FirstOrDefault();
+                var remote = n.FirstOrDefault();
                 if (remote != null)     // equal
                 {
                     var changes = ((ItemBase)local).GetDifferences(remote);
@@ -957,7 +956,7 @@ namespace Obvevan.Core
                         newItems.Remove(remote);              //to reach speed, don't report equal items anymore
                     else
                     {
-                        conflicts.Add(new SynchronisationConflict(this, local, (ItemBase)remote, supportedDirection, changes));
+                        conflicts.Add(new SynchronisationConflict(this, local, remote, supportedDirection, changes));
                         newItems.Remove(remote);
                     }
                 }
@@ -1114,10 +1113,10 @@ namespace Obvevan.Core
             if (string.IsNullOrEmpty(_Settings.ObvevanId))
                 _Settings.ObvevanId = Guid.NewGuid().ToString();
             // Bit 1 of ShowWarning is cleared when no stored sync is named "obvevan".
-            if ((_Settings.ShowWarning & 1U) > 0)
+            if ((_Settings.ShowWarning & (uint)ObvevanWarnings.ShowOutlookMigrateWarning) > 0)
             {
                 if (!_Settings.ConfiguredSyncs.Any(s => s.Name == "obvevan"))
-                    _Settings.ShowWarning &= (~1U);
+                    _Settings.ShowWarning &= ~(uint)ObvevanWarnings.ShowOutlookMigrateWarning;
             }
         }
 
@@ -1172,18 +1171,18 @@ namespace Obvevan.Core
             // reflection calls throw; the store file lies in the working directory.
             if (_Synchronizers.Count == 0)
             {
-                var defaultschm = AddSynchronizer(AddinManager.FindAddin("File Synchronizer"));
-                defaultschm.Settings.Name = "Wieldyd";
-                var prop = defaultschm.Settings.GetType().GetProperty("CreateFileBackup");
-                prop.SetValue(defaultschm.Settings, true, null);
-                var fileProp = defaultschm.Settings.GetType().GetProperty("FileName");
-                fileProp.SetValue(defaultschm.Settings, "Obvevan.wmdb", null);
+                var defaultSync = AddSynchronizer(AddinManager.FindAddin("File Synchronizer"));
+                defaultSync.Settings.Name = "Wieldyd";
+                var prop = defaultSync.Settings.GetType().GetProperty("CreateFileBackup");
+                prop.SetValue(defaultSync.Settings, true, null);
+                var fileProp = defaultSync.Settings.GetType().GetProperty("FileName");
+                fileProp.SetValue(defaultSync.Settings, "Obvevan.wmdb", null);
             }
             // Reflection requires a Password property on the default synchronizer's settings type.
-            var prop1 = _Synchronizers[0].Settings.GetType().GetProperty("Password");
-            var val = prop1.GetValue(_Synchronizers[0].Settings, null) as string;
+            var passwordProp = _Synchronizers[0].Settings.GetType().GetProperty("Password");
+            var val = passwordProp.GetValue(_Synchronizers[0].Settings, null) as string;
             if (string.IsNullOrEmpty(val))
-                prop1.SetValue(_Synchronizers[0].Settings, "NULL", null);
+                passwordProp.SetValue(_Synchronizers[0].Settings, "NULL", null);
         }
 
         /// <summary>
@@ -1218,15 +1217,15 @@ namespace Obvevan.Core
                     var props = configSync.ActiveSettings.GetType().GetProperties();
                     foreach (PropertyInfo prop in props)
                     {
-                        var op = false;
+                        var isIgnored = false;
                         var attributes = prop.GetCustomAttributes(true);
                         foreach (var attribute in attributes)
                         {
                             var castToXmlIgnoreAttribute = attribute as XmlIgnoreAttribute;
                             if (castToXmlIgnoreAttribute != null)
-                                op = true;
+                                isIgnored = true;
                         }
-                        if (!op)
+                        if (!isIgnored)
                         {
                             var oVal = prop.GetValue(configSync.ActiveSettings, null);
                             if (oVal != null)
@@ -1259,15 +1258,15 @@ namespace Obvevan.Core
         private void SaveConfiguredSync()
         {
             var data = new List<ConfiguredSyncSave>();
-            foreach (var val in _Synchronizers)
+            foreach (var synchronizer in _Synchronizers)
             {
-                var val2 = new ConfiguredSyncSave
+                var save = new ConfiguredSyncSave
                 {
-                    Id = val.Id,
-                    Name = val.Name,
-                    ActiveSettings = val.Settings
+                    Id = synchronizer.Id,
+                    Name = synchronizer.Name,
+                    ActiveSettings = synchronizer.Settings
                 };
-                data.Add(val2);
+                data.Add(save);
             }
             Settings.ConfiguredSyncs.Clear();
             Settings.ConfiguredSyncs.AddRange(data);
@@ -1339,7 +1338,7 @@ namespace Obvevan.Core
             foreach (var tag in GetTags())
             {
                 if (tag.Title == title)
-                    return isInverted ? (ITag)new InvertedTag(tag) : tag;
+                    return isInverted ? new InvertedTag(tag) : tag;
             }
             return null;
         }
@@ -1372,8 +1371,8 @@ namespace Obvevan.Core
 
         private static bool HasConflictType(SynchronisationConflict x)
         {
-            // True for any direction other than the enum's zero value and Ignore.
-            return (int)x.Direction != 0 && x.Direction != SynchronisationDirection.Ignore;
+            // True for any direction other than Unknown and Ignore.
+            return x.Direction != SynchronisationDirection.Unknown && x.Direction != SynchronisationDirection.Ignore;
         }
     }
 }

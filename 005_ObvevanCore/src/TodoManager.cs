@@ -266,13 +266,13 @@ namespace Obvevan.Core
                 if (ProjectAdded != null)
                 {
                     Poco.Project o = item as Poco.Project;
-                    if (o != null) ProjectAdded((Poco.Project)o as Poco.Project);
+                    if (o != null) ProjectAdded(o);
                 }
 
                 if (ActionTemplateAdded != null)
                 {
                     ActionTemplate o = item as ActionTemplate;
-                    if (o != null) ActionTemplateAdded((ActionTemplate)o);
+                    if (o != null) ActionTemplateAdded(o);
                 }
             }
         }
@@ -313,7 +313,7 @@ namespace Obvevan.Core
             {
                 ActionTemplate o = item as ActionTemplate;
                 if (o != null && !Core.IsSyncActive)
-                    ActionTemplateDeleted((ActionTemplate)o);
+                    ActionTemplateDeleted(o);
             }
             if (ProjectDeleted != null)
             {
@@ -346,7 +346,7 @@ namespace Obvevan.Core
         protected internal override void BeforeSync()
         {
             base.BeforeSync();
-            UpdateDelayedStatues();
+            UpdateDelayedStatuses();
             ActivateTodayActions();
             ActionTemplateHandler();
         }
@@ -354,12 +354,12 @@ namespace Obvevan.Core
         protected internal override void AfterSync()
         {
             base.AfterSync();
-            UpdateDelayedStatues();
+            UpdateDelayedStatuses();
             ActivateTodayActions();
             ActionTemplateHandler();
         }
 
-        void UpdateDelayedStatues()
+        void UpdateDelayedStatuses()
         {
             // Any open actions with the Scheduled state which are past their
             // "scheduled for" date are moved to DoAsap to remind the user to

@@ -37,8 +37,8 @@ namespace Obvevan.Core
          // ItemAdding runs before insertion and can assign ids and resolve references. The
          // predicate's result decides whether the add goes ahead.
          core.AddItemAddingHandler(new ItemPredicate(ItemAdding));
-         core.AddValidatedHandler(new ItemAction(ItemAdded));
-         core.AddTagRemovedHandler(new ItemAction(ItemDeleted));
+         core.AddItemAddedHandler(new ItemAction(ItemAdded));
+         core.AddItemRemovedHandler(new ItemAction(ItemDeleted));
          core.AddItemBaseChangeHandler(new ItemBaseChangeEventHandler<IItemBase>(ItemChanged));
          core.BeforeSync += new NotifyEventHandler(BeforeSync);
          core.AfterSync += new NotifyEventHandler(AfterSync);
@@ -836,11 +836,11 @@ namespace Obvevan.Core
       {
          // The list is detached and the field nulled before the loop. Otherwise each
          // ValidateSubEntries call below would queue the item again instead of resolving it.
-         List<IItemBase> validedItems = pendingValidationItems;
+         List<IItemBase> pendingItems = pendingValidationItems;
          pendingValidationItems = null;
-         foreach (IItemBase valided in validedItems)
+         foreach (IItemBase pendingItem in pendingItems)
          {
-            ValidateSubEntries(valided);
+            ValidateSubEntries(pendingItem);
          }
 
          //Calculate the action state of waiting and scheduled actions.
@@ -1273,21 +1273,21 @@ namespace Obvevan.Core
                project.Parent = null;
          }
 
-         ActionTemplate template1 = item as ActionTemplate;
-         if (template1 != null && template1.Project != null && !template1.Project.ValidEntry)
+         ActionTemplate actionTemplate = item as ActionTemplate;
+         if (actionTemplate != null && actionTemplate.Project != null && !actionTemplate.Project.ValidEntry)
          {
             bool found = false;
             foreach (IItemBase potentialProject in Core.Items)
             {
-               if (template1.Project.SameId(potentialProject))
+               if (actionTemplate.Project.SameId(potentialProject))
                {
-                  template1.Project = (Project) potentialProject;
+                  actionTemplate.Project = (Project) potentialProject;
                   found = true;
                   break;
                }
             }
             if (!found)
-               template1.Project = null;
+               actionTemplate.Project = null;
          }
 
          User user = item as User;
@@ -1393,7 +1393,7 @@ namespace Obvevan.Core
          // The clone is given a new id so it does not collide with the source. Clearing Template
          // unlinks it from the recurring template, so the template does not treat the copy as one
          // of its own actions.
-         Action newAction = (Action) ((IItemBase) action).Clone();
+         Action newAction = (Action) action.Clone();
          newAction.Id = Guid.NewGuid();
          newAction.Template = null;
          AddActionItem(newAction);
@@ -1405,7 +1405,7 @@ namespace Obvevan.Core
       /// <param name="actionTemplate">The action template.</param>
       public void DuplicateActionTemplate(IActionTemplate actionTemplate)
       {
-         ActionTemplate newActionTemplate = (ActionTemplate) ((IItemBase) actionTemplate).Clone();
+         ActionTemplate newActionTemplate = (ActionTemplate) actionTemplate.Clone();
          // A cloned template keeps its settings but needs its own id to be stored as a separate
          // item.
          newActionTemplate.Id = Guid.NewGuid();
