@@ -1,7 +1,7 @@
 using System.Globalization;
 
 /// <summary>
-/// The obfuscator's string decoder behind Resources2. Each lookup gives the number's invariant text.
+/// The numbered string lookup behind Resources2. Each lookup gives the number's invariant text.
 /// </summary>
 internal static class Localizer {
     internal static string Lookup(int key) {

@@ -1,7 +1,7 @@
 using System.Globalization;
 
 /// <summary>
-/// The obfuscator's string decoder of the client controls. Each lookup gives the number's invariant
+/// The numbered string lookup of the client controls. Each lookup gives the number's invariant
 /// text.
 /// </summary>
 internal static class aa {

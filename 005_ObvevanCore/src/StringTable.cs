@@ -1,7 +1,7 @@
 using System.Globalization;
 
 /// <summary>
-/// The obfuscator's string decoder. Each lookup gives the number's invariant text.
+/// The core's numbered string lookup. Each lookup gives the number's invariant text.
 /// </summary>
 internal static class StringTable {
     internal static string Lookup(int key) {
