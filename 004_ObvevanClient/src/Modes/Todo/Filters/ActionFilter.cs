@@ -19,13 +19,13 @@ namespace Obvevan.Client.Modes.Todo.Filters
     {
         private ShowDoneOption showDone;
 
-        protected abstract bool MatchesSomedayAction(IAction action, bool includeDone);
+        protected abstract bool MatchesAction(IAction action, bool includeDone);
 
         public override bool Filter(IItemBase item, string text, IEnumerable<ITag> filterTags)
         {
             var action = item as IAction;
             return action != null
-                   && MatchesSomedayAction(action, showDone != null && showDone.IsEnabled)
+                   && MatchesAction(action, showDone != null && showDone.IsEnabled)
                    && MatchesText(action, text)
                    && (filterTags == null || filterTags.All(tag => MatchesTag(action, tag)));
         }

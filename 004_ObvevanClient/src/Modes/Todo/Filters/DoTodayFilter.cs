@@ -23,7 +23,7 @@ namespace Obvevan.Client.Modes.Todo.Filters
             return "FILTER_DO_TODAY_DESCRIPTION".Localize();
         }
 
-        protected override bool MatchesSomedayAction(IAction action, bool includeDone)
+        protected override bool MatchesAction(IAction action, bool includeDone)
         {
             return action.IsMarkedAsDoToday && !action.IsDeleted && (includeDone || !action.Done);
         }

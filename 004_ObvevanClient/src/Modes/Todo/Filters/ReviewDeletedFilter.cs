@@ -24,7 +24,7 @@ namespace Obvevan.Client.Modes.Todo.Filters
             return "FILTER_DELETED_DESCRIPTION".Localize();
         }
 
-        protected override bool MatchesSomedayAction(IAction action, bool includeDone)
+        protected override bool MatchesAction(IAction action, bool includeDone)
         {
             return action.IsDeleted;
         }

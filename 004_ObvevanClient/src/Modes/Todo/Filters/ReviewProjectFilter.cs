@@ -42,7 +42,7 @@ namespace Obvevan.Client.Modes.Todo.Filters
             return project.Title;
         }
 
-        protected override bool MatchesSomedayAction(IAction action, bool includeDone)
+        protected override bool MatchesAction(IAction action, bool includeDone)
         {
             return action.Project == project && !action.IsDeleted && (includeDone || !action.Done);
         }

@@ -24,22 +24,22 @@ namespace Obvevan.Client.Modes.Todo.Filters
             return Resources2.LocalizedText117();
         }
 
-        protected override bool MatchesSomedayAction(IAction a, bool b)
+        protected override bool MatchesAction(IAction action, bool includeDone)
         {
             // Done or deleted tasks stay out even when their state is still Someday.
-            return a.State == ActionStateType.Someday && !a.Done && !a.IsDeleted;
+            return action.State == ActionStateType.Someday && !action.Done && !action.IsDeleted;
         }
 
-        public override bool AssignmentPossible(IItemBase a)
+        public override bool AssignmentPossible(IItemBase item)
         {
             // Only actions not yet done can be moved; tags, templates and null get false.
-            var action = a as IAction;
+            var action = item as IAction;
             return action != null && !action.Done;
         }
 
-        public override void Assign(IItemBase a)
+        public override void Assign(IItemBase item)
         {
-            var action = a as IAction;
+            var action = item as IAction;
             if (action != null)
             {
                 // Moving to someday also detaches the task from its project and clears its today

@@ -16,7 +16,7 @@ namespace Obvevan.Client.Modes.Todo.Filters
             this.state = state;
         }
 
-        protected override bool MatchesSomedayAction(IAction action, bool includeDone)
+        protected override bool MatchesAction(IAction action, bool includeDone)
         {
             return action.State == state && !action.IsDeleted && (includeDone || !action.Done);
         }

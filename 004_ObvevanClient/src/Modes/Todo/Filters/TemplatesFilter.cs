@@ -24,12 +24,12 @@ namespace Obvevan.Client.Modes.Todo.Filters
         /// <summary>
         /// Text and tag arguments are ignored, so every template shows whatever the search.
         /// </summary>
-        public override bool Filter(IItemBase a, string b, IEnumerable<ITag> c)
+        public override bool Filter(IItemBase item, string text, IEnumerable<ITag> filterTags)
         {
-            return a is IActionTemplate;
+            return item is IActionTemplate;
         }
 
-        public override bool AssignmentPossible(IItemBase a)
+        public override bool AssignmentPossible(IItemBase item)
         {
             return false;
         }
@@ -37,7 +37,7 @@ namespace Obvevan.Client.Modes.Todo.Filters
         /// <summary>
         /// Does nothing, as AssignmentPossible always returns false.
         /// </summary>
-        public override void Assign(IItemBase a) {}
+        public override void Assign(IItemBase item) {}
 
         public override string GetImageUrl()
         {
