@@ -196,11 +196,11 @@ namespace Obvevan.Client.Controls
             // has a filter that accepts the dragged item.
             e.Handled = true;
             e.Effects = DragDropEffects.None;
-            ExpandableItem serieViewTreeViewItem = e.Data.GetData(GetDropType()) as ExpandableItem;
-            if (serieViewTreeViewItem != null)
+            ExpandableItem draggedItem = e.Data.GetData(GetDropType()) as ExpandableItem;
+            if (draggedItem != null)
             {
                 ViewTreeViewItem viewTreeViewItem = GetItemAtLocation(e.GetPosition(treeView1)) as ViewTreeViewItem;
-                if (viewTreeViewItem != null && viewTreeViewItem.Filter != null && viewTreeViewItem.Filter.AssignmentPossible(serieViewTreeViewItem.Item))
+                if (viewTreeViewItem != null && viewTreeViewItem.Filter != null && viewTreeViewItem.Filter.AssignmentPossible(draggedItem.Item))
                     e.Effects = DragDropEffects.Move;
             }
         }
@@ -210,12 +210,12 @@ namespace Obvevan.Client.Controls
             e.Handled = true;
             e.Effects = DragDropEffects.None;
             // Drop checks again for a filter node under the pointer before assigning.
-            ExpandableItem serieViewTreeViewItem = e.Data.GetData(GetDropType()) as ExpandableItem;
-            if (serieViewTreeViewItem != null)
+            ExpandableItem draggedItem = e.Data.GetData(GetDropType()) as ExpandableItem;
+            if (draggedItem != null)
             {
                 ViewTreeViewItem viewTreeViewItem = GetItemAtLocation(e.GetPosition(treeView1)) as ViewTreeViewItem;
                 if (viewTreeViewItem != null && viewTreeViewItem.Filter != null)
-                    viewTreeViewItem.Filter.Assign(serieViewTreeViewItem.Item);
+                    viewTreeViewItem.Filter.Assign(draggedItem.Item);
             }
         }
 
