@@ -86,10 +86,9 @@ namespace Obvevan.Client.Controls {
         internal ClientCommunicator Communicator { get; private set; }
 
         /// <summary>
-        /// Goes through object so the cast is checked at run time. It throws InvalidCastException
-        /// if Communicator.Tags is not that collection type.
+        /// Throws InvalidCastException if Communicator.Tags is not that collection type.
         /// </summary>
-        protected System.Collections.ObjectModel.ObservableCollection<ITag> Tags => (System.Collections.ObjectModel.ObservableCollection<ITag>)(object)this.Communicator.Tags;
+        protected System.Collections.ObjectModel.ObservableCollection<ITag> Tags => (System.Collections.ObjectModel.ObservableCollection<ITag>)this.Communicator.Tags;
 
 
         internal bool IsExpanded {

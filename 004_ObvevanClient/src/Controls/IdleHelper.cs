@@ -32,7 +32,7 @@ namespace Obvevan.Client.Controls
             {
                 // Both values are milliseconds since system start, so their unsigned difference is
                 // the idle time, also once the tick count wraps.
-                return TimeSpan.FromMilliseconds((double)unchecked((UInt32)Environment.TickCount - info.dwTime));
+                return TimeSpan.FromMilliseconds(unchecked((UInt32)Environment.TickCount - info.dwTime));
             }
             else
             {

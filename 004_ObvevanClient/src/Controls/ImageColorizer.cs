@@ -31,9 +31,9 @@ namespace Obvevan.Client.Controls
                 byte green = pixels[i + 1];
                 byte red = pixels[i + 2];
 
-                double redValue = ((double)color.R) / 255.0;
-                double greenValue = ((double)color.G) / 255.0;
-                double blueValue = ((double)color.B) / 255.0;
+                double redValue = color.R / 255.0;
+                double greenValue = color.G / 255.0;
+                double blueValue = color.B / 255.0;
 
                 pixels[i] = (byte)(blue * blueValue);
                 pixels[i + 1] = (byte)(green * greenValue);
