@@ -21,8 +21,8 @@ internal sealed class Resources2 {
     internal static global::System.Globalization.CultureInfo Culture() {
         return resourceCulture;
     }
-    internal static void SetCulture(global::System.Globalization.CultureInfo a) {
-        resourceCulture = a;
+    internal static void SetCulture(global::System.Globalization.CultureInfo culture) {
+        resourceCulture = culture;
     }
     internal static string LocalizedText001() {
         return ResourceManager().GetString(Localizer.Lookup(306826186), resourceCulture);

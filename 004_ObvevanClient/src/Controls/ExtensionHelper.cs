@@ -80,18 +80,18 @@ namespace Obvevan.Client.Controls
                 foreach (SetterBase setter in element.Style.Setters)
                 {
                     // Event setters carry no value, so only a Setter can hold a template.
-                    FrameworkTemplate value = (setter as Setter)?.Value as FrameworkTemplate;
-                    if (value != null)
+                    FrameworkTemplate template = (setter as Setter)?.Value as FrameworkTemplate;
+                    if (template != null)
                     {
                         FieldInfo fi = typeof(FrameworkTemplate).GetField("_templatedParentHasWeakReference", BindingFlags.Instance | BindingFlags.NonPublic);
                         if (fi != null)
                         {
-                            HybridDictionary value2 = fi.GetValue(value) as HybridDictionary;
+                            HybridDictionary templatedParents = fi.GetValue(template) as HybridDictionary;
                             // Removes this element's entry from each template's table of templated
                             // parents, then drops the style.
-                            if (value2 != null && value2.Contains(element))
+                            if (templatedParents != null && templatedParents.Contains(element))
                             {
-                                value2.Remove(element);
+                                templatedParents.Remove(element);
                             }
                         }
                     }

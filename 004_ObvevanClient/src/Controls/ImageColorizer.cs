@@ -40,10 +40,10 @@ namespace Obvevan.Client.Controls
                 pixels[i + 2] = (byte)(red * redValue);
             }
 
-            BitmapSource image2 = BitmapSource.Create(image.PixelWidth, image.PixelHeight, image.DpiX, image.DpiY, image.Format, null, pixels, stride);
+            BitmapSource colorized = BitmapSource.Create(image.PixelWidth, image.PixelHeight, image.DpiX, image.DpiY, image.Format, null, pixels, stride);
             // Frozen, like the bitmaps from LoadBitmap, so the result can be shared.
-            image2.Freeze();
-            return image2;
+            colorized.Freeze();
+            return colorized;
         }
     }
 }
