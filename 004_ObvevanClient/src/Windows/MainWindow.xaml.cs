@@ -84,7 +84,7 @@ namespace Obvevan.Client.Windows
 			menuPrint.Command = AppCommands.Print;
 
 			// List order sets the order of the ribbon tabs and the sections.
-			List<ModeBase> modes = new List<ModeBase> { new ITodoMode(), new ObvevanModeTwo(), new ObvevanModeThree() };
+			List<ModeBase> modes = new List<ModeBase> { new TodoMode(), new UserMode(), new AboutMode() };
 
 			foreach (ModeBase mode in modes)
 			{
@@ -443,7 +443,7 @@ namespace Obvevan.Client.Windows
 
 		private void CreateIssueExecuted(object sender, System.Windows.Input.ExecutedRoutedEventArgs e)
 		{
-			app.InvokeAddInst4WithArguments(string.Empty);
+			app.ShowAddActionWindow(string.Empty);
 		}
 
 		private static void TagProjectCanExecute(object sender, System.Windows.Input.CanExecuteRoutedEventArgs e)

@@ -41,13 +41,13 @@ namespace Obvevan.Client.Modes.Todo
         {
             // Ctrl+0 to Ctrl+4 select a priority filter, Delete removes the selected tasks and
             // Return expands or collapses the focused row.
-            var mode = (ITodoMode) ModeBase;
+            var mode = (TodoMode) ModeBase;
             if(e.KeyboardDevice.Modifiers == ModifierKeys.Control)
             {
                 switch(e.Key)
                 {
                     case Key.D0:
-                        mode.SelectTest0();
+                        mode.ApplyTemplate();
                         break;
                     case Key.D1:
                         mode.SelectPriority(ActionPriorityType.High);
@@ -402,13 +402,13 @@ namespace Obvevan.Client.Modes.Todo
         internal override void OnViewDeactivated()
         {
             listView1.SelectedItems.Clear();
-            ((ITodoMode) ModeBase).SelectTest0(false);
+            ((TodoMode) ModeBase).SelectedActionToPopupEditor(false);
         }
 
         internal override void OnViewActiveted()
         {
             base.OnViewActiveted();
-            ((ITodoMode) ModeBase).SelectTest0(true);
+            ((TodoMode) ModeBase).SelectedActionToPopupEditor(true);
         }
 
         internal void RefreshSelectedItems()

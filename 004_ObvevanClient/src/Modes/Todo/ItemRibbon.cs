@@ -307,19 +307,19 @@ namespace Obvevan.Client.Modes.Todo {
         }
 
         private void ButtonDeleteClick(object sender, RoutedEventArgs e) {
-            // ModeBase must implement ITodoMode. The same cast is used in every button handler
+            // ModeBase must be a TodoMode. The same cast is used in every button handler
             // below.
-            ITodoMode mode = (ITodoMode)this.ModeBase;
+            TodoMode mode = (TodoMode)this.ModeBase;
             mode.DeleteItems();
         }
 
         private void ButtonDuplicateClick(object sender, RoutedEventArgs e) {
-            ITodoMode mode = (ITodoMode)this.ModeBase;
+            TodoMode mode = (TodoMode)this.ModeBase;
             mode.DuplicateItems();
         }
 
         private void ButtonConvertClick(object sender, RoutedEventArgs e) {
-            ITodoMode mode = (ITodoMode)this.ModeBase;
+            TodoMode mode = (TodoMode)this.ModeBase;
             mode.ConvertItem();
         }
 
@@ -367,32 +367,32 @@ namespace Obvevan.Client.Modes.Todo {
         }
 
         private void ButtonCheckDoneClick(object sender, RoutedEventArgs e) {
-            ITodoMode mode = (ITodoMode)this.ModeBase;
+            TodoMode mode = (TodoMode)this.ModeBase;
             mode.MarkItemCompleted();
         }
 
         private void ButtonDoTodayClick(object sender, RoutedEventArgs e) {
-            ITodoMode mode = (ITodoMode)this.ModeBase;
+            TodoMode mode = (TodoMode)this.ModeBase;
             mode.DoTodayOnItem();
         }
 
         private void ButtonPriorityUrgentClick(object sender, RoutedEventArgs e) {
-            ITodoMode mode = (ITodoMode)this.ModeBase;
+            TodoMode mode = (TodoMode)this.ModeBase;
             mode.SetPriority(ActionPriorityType.Urgent);
         }
 
         private void ButtonPriorityHighClick(object sender, RoutedEventArgs e) {
-            ITodoMode mode = (ITodoMode)this.ModeBase;
+            TodoMode mode = (TodoMode)this.ModeBase;
             mode.SetPriority(ActionPriorityType.High);
         }
 
         private void ButtonPriorityNormalClick(object sender, RoutedEventArgs e) {
-            ITodoMode mode = (ITodoMode)this.ModeBase;
+            TodoMode mode = (TodoMode)this.ModeBase;
             mode.SetPriority(ActionPriorityType.Normal);
         }
 
         private void ButtonPriorityLowClick(object sender, RoutedEventArgs e) {
-            ITodoMode mode = (ITodoMode)this.ModeBase;
+            TodoMode mode = (TodoMode)this.ModeBase;
             mode.SetPriority(ActionPriorityType.Low);
         }
 
@@ -417,8 +417,8 @@ namespace Obvevan.Client.Modes.Todo {
         }
 
         internal void UpdateCreateButton() {
-            // ModeBase must implement ITodoMode, or this cast throws.
-            if (((ITodoMode)ModeBase).IsActionActive()) {
+            // ModeBase must be a TodoMode, or this cast throws.
+            if (((TodoMode)ModeBase).IsActionActive()) {
                 this.buttonCreate.Content = Resources2.LocalizedText320();
                 this.tooltipCreate.Title = Resources2.LocalizedText320();
                 this.tooltipCreate.Description = Resources2.LocalizedText321();

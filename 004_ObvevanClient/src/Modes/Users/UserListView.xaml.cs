@@ -228,7 +228,7 @@ namespace Obvevan.Client.Modes.Users
         #endregion
 
         /// <summary>
-        /// Every selected item must be an ExpandableItem, and ModeBase must be a ObvevanModeTwo, or
+        /// Every selected item must be an ExpandableItem, and ModeBase must be a UserMode, or
         /// the casts throw.
         /// </summary>
         private void ListView1SelectionChanged(object sender, SelectionChangedEventArgs e)
@@ -238,7 +238,7 @@ namespace Obvevan.Client.Modes.Users
             {
                 selItems.Add(((Controls.ExpandableItem)item).Item);
             }
-            ((ObvevanModeTwo)ModeBase).SelectedItems = selItems;
+            ((UserMode)ModeBase).SelectedItems = selItems;
         }
         #endregion
 
