@@ -27,7 +27,7 @@ namespace Obvevan.Client.Windows
 		{
 			InitializeComponent();
 
-			if (ManagerCore.Settings.DisplayScaling != ScalingType.Normal)
+			if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
 			{
 				// The scaling value is read as a percentage, so 125 gives a factor of 1.25 on both
 				// axes.

@@ -20,7 +20,7 @@ namespace Obvevan.Client.Modes.Settings.Windows
             InitializeComponent();
             // The enum's numeric value is treated as a percentage. For example, a value of 125
             // scales the whole window content by 1.25.
-            if (ManagerCore.Settings.DisplayScaling != ScalingType.Percentage100)
+            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
             {
                 var scaling = (double)ManagerCore.Settings.DisplayScaling / 100;
                 adorner.LayoutTransform = new ScaleTransform(scaling, scaling);

@@ -25,7 +25,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
         internal ActionSynchronizationWindow(IEnumerable<SynchronisationConflict> conflicts)
         {
             this.InitializeComponent();
-            if (ManagerCore.Settings.DisplayScaling != ScalingType.Normal)
+            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
             {
                 double scale = (int) ManagerCore.Settings.DisplayScaling / 100d;
                 adorner.LayoutTransform = new ScaleTransform(scale, scale);

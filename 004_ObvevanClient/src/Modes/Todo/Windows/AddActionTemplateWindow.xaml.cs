@@ -20,7 +20,7 @@ namespace Obvevan.Client.Modes.Todo.Windows
         internal AddActionTemplateWindow(CommunicatorBase communicator)
         {
             this.InitializeComponent();
-            if (ManagerCore.Settings.DisplayScaling != ScalingType.Normal)
+            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
             {
                 double scale = (int) ManagerCore.Settings.DisplayScaling / 100d;
                 adorner.LayoutTransform = new ScaleTransform(scale, scale);

@@ -19,7 +19,7 @@ namespace Obvevan.Client.Modes.Users.Windows
             InitializeComponent();
             // The scaling setting is read as a percentage: a value of 125 gives a factor of 1.25
             // on both axes.
-            if (ManagerCore.Settings.DisplayScaling != ScalingType.One)
+            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
             {
                 var resizeFactor = (int)ManagerCore.Settings.DisplayScaling / 100.0;
                 adorner.LayoutTransform = new System.Windows.Media.ScaleTransform(resizeFactor, resizeFactor);

@@ -11,7 +11,7 @@ namespace Obvevan.Client.Modes.Users.Windows
         {
             InitializeComponent();
             // The scaling setting is read as a percentage: a value of 150 gives a factor of 1.5.
-            if (ManagerCore.Settings.DisplayScaling != ScalingType.One)
+            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
             {
                 var resizeFactor = (int)ManagerCore.Settings.DisplayScaling / 100.0;
                 adorner.LayoutTransform = new System.Windows.Media.ScaleTransform(resizeFactor, resizeFactor);

@@ -12,7 +12,7 @@ namespace Obvevan.Client.Modes.Users.Windows
         internal AddUserWindow()
         {
             InitializeComponent();
-            if (ManagerCore.Settings.DisplayScaling != ScalingType.One)
+            if (ManagerCore.Settings.DisplayScaling != ScalingType.Scaling100)
             {
                 var resizeFactor = (int)ManagerCore.Settings.DisplayScaling / 100.0;
                 adorner.LayoutTransform = new System.Windows.Media.ScaleTransform(resizeFactor, resizeFactor);
