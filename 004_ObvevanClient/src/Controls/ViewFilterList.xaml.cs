@@ -108,7 +108,7 @@ namespace Obvevan.Client.Controls
         {
             ViewTreeViewItem viewTreeViewItem = parent as ViewTreeViewItem;
             if (viewTreeViewItem != null)
-                viewTreeViewItem.Filter.Communicator = (CommunicatorBase)Communicator;
+                viewTreeViewItem.Filter.Communicator = Communicator;
 
             foreach (TreeViewItem treeViewItem in parent.Items)
                 UpdateCommunicator(treeViewItem);
