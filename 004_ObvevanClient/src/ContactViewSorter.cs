@@ -11,6 +11,6 @@ internal sealed class ContactViewSorter : IViewSorter
     /// Every item must be an IContact or the cast throws; required contacts sort first, then higher
     /// ratings.
     /// </summary>
-    public IEnumerable<IItemBase> Sort(IEnumerable<IItemBase> Items) => 
-        Items.OrderByDescending(e => ((IContact)e).ContactRequired).ThenByDescending(f => ((IContact)f).ContactRating);
+    public IEnumerable<IItemBase> Sort(IEnumerable<IItemBase> items) => 
+        items.OrderByDescending(item => ((IContact)item).ContactRequired).ThenByDescending(item => ((IContact)item).ContactRating);
 }
