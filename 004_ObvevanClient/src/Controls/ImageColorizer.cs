@@ -31,19 +31,19 @@ namespace Obvevan.Client.Controls
                 byte green = pixels[i + 1];
                 byte red = pixels[i + 2];
 
-                double redValue = ((double)color.R) / 255.0;
-                double greenValue = ((double)color.G) / 255.0;
-                double blueValue = ((double)color.B) / 255.0;
+                double redValue = color.R / 255.0;
+                double greenValue = color.G / 255.0;
+                double blueValue = color.B / 255.0;
 
                 pixels[i] = (byte)(blue * blueValue);
                 pixels[i + 1] = (byte)(green * greenValue);
                 pixels[i + 2] = (byte)(red * redValue);
             }
 
-            BitmapSource image2 = BitmapSource.Create(image.PixelWidth, image.PixelHeight, image.DpiX, image.DpiY, image.Format, null, pixels, stride);
+            BitmapSource colorized = BitmapSource.Create(image.PixelWidth, image.PixelHeight, image.DpiX, image.DpiY, image.Format, null, pixels, stride);
             // Frozen, like the bitmaps from LoadBitmap, so the result can be shared.
-            image2.Freeze();
-            return image2;
+            colorized.Freeze();
+            return colorized;
         }
     }
 }

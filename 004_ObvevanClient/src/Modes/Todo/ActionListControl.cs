@@ -41,13 +41,13 @@ namespace Obvevan.Client.Modes.Todo
         {
             // Ctrl+0 to Ctrl+4 select a priority filter, Delete removes the selected tasks and
             // Return expands or collapses the focused row.
-            var mode = (ITodoMode) ModeBase;
+            var mode = (TodoMode) ModeBase;
             if(e.KeyboardDevice.Modifiers == ModifierKeys.Control)
             {
                 switch(e.Key)
                 {
                     case Key.D0:
-                        mode.SelectTest0();
+                        mode.ApplyTemplate();
                         break;
                     case Key.D1:
                         mode.SelectPriority(ActionPriorityType.High);
@@ -204,7 +204,7 @@ namespace Obvevan.Client.Modes.Todo
             {
                 // The calendar is shown only for the review-scheduled filter with an action
                 // sorter; every other case uses the list.
-                isScheduleView = Communicator.SelectedActionFilter.CurrentSorter is ActionSorter;
+                isScheduleView = Communicator.SelectedActionFilter.CurrentSorter is Sorter.ActionCalendarSorter;
                 filteredActions = Communicator.GetFilteredActions(isScheduleView);
             }
             else
@@ -402,13 +402,13 @@ namespace Obvevan.Client.Modes.Todo
         internal override void OnViewDeactivated()
         {
             listView1.SelectedItems.Clear();
-            ((ITodoMode) ModeBase).SelectTest0(false);
+            ((TodoMode) ModeBase).SelectedActionToPopupEditor(false);
         }
 
         internal override void OnViewActiveted()
         {
             base.OnViewActiveted();
-            ((ITodoMode) ModeBase).SelectTest0(true);
+            ((TodoMode) ModeBase).SelectedActionToPopupEditor(true);
         }
 
         internal void RefreshSelectedItems()
