@@ -204,7 +204,7 @@ namespace Obvevan.Client.Modes.Todo
             {
                 // The calendar is shown only for the review-scheduled filter with an action
                 // sorter; every other case uses the list.
-                isScheduleView = Communicator.SelectedActionFilter.CurrentSorter is Sorter.ActionCalendarSorter;
+                isScheduleView = Communicator.SelectedActionFilter.CurrentSorter is ActionSorter;
                 filteredActions = Communicator.GetFilteredActions(isScheduleView);
             }
             else

@@ -445,9 +445,9 @@ namespace Obvevan.Client.Modes.Todo {
                         RibbonMenuItem mi = new RibbonMenuItem();
                         mi.Header = sorter.GetTitle();
                         mi.Tag = sorter;
-                        // ActionCalendarSorter entries get the visual icon, and all other sorters get
-                        // the list icon.
-                        if (sorter is Sorter.ActionCalendarSorter) {
+                        // ActionSorter entries get the visual icon, and all other sorters get the
+                        // list icon.
+                        if (sorter is ActionSorter) {
                             mi.Image = ItemRibbon.imageVisual;
                         } else {
                             mi.Image = ItemRibbon.imageList;
